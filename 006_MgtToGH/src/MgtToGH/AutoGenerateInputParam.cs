@@ -1,0 +1,8 @@
+namespace MgtToGH
+{
+    public enum AutoGenerateInputParam
+    {
+        ElementTypeValueList,
+        LoadCaseValueList
+    }
+}
