@@ -8,10 +8,10 @@ namespace EELLicense
     public enum ActivationResult : byte
     {
         /// <summary>
-        /// Underlying values run from Pro = 0 to Fail = 8, and native return codes are cast to this
+        /// Underlying values run from Pro = 0 to Fail = 8 (Trial and BetaTrial follow), and native return codes are cast to this
         /// type, so the members must not be reordered.
         /// </summary>
-        Pro,Beta,Dev,Academic,Free,TimeOut,SendError,Expired,Fail
+        Pro,Beta,Dev,Academic,Free,TimeOut,SendError,Expired,Fail,Trial,BetaTrial
     }
  
     public class LicenseManager

@@ -104,7 +104,7 @@ namespace StbImporter.Axis
             if (stbNodeIdList != null)
             {
                 var list1 = new List<int>();
-                for (int num = 0; num < stbNodeIdList.Elements(Axis.XmlUtil.STBNameSpace + "StbNodeId").Count(); num++)
+                for (int num = 0; num < stbNodeIdList.Elements(XmlUtil.STBNameSpace + "StbNodeId").Count(); num++)
                 {
                     // Node ids keep the document order, and duplicates are kept.
                     var Id = int.Parse(stbNodeIdList.Elements(XmlUtil.STBNameSpace + "StbNodeId").ElementAt(num).Attribute("id").Value);

@@ -25,8 +25,8 @@ namespace StbImporter.Section.DeckSlab
             this.ID = int.Parse(xElement.Attribute("id").Value);
             this.Name = xElement.Attribute("name").Value;
             // Only the exact, case-sensitive value "FLAT" maps to Flat. Any other value becomes
-            // Tapered. A missing product_type throws.
-            this.ProductType = xElement.Attribute("product_type").Value == "FLAT" ? ProductType.Flat : ProductType.Tapered;
+            // Composite. A missing product_type throws.
+            this.ProductType = xElement.Attribute("product_type").Value == "FLAT" ? ProductType.Flat : ProductType.Composite;
             this.Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureSlabDeck").Element(XmlUtil.STBNameSpace + "StbSecSlabDeckStraight").Attribute("depth").Value);
             this.GUID = xElement.Attribute("guid") is { } a ? a.Value : string.Empty;
             this.Floor = xElement.Attribute("floor") is { } f ? f.Value : string.Empty;
