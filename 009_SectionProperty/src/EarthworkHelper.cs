@@ -165,7 +165,7 @@ namespace SectionProperty
             var totalArea = B * H;
             var holeArea = (B - 2 * t) * (H - 2 * t);
             var cornerArea1 = 0.2146 * Math.Pow(r, 2);
-            var cornerArea2 = 0.2146 * Math.Pow(r - t, 2);
+            var cornerArea2 = r > t ? 0.2146 * Math.Pow(r - t, 2) : 0;
             // The outer corners are rounded with radius r, which removes four spandrels. The inner
             // corners have radius r − t, which adds four back.
             var area = totalArea - holeArea - cornerArea1 * 4 + cornerArea2 * 4;
@@ -297,7 +297,6 @@ namespace SectionProperty
             var ix3 = 0.0075 * r2 * r2 * r2 * r2 + cornerArea2 * (yd - ybar) * (yd - ybar);
             var ix4 = 0.0075 * r2 * r2 * r2 * r2 + cornerArea2 * (ye - ybar) * (ye - ybar);
             var Ix = ix0 - ix1 + ix2 - ix3 - ix4;
-            var Zx = Ix / (a - ybar);
 
             var xa = b / 2;
             var xb = (b - t) / 2 + t;
@@ -312,7 +311,8 @@ namespace SectionProperty
             var iy3 = 0.0075 * r2 * r2 * r2 * r2 + cornerArea2 * (xd - xbar) * (xd - xbar);
             var iy4 = 0.0075 * r2 * r2 * r2 * r2 + cornerArea2 * (xe - xbar) * (xe - xbar);
             var Iy = iy0 - iy1 + iy2 - iy3 - iy4;
-            var Zy = Iy / (b - xbar);
+            var Zx = Iy / (a - ybar);
+            var Zy = Ix / (b - xbar);
 
             var ix = Math.Sqrt(Iy / area);
             var iy = Math.Sqrt(Ix / area);
@@ -371,7 +371,7 @@ namespace SectionProperty
             var iy = Math.Sqrt(Iy / area);
 
             var J = (2 * B * Math.Pow(t2, 3) + (H - t2) * Math.Pow(t1, 3)) / 3;
-            var Iw = t2 * Math.Pow(B, 3) * (H - t2) / 12 + (3 * t2 * B + 2) / (6 * t2 * B + t1 * (H - t2));
+            var Iw = t2 * Math.Pow(B, 3) * Math.Pow(H - t2, 2) / 12 * (3 * t2 * B + 2 * (H - t2) * t1) / (6 * t2 * B + t1 * (H - t2));
 
             var Asx = B * t2 / .6;
             var Asy = H * t1;
