@@ -301,8 +301,8 @@ namespace CEDXMImporter
         var num = labelList.IndexOf(label);
 
         bool mtBoo = (label == "べいつが甲1級");
-        bool mlBoo = (labelList[43] == "べいつが甲1級");
-        var mlId = labelList[43];
+        bool mlBoo = (labelList.ElementAtOrDefault(43) == "べいつが甲1級");
+        var mlId = labelList.ElementAtOrDefault(43);
         var mat = database[labelList.IndexOf(label)];
         csv.Add(string.Format("USER,{0},{1},{2},0,{3},0,{4},{5},{6},{7}", code, mat[5], mat[7], mat[8], mat[1], mat[2], mat[3], mat[4]));
         pencode.Add(code);

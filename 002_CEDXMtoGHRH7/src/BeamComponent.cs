@@ -215,7 +215,7 @@ namespace CEDXMtoGH_RH7
                 }
                 else if (element == 2)   //筋交い
                 {
-                    IReadOnlyList<DiagonalMember> diagonalList = doman.Members.Diagonals;
+                    IReadOnlyList<DiagonalMember> diagonalList = doman.Members.Diagonals ?? new List<DiagonalMember>();
 
                     for (int j = 0; j < diagonalList.Count; j++)
                     {
@@ -243,7 +243,7 @@ namespace CEDXMtoGH_RH7
                 }
                 else if (element == 3)   //垂木
                 {
-                    IReadOnlyList<RafterMember> rafterList = doman.Members.Rafters;
+                    IReadOnlyList<RafterMember> rafterList = doman.Members.Rafters ?? new List<RafterMember>();
 
                     for (int j = 0; j < rafterList.Count; j++)
                     {
@@ -272,7 +272,7 @@ namespace CEDXMtoGH_RH7
                 }
                 else if (element == 4)    //根太
                 {
-                    IReadOnlyList<JoistMember> joistList = doman.Members.Joists;
+                    IReadOnlyList<JoistMember> joistList = doman.Members.Joists ?? new List<JoistMember>();
 
                     for (int j = 0; j < joistList.Count; j++)
                     {
@@ -300,7 +300,7 @@ namespace CEDXMtoGH_RH7
                 }
                 else if (element == 5) //間柱
                 {
-                    IReadOnlyList<StudMember> studList = doman.Members.Studs;
+                    IReadOnlyList<StudMember> studList = doman.Members.Studs ?? new List<StudMember>();
 
                     for (int j = 0; j < studList.Count; j++)
                     {
@@ -328,7 +328,7 @@ namespace CEDXMtoGH_RH7
                 }
                 else if (element == 6)    //窓台・マグサ
                 {
-                    IReadOnlyList<WindowSupportMember> windowSupportList = doman.Members.WindowSupports;
+                    IReadOnlyList<WindowSupportMember> windowSupportList = doman.Members.WindowSupports ?? new List<WindowSupportMember>();
 
                     for (int j = 0; j < windowSupportList.Count; j++)
                     {
@@ -356,7 +356,7 @@ namespace CEDXMtoGH_RH7
                 }
                 else if (element == 7)    //基礎梁
                 {
-                    IReadOnlyList<FootingMember> footingList = doman.Members.Footings;
+                    IReadOnlyList<FootingMember> footingList = doman.Members.Footings ?? new List<FootingMember>();
 
                     for (int j = 0; j < footingList.Count; j++)
                     {
@@ -384,7 +384,7 @@ namespace CEDXMtoGH_RH7
                 }
                 else if (element == 8) //フーチング
                 {
-                    IReadOnlyList<BottomPlateMember> bottomPlateList = doman.Members.BottomPlates;
+                    IReadOnlyList<BottomPlateMember> bottomPlateList = doman.Members.BottomPlates ?? new List<BottomPlateMember>();
 
                     for (int j = 0; j < bottomPlateList.Count; j++)
                     {

@@ -66,16 +66,16 @@ namespace CEDXMtoGH_RH7
                 string statusString = "";
                 switch (status)
                 {
-                    case ActivationResult.SUCCESS:
+                    case ActivationResult.Pro:
                         statusString = "Pro";
                         break;
-                    case ActivationResult.SUCCESS_FOR_STATIC_LIMITED_LAB:
+                    case ActivationResult.Dev:
                         statusString = "Dev";
                         break;
-                    case ActivationResult.SUCCESS_FOR_ALPHA:
+                    case ActivationResult.Academic:
                         statusString = "Lab";
                         break;
-                    case ActivationResult.SUCCESS_FOR_BETA:
+                    case ActivationResult.Beta:
                         statusString = "Beta";
                         break;
                     default:
