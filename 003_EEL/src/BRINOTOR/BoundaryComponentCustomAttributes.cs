@@ -117,7 +117,7 @@ namespace BRINOTOR
             if (e.Button == MouseButtons.Left)
             {
 
-                if (ModelButtonBounds.Contains(e.CanvasLocation))
+                if (ModelButtonBounds.Contains((int)e.CanvasLocation.X, (int)e.CanvasLocation.Y))
                 {
                     ModelConditionsExpanded = !ModelConditionsExpanded;
                     // Layout runs at once so Bounds and the button position match the new expanded

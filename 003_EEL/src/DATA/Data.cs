@@ -1,6 +1,5 @@
-using EEL.AssembleComponent;
-using EEL.Services.Serialization;
-using EEL.SolverComponent;
+using static EEL.AssembleComponent;
+using static EEL.SolverComponent;
 using Rhino.Geometry;
 using System;
 using System.Collections.Generic;

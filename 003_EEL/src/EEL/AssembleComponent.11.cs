@@ -10,12 +10,9 @@ using System.Threading.Tasks;
 using Rhino.Display;
 using Rhino.Geometry;
 using System.Windows.Forms;
-using EelComponent.Properties;
 using System.Diagnostics.Eventing.Reader;
 using EELLicense;
 using EEL.Properties;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Dialogs.Controls;
 using System.Security.AccessControl;
 
 namespace EEL
@@ -40,13 +37,13 @@ namespace EEL
                 var licenseName = "";
                 switch (resultStatus)
                 {
-                    case ActivationResult.Licensed:
+                    case ActivationResult.Pro:
                         licenseName = "Pro";
                         break;
                     case ActivationResult.Dev:
                         licenseName = "Dev";
                         break;
-                    case ActivationResult.Lab:
+                    case ActivationResult.Academic:
                         licenseName = "Lab";
                         break;
                     case ActivationResult.Beta:
@@ -60,7 +57,7 @@ namespace EEL
                 // Trial and BetaTrial unlock assembly here even though the switch above labels
                 // them "Free". The label and the permission come from separate rules and must be
                 // changed together.
-                CurrentLicenseStatus.IsAvailableAssembleComponent = resultStatus == ActivationResult.Trial || resultStatus == ActivationResult.BetaTrial || resultStatus == ActivationResult.Licensed || resultStatus == ActivationResult.Dev || resultStatus == ActivationResult.Lab || resultStatus == ActivationResult.Beta;
+                CurrentLicenseStatus.IsAvailableAssembleComponent = resultStatus == ActivationResult.Trial || resultStatus == ActivationResult.BetaTrial || resultStatus == ActivationResult.Pro || resultStatus == ActivationResult.Dev || resultStatus == ActivationResult.Academic || resultStatus == ActivationResult.Beta;
                 // Each downstream component's availability is decided here from the same
                 // activation result. Those components read these cached flags rather than asking
                 // the licence manager again.
@@ -879,8 +876,8 @@ namespace EEL
                         measuredCondition.SectionValues.Clear();
                         for (int i = 0; i < SectionList.Count; i++)
                         {
-                            // The section row does not fit one tuple, so it is nested. The last
-                            // level carries the material, profile and both sub-bar counts.
+                            // The section row does not fit one tuple, so its type nests the rest (TRest) and the
+                            // literal lists all 15 values; the last carries the material, profile and both sub-bar counts.
                             measuredCondition.SectionValues.Add((
                                 SectionList[i].name,
                                 SectionList[i].type,
@@ -889,7 +886,6 @@ namespace EEL
                                 SectionList[i].p[2],
                                 SectionList[i].p[3],
                                 SectionList[i].p[4],
-                                (
                                     SectionList[i].p[5],
                                     SectionList[i].p[6],
                                     SectionList[i].p[7],
@@ -901,7 +897,6 @@ namespace EEL
                                     SectionList[i].profile,
                                     SectionList[i].SubBarCounts[0],
                                     SectionList[i].SubBarCounts[1])
-                                )
                             ));
                         }
                     }

@@ -1,11 +1,9 @@
-using ObjLoader.Loader.Loaders;
 using System;
 using System.Linq;
 using Rhino;
 using Rhino.Geometry;
 using Rhino.Geometry.Collections;
 using Rhino.Collections;
-using GH_IO.Serialization;
 using Grasshopper;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
@@ -13,15 +11,11 @@ using Grasshopper.Kernel.Types;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using MathNet.Numerics;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Runtime.ConstrainedExecution;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Collections;
 using Microsoft.SqlServer.Server;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace EEL
 {
@@ -81,8 +75,6 @@ namespace EEL
             this.attributes.lines = this.lines;
             this.attributes.meshes = this.meshes;
         }
-
-        private List<Line> lines;
 
         /// <summary>
         /// Named collection of node and element indices. Both constructors start with empty lists,

@@ -6,7 +6,6 @@ using Rhino.Geometry;
 using Grasshopper;
 using Grasshopper.Kernel;
 using System.Xml.Linq;
-using static ChoiceForm.AreaLoadForm;
 
 namespace EEL
 {

@@ -6,9 +6,6 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using Rhino;
 using Rhino.Geometry;
-using static UnitBridge;
-using static UnitName;
-using static ElementType;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Special;
 

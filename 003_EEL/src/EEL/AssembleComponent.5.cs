@@ -701,7 +701,7 @@ namespace EEL
                         var springOffset = new Vector3d(1.2, 0, 0);
                         // Spring type labels are left-aligned and moved by boundary_size, so they
                         // sit beside the spring symbol instead of on top of it.
-                        var text = d3DGenerater_.GetText3d(spring_point[i], data.springelements[i].GetElementTypeText(), this.fontSize, horizontalAlignment: TextHorizontalAlignment.Left, verticalAlignment: TextVerticalAlignment.Middle, fontOffset: boundary_size);
+                        var text = d3DGenerater_.GetText3d(spring_point[i], data.springelements[i].GetElementTypeText(), this.fontSize, horizontalAlignment: TextHorizontalAlignment.Left, verticalAlignment: TextVerticalAlignment.Middle, offsetXTextSize: boundary_size);
                         args.Display.Draw3dText(text, this.data.ColorSetting.ElementType);
                         text.Dispose();
 

@@ -15,8 +15,6 @@ using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
 using Grasshopper.GUI.Canvas;
 using Grasshopper.Kernel.Attributes;
-using MIDAS;
-using MIDAS.model;
 using System.Linq.Expressions;
 
 namespace EEL
@@ -26,7 +24,6 @@ namespace EEL
         #region フィールド変数
         //変数定義
         GHtoMIDASCondition condition;
-        AssembleCustomAttributes attributes;
 
         //共通変数
         private Double co_length;//部材間の認識許容距離

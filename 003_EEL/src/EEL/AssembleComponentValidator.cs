@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using DATA;
-using AssembleComponent;
+using static EEL.AssembleComponent;
 
 namespace EEL
 {

@@ -6,7 +6,7 @@ using MATRIX;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using AssembleComponent;
+using static EEL.AssembleComponent;
 using Grasshopper;
 using Matrix = MATRIX.Matrix;
 

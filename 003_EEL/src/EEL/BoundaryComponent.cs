@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
-using MeshExtension;
+using BRINOTOR;
 
 namespace EEL
 {

@@ -9,6 +9,7 @@ using Grasshopper;
 
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Attributes;
+using Grasshopper.GUI;
 using Grasshopper.GUI.Canvas;
 
 using Rhino;

@@ -1,4 +1,3 @@
-using EEL.GH.ModelView;
 
 namespace EEL
 {

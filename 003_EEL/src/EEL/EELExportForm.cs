@@ -2,7 +2,6 @@ using EEL.Export;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Types;
-using Grasshopper.Kernel.Parameters.Hints;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using System;
@@ -10,9 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using static EEL.Constants;
-using static EEL.GHUtility;
-using static FilePath;
-using static RectHollowSectionProperty;
 
 namespace EEL
 {

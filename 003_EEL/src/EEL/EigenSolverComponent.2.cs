@@ -10,9 +10,6 @@ using Grasshopper.Kernel.Data;
 using Rhino.Geometry.Collections;
 using System.Linq;
 using Rhino.Render;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Taskbar;
-using Microsoft.WindowsAPICodePack.Shell;
 
 using Rhino.Geometry.Intersect;
 using Rhino.Collections;

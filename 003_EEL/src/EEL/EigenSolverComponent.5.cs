@@ -6,8 +6,8 @@ using System.Windows.Forms;
 
 using Rhino;
 using Rhino.Geometry;
-using EEL.MATRIX;
-using Matrix = EEL.MATRIX.Matrix;
+using MATRIX;
+using Matrix = MATRIX.Matrix;
 
 namespace EEL
 {

@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Grasshopper;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using RCColumn;
-using FEExtensionMethod;
 using Rhino;
 using System.Windows.Forms;
-using DatasCollection;
 
 namespace EEL
 {

@@ -6,8 +6,7 @@ using Grasshopper.Kernel.Special;
 using Grasshopper;
 using Rhino.Geometry;
 using System.Drawing;
-using AssembleComponent;
-using AppendixCTool;
+using static EEL.AssembleComponent;
 using System.Collections.Generic;
 
 namespace EEL

@@ -7,8 +7,9 @@ using System.Drawing;
 using EEL.Properties;
 using System.Windows;
 using SectionProperty;
-using EEL.AssembleComponent;
+using static EEL.AssembleComponent;
 using MATRIX;
+using Matrix = MATRIX.Matrix;
 
 namespace EEL
 {
@@ -95,14 +96,14 @@ namespace EEL
         private void AddAutoGenerateInputs()
         {
             GH_Document doc = Grasshopper.Instances.ActiveCanvas.Document;
-            var controller = new Component.ComponentInputParamController(doc, this.Attributes, this.Params);
+            var controller = new ComponentInputParamController(doc, this.Attributes, this.Params);
 
-            controller.AddParam(3, Component.AutoGenerateInputParam.ElementTypeValueList);
-            controller.AddParam(4, Component.AutoGenerateInputParam.StructureTypeValueList);
-            controller.AddParam(6, Component.AutoGenerateInputParam.JointTypeValueList);
-            controller.AddParam(7, Component.AutoGenerateInputParam.CoFlagBooleanToggle);
-            controller.AddParam(8, Component.AutoGenerateInputParam.RefTypeValueList);
-            controller.AddParam(14, Component.AutoGenerateInputParam.PositionValueListForJointElement);
+            controller.AddParam(3, AutoGenerateInputParam.ElementTypeValueList);
+            controller.AddParam(4, AutoGenerateInputParam.StructureTypeValueList);
+            controller.AddParam(6, AutoGenerateInputParam.JointTypeValueList);
+            controller.AddParam(7, AutoGenerateInputParam.CoFlagBooleanToggle);
+            controller.AddParam(8, AutoGenerateInputParam.RefTypeValueList);
+            controller.AddParam(14, AutoGenerateInputParam.PositionValueListForJointElement);
         }
 
         #endregion

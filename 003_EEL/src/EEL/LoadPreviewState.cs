@@ -2,7 +2,6 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Special;
 using Grasshopper.Kernel.Types;
-using ObjLoader.Loader.Loaders;
 using Rhino;
 using Rhino.Geometry;
 using System.Windows.Forms;

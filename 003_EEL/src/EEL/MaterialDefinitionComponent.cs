@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Grasshopper.Kernel;
 using Grasshopper.GUI.Canvas;
-using AssembleComponent;
-using Assemble;
+using static EEL.AssembleComponent;
 
 namespace EEL
 {

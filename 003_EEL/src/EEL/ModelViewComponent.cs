@@ -17,12 +17,10 @@ using Rhino.Geometry;
 using Rhino.UI.Gumball;
 using NurbsCurve = Rhino.Geometry.NurbsCurve;
 using MATRIX;
-using RUIL;
 using Mesh = Rhino.Geometry.Mesh;
 using Matrix = MATRIX.Matrix;
-using GH_IO.Serialization;
 
-using AssembleComponent;
+using static EEL.AssembleComponent;
 
 
 namespace EEL

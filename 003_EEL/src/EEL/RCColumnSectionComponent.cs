@@ -218,18 +218,18 @@ namespace EEL
                 // none.
                 for (int k = 1; k < x_count - 1; k++)
                 {
-                    steellist.Add(new(new(A, B).PointAt(k * (1D / (x_count - 1))),
+                    steellist.Add(new(new Line(A, B).PointAt(k * (1D / (x_count - 1))),
                         new Line(E, F).PointAt(k * (1D / (x_count - 1)))));
-                    steellist.Add(new(new(C, D).PointAt(k * 1D / (x_count - 1)),
+                    steellist.Add(new(new Line(C, D).PointAt(k * 1D / (x_count - 1)),
                         new Line(G, H).PointAt(k * 1D / (x_count - 1)))); ;
                 }
                 // This does the same for the two faces along y_axis2, so the total bar count is
                 // 2*x_count + 2*y_count - 4 when both counts are at least 2.
                 for (int k = 1; k < y_count - 1; k++)
                 {
-                    steellist.Add(new(new(B, C).PointAt(k * 1D / (y_count - 1)),
+                    steellist.Add(new(new Line(B, C).PointAt(k * 1D / (y_count - 1)),
                         new Line(F, G).PointAt(k * 1D / (y_count - 1))));
-                    steellist.Add(new(new(D, A).PointAt(k * 1D / (y_count - 1)),
+                    steellist.Add(new(new Line(D, A).PointAt(k * 1D / (y_count - 1)),
                         new Line(H, E).PointAt(k * 1D / (y_count - 1))));
                 }
                 // The tie corner lines sit at cover + half the tie diameter from the box faces.

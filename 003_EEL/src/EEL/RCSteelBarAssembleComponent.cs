@@ -4,6 +4,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
 using MATRIX;
+using Matrix = MATRIX.Matrix;
 using Rhino.Geometry;
 using System;
 using System.Collections.Generic;

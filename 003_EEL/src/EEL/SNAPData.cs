@@ -5,7 +5,9 @@ using System.Text;
 using System.IO;
 
 using DATA;
-using AssembleComponent;
+using static EEL.AssembleComponent;
+using Section = EEL.AssembleComponent.Section;
+using Material = EEL.AssembleComponent.Material;
 using Rhino.Geometry;
 
 namespace EEL

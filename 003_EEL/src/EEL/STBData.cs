@@ -2,7 +2,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using Rhino.Geometry;
-using EEL.AssembleComponent;
+using static EEL.AssembleComponent;
 
 
 namespace EEL

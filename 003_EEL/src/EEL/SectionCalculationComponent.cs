@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using MATRIX;
+using Matrix = MATRIX.Matrix;
 using Rhino.Display;
 using Grasshopper.Kernel.Types;
 using Color = System.Drawing.Color;
@@ -559,7 +560,7 @@ namespace EEL
 
 
                                 // The j-end values are passed as a tuple in the last argument.
-                                con.AllowableStressValuesRC.Add(new(data.elements[i].No + 1, LoadTerm, data.SectionList[data.elements[i].sec_no - 1].type, scResult.fsx[i][0] / 1000.0, scResult.fsy[i][0] / 1000.0, scResult.fbx[i][0] / 1000000, scResult.fby[i][0] / 1000000, (scResult.fsx[i][1] / 1000.0, scResult.fsy[i][1] / 1000.0, scResult.fbx[i][1] / 1000000, scResult.fby[i][1] / 1000000)));
+                                con.AllowableStressValuesRC.Add((data.elements[i].No + 1, LoadTerm, data.SectionList[data.elements[i].sec_no - 1].type, scResult.fsx[i][0] / 1000.0, scResult.fsy[i][0] / 1000.0, scResult.fbx[i][0] / 1000000, scResult.fby[i][0] / 1000000, (scResult.fsx[i][1] / 1000.0, scResult.fsy[i][1] / 1000.0, scResult.fbx[i][1] / 1000000, scResult.fby[i][1] / 1000000)));
 
                             }
 

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using Grasshopper;
 using Grasshopper.Kernel;
 
-using EEL.DataStorage;
-using EEL.IO;
 
 namespace EEL
 {

@@ -14,8 +14,6 @@ using Person = System.Tuple<string, int>;
 using TupleType = System.Tuple<System.Type, System.Type>;
 using ConversionFactory = System.Collections.Generic.KeyValuePair<System.Tuple<System.Type, System.Type>, System.Func<object, object>>;
 using System.Linq.Expressions;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using Rhino.UI.Controls;
 using Rhino.Runtime.InteropWrappers;
 using System.Xml.Linq;

@@ -71,7 +71,7 @@ namespace EEL
 
 			// TypeSPin : valuelist
 			// type subscript list
-			paramController.AddParam(targetIndex : 1, param : AutoGenerateInputParam.SelectPointOrLineTypeValueList);
+			paramController.AddParam(inputParamIndex : 1, paramType : AutoGenerateInputParam.SelectPointOrLineTypeValueList);
 		}
 
 		protected override void BeforeSolveInstance()

@@ -86,7 +86,7 @@ namespace EEL
                 // instead of failing later in the cast below.
                 if (isInvalidGhObject) { throw new Exception(EelErrorMessage.InvalidNumberToValueInput); }
             }
-            var isValueRangeSelectType = selectTypeValue == (int)PointSelectType.XRange || selectTypeValue == (int)PointSelectType.YRange || selectTypeValue == (int)PointSelectType.ZRange;
+            var isValueRangeSelectType = selectTypeValue == (int)PointSelectType.RangeX || selectTypeValue == (int)PointSelectType.RangeY || selectTypeValue == (int)PointSelectType.RangeZ;
             if (isValueRangeSelectType)
             {
                 // The Value input's description is rewritten per select type, so it follows the

@@ -12,11 +12,9 @@ using Rhino.Geometry;
 using Rhino.DocObjects;
 using Rhino.Render;
 using Grasshopper.Kernel.Geometry;
-using EEL.DataStorage;
 using EEL.Analysis;
 using DATA;
 using MATRIX;
-using EELEventHandler;
 namespace EEL 
 {
 	public partial class ShellSolverComponent: GH_Component 

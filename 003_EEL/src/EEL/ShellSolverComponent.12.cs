@@ -8,7 +8,6 @@ using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Grasshopper.Kernel.Data;
-using EEL.DATA;
 using MATRIX;
 using System.Drawing;
 

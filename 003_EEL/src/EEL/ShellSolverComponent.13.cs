@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using EEL.Properties;
-using ExtensionMethods.Conversions;
 
 using Rhino;
 using Rhino.DocObjects;

@@ -9,9 +9,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Geometry;
 using Grasshopper.Kernel.Parameters;
-using Grasshopper.Kernel.Parameters.Hints;
 using Grasshopper.Kernel.Special;
-using Grasshopper.Kernel.Expressions;
 using Grasshopper.Kernel.Attributes;
 
 namespace EEL

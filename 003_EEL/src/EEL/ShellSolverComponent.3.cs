@@ -9,8 +9,6 @@ namespace EEL
 {
     public partial class ShellSolverComponent : GH_Component
     {
-        Data data;
-
         /// <summary>
         /// Builds the 24x24 block-diagonal rotation for a four-node element: x1 runs between the
         /// midpoints of edges 41 and 23, x3 is normal to x1 and the line between the midpoints of

@@ -12,7 +12,6 @@ using System.Runtime.Remoting;
 using System.Dynamic;
 using RCBeam;
 using Rhino.Input;
-using System.Windows.Controls;
 using Grasshopper.Kernel.Parameters;
 
 namespace EEL

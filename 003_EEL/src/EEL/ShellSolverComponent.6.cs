@@ -6,9 +6,7 @@ using System.Linq;
 
 using DATA;
 using EEL;
-using EEL.G23.Analysis;
 using EEL.Analysis;
-using EEL.G23;
 
 
 namespace EEL

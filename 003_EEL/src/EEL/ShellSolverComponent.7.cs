@@ -10,6 +10,7 @@ using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
 
 using MATRIX;
+using Matrix = MATRIX.Matrix;
 using DATA;
 
 

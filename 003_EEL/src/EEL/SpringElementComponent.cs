@@ -1,11 +1,8 @@
 using EEL.Properties;
-using GH_IO.Serialization;
-using GrasshopperAsyncComponent;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Special;
 using Grasshopper.GUI.Canvas;
-using Grasshopper.Documentation;
 using Rhino;
 using Rhino.Geometry;
 using System;
@@ -14,7 +11,6 @@ using System.Drawing;
 
 using System.Windows.Forms;
 using System.Linq;
-using MeshExtension;
 using Grasshopper;
 
 namespace EEL

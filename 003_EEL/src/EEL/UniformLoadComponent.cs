@@ -7,7 +7,7 @@ using Grasshopper;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 
-using AssembleComponent;
+using static EEL.AssembleComponent;
 
 namespace EEL
 {

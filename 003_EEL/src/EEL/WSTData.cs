@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using AssembleComponent;
+using static EEL.AssembleComponent;
+using Section = EEL.AssembleComponent.Section;
+using Material = EEL.AssembleComponent.Material;
 using DATA;
 
 namespace EEL

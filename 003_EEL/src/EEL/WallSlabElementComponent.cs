@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 using Rhino;
-using AssembleComponent;
+using static EEL.AssembleComponent;
 using System.Linq;
 using Grasshopper.GUI.Canvas;
 

@@ -8,7 +8,6 @@ using EEL.Properties;
 using Rhino;
 using System.Windows.Forms;
 using Grasshopper.Kernel.Data;
-using EEL.MESH;
 using Grasshopper.Kernel.Types;
 
 namespace EEL.MeshTest

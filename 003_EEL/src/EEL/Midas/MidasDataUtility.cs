@@ -1,4 +1,4 @@
-using AssembleComponent;
+using static EEL.AssembleComponent;
 using System;
 using System.Collections.Generic;
 using System.Linq;
