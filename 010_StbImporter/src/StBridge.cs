@@ -1,5 +1,6 @@
 using StbImporter.Axis;
 using StbImporter.EEL;
+using StbToGH.Utility;
 using StbImporter.Member;
 using StbImporter.Model;
 using StbImporter.Section;

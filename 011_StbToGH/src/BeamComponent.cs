@@ -292,10 +292,10 @@ namespace StbToGH
                     // ID is missing throws here, even if its kind would have been filtered out.
                     var brace = Get_SteelBrace.Where(x => x.ID == item.IDSection).ToList()[0];
 
-                    // Type 2 keeps only PoleA (vertical) braces and type 4 keeps only BeamA
-                    // (horizontal) braces, both drawn from the same Braces list.
-                    if ((structureType == 2 && brace.Kind == StbImporter.Section.KindBrace.PoleA)
-                        || (structureType == 4 && brace.Kind == StbImporter.Section.KindBrace.BeamA))
+                    // Type 2 keeps only vertical braces and type 4 keeps only horizontal
+                    // braces, both drawn from the same Braces list.
+                    if ((structureType == 2 && brace.Kind == StbImporter.Section.KindBrace.Vertical)
+                        || (structureType == 4 && brace.Kind == StbImporter.Section.KindBrace.Horizontal))
                     {
                         MatNameAll.Add(brace.Strength[0]);
                         StructureTypeAll.Add(structureType);
@@ -341,7 +341,7 @@ namespace StbToGH
                     PileLine.Add(line);
                 }
 
-                var Get_RCColumn = stb.Sections.RCColumn.ToList();
+                Get_RCColumn = stb.Sections.RCColumn.ToList();
                 var Get_Column = stb.Members.Columns.ToList();
                 for (int i = 0; i < Get_Member.Count; i++)
                 {

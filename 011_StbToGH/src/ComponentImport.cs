@@ -73,16 +73,16 @@ namespace StbToGH
                 var versionString = "";
                 switch (activationResult)
                 {
-                    case ActivationResult.Official:
+                    case ActivationResult.Pro:
                         versionString = "Pro";
                         break;
-                    case ActivationResult.Provisional:
+                    case ActivationResult.Dev:
                         versionString = "Dev";
                         break;
-                    case ActivationResult.PreRelease:
+                    case ActivationResult.Academic:
                         versionString = "Lab";
                         break;
-                    case ActivationResult.Development:
+                    case ActivationResult.Beta:
                         versionString = "Beta";
                         break;
                     default:

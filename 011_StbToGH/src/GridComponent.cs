@@ -60,9 +60,8 @@ namespace StbToGH
                 // Axis distances are divided by 1000 for the metre outputs, e.g. 7200 becomes 7.2.
                 var distances = results.Axes.Select(x => x.Distance / 1000d);
                 var names = results.Axes.Select(x => x.Name);
-                // The group's X and Y are passed through without the 1/1000 scaling used for the
-                // distances.
-                var Point = new Rhino.Geometry.Point3d(results.X, results.Y,0);
+                // The group's X and Y are scaled to metres like the distances.
+                var Point = new Rhino.Geometry.Point3d(results.X / 1000d, results.Y / 1000d,0);
                 DA.SetDataList(0, distances);
                 DA.SetDataList(1, names);
                 DA.SetData(2, Point);

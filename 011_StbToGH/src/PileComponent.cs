@@ -58,7 +58,7 @@ namespace StbToGH
 
             // Each pile becomes one or more lines, one for each segment of its assembled product
             // section.
-            List<List<Line>> linesContainer = stbPiles.Select(x => x.ToLine(stbNodes, stbPileSections)).ToList();
+            List<List<Line>> linesContainer = stbPiles.Select(x => RhinoConvert.ToLine(x, stbNodes, stbPileSections)).ToList();
             // The first line of each pile is taken, so every pile must yield at least one line or
             // this throws. Its start point is output as the Z+ end described on the Point output.
             List<Point3d> pts = linesContainer.Select(x => x[0].From).ToList();

@@ -82,13 +82,13 @@ namespace StbToGH
                 // category fails the cast.
                 if (section.SectionCategory == SectionCategory.DeckSlab)
                 {
-                    var section1 = (DeckSlab.Straight)section;
+                    var section1 = (StbImporter.Section.DeckSlab.Straight)section;
                     strengthConcrete = section1.StrengthConcrete;
                     depth = section1.Depth;
                 }
                 else if(section.SectionCategory == SectionCategory.RCSlab)
                 {
-                    var section2 = (RCSlab.Straight)section;
+                    var section2 = (StbImporter.Section.RCSlab.Straight)section;
                     strengthConcrete = section2.StrengthConcrete;
                     depth = section2.Depth;
                 }

@@ -138,7 +138,7 @@ namespace CEDXM.Tests
 
             var surface = (Surface)Assert.Single(Values(bearing.Params.Output[0]));
             Interval u = surface.Domain(0), v = surface.Domain(1);
-            var corners = new[] { surface.PointAt(u.T0, v.T0), surface.PointAt(u.T1, v.T0), surface.PointAt(u.T0, v.T1), surface.PointAt(u.T1, v.T1) };
+            var corners = new[] { surface.PointAt(u[0], v[0]), surface.PointAt(u[1], v[0]), surface.PointAt(u[0], v[1]), surface.PointAt(u[1], v[1]) };
             Assert.Equal(new[] { 0, 0, 0.4, 3.64, 0, 0.4, 0, 0, 3, 3.64, 0, 3 }, corners.SelectMany(p => new[] { p.X, p.Y, p.Z }), new Close());
         }
 

@@ -85,7 +85,7 @@ namespace EEL
                     args.Display.DrawMeshWires(this.meshes[i], System.Drawing.Color.Black);
                     // Checks whether any pressure load targets this mesh element, matched by
                     // element number.
-                    var flag_view_preload = this.data.Presload.Count((x) => x.MeshNumber == data.meshelements[i].No) >= 1;
+                    var flag_view_preload = this.data.Presload.Count((x) => x.MeshNumber - 1 == data.meshelements[i].No) >= 1;
                     // The mesh is filled only when neither case holds: loads are shown and this
                     // mesh carries a pressure load, or loads are hidden and the render view is on.
                     // In the render view the mesh is filled later by the render block instead.

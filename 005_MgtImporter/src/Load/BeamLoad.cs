@@ -76,13 +76,13 @@ namespace MgtImporter.Load
             else if (dir == "LY")
                 Dir = UniLoadDirection.LocalY;
             else if (dir == "LZ")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.LocalZ;
             else if (dir == "GX")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.GlobalX;
             else if (dir == "GY")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.GlobalY;
             else if (dir == "GZ")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.GlobalZ;
         }
 
         /// <summary>
@@ -111,13 +111,13 @@ namespace MgtImporter.Load
             else if (dir == "LY")
                 Dir = UniLoadDirection.LocalY;
             else if (dir == "LZ")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.LocalZ;
             else if (dir == "GX")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.GlobalX;
             else if (dir == "GY")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.GlobalY;
             else if (dir == "GZ")
-                Dir = UniLoadDirection.LocalY;
+                Dir = UniLoadDirection.GlobalZ;
         }
 
 

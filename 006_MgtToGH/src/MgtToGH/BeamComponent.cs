@@ -114,9 +114,9 @@ namespace MgtToGH {
 				lines.Add(MgtToRhino.ToLine(mgtBeams[i], nodes));
 				elementTypes.Add((int)mgtBeams[i].Type);
 				rotationAngles.Add(mgtBeams[i].Angle);
-				// Non-Normal elements always report joint type 3 (pin-pin); only Normal beams look
+				// Non-BEAM elements always report joint type 3 (pin-pin); only BEAM elements look
 				// up their end releases.
-				jointTypes.Add(mgtBeams[i].Type == MgtImporter.Model.ElementType.Normal ? 
+				jointTypes.Add(mgtBeams[i].Type == MgtImporter.Model.ElementType.BEAM ? 
 				               GetReleaseConsition(mgtBeams[i], releases) : 3);
 				// Every element gets structural type 1; no other value is ever produced here.
 				structureTypes.Add(1);

@@ -95,16 +95,16 @@ namespace MgtToGH
                 // Any result not listed here, including failed activation, is shown as "Free".
                 switch (status)
                 {
-                    case ActivationResult.KeySimpleOfficial:
+                    case ActivationResult.Pro:
                         tag = "Pro";
                         break;
-                    case ActivationResult.KeyDeveloper400:
+                    case ActivationResult.Dev:
                         tag = "Dev";
                         break;
-                    case ActivationResult.Laboratory:
+                    case ActivationResult.Academic:
                         tag = "Lab";
                         break;
-                    case ActivationResult.LimitedVersion:
+                    case ActivationResult.Beta:
                         tag = "Beta";
                         break;
                     default:
@@ -226,12 +226,12 @@ namespace MgtToGH
             writer.WriteLine("SECTION2");
             writer.WriteLine("Name,Section Type,D1,D2,D3,D4,D5,D6,D7,S8,AREA,ASy,ASz,Ixx,Iyy,Izz,CyP,CyM,CzP,CzM,QyB,QzB,PeriO,PeriI,Center:y,Center:z,y1,z1,y2,z2,y3,z3,y4,z4,Zyy,Zzz");
 
-            // Only sections of the Direct category produce rows. Other categories are left out of
+            // Only sections of the VALUE category produce rows. Other categories are left out of
             // this file.
             for (int i = 0; i < sections.Count; i++)
             {
                 ISection section = sections[i];
-                if (section.Category == SectionCategory.Direct)
+                if (section.Category == SectionCategory.VALUE)
                 {
                     ValueSection section2 = (ValueSection)section;
                     //修正要素剛性を直接指定した場合
@@ -241,7 +241,7 @@ namespace MgtToGH
                         $"{string.Join(",", section2.D.Select(x => x.ToString()))}," +//D1~D7
                         $"{string.Format("{0},{1},{2},{3},{4},{5},", section2.AREA, section2.ASy, section2.ASz, section2.Ixx, section2.Iyy, section2.Izz)}" +
                         //Sectionの面積、Sectionのy軸方向のせん断面積、Sectionのz軸方向のせん断面積、Sectionのx軸回りの断面二次モーメント、Sectionのy軸回りの断面二次モーメント、Sectionのz軸回りの断面二次モーメント
-                        $"{string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},", section2.CyP, section2.CyM, section2.CzP, section2.CzM, section2.QyB, section2.QzB, section2.PERI_OUT, section2.PERI_OUT, section2.Cy, section2.Cz)}" +
+                        $"{string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},", section2.CyP, section2.CyM, section2.CzP, section2.CzM, section2.QyB, section2.QzB, section2.PERI_OUT, section2.PERI_IN, section2.Cy, section2.Cz)}" +
                         //Sectionのy軸方向の断面係数(正曲げ)、Sectionのy軸方向の断面係数(負曲げ)、Sectionのz軸方向の断面係数(正曲げ)、Sectionのz軸方向の断面係数(負曲げ)、Sectionのy軸方向の塑性断面係数、Sectionのz軸方向の塑性断面係数、Sectionの外周長さ、Sectionの外周長さ(2重格子軸組解析用)、Sectionの図心位置のy座標、Sectionの図心位置のz座標
                         $"{string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9}", section2.Y1, section2.Z1, section2.Y2, section2.Z2, section2.Y3, section2.Z3, section2.Y4, section2.Z4, section2.Zyy, section2.Zzz)}");//Sectionを囲む外形肩掛のy座標1~4、Sectionを囲む外形肩掛のz座標1~4、Sectionの円周内側に沿った等価z座標、Sectionの円周内側に沿った等価z座標
                 }

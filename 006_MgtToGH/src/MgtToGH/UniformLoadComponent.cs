@@ -137,8 +137,8 @@ namespace MgtToGH
                     // Only the first load value is output, which is enough because IsUniformShape
                     // has already been checked.
                     pList.Add(mgtBeamLoads[i].P.ElementAt(0).ToString());
-                    // Dir is output as its integer value.
-                    dirList.Add(Convert.ToInt32(mgtBeamLoads[i].Dir).ToString());
+                    // Dir is numbered from 1; EEL's directions run from 0 (LocalX) to 5 (GlobalZ).
+                    dirList.Add((Convert.ToInt32(mgtBeamLoads[i].Dir) - 1).ToString());
                     loadCaseList.Add(loadCase);
                 }
 

@@ -14,6 +14,7 @@ using StbImporter.Section.RCBeam;
 using StbImporter.Section.RCColumn;
 using StbImporter.Section.PileProduct;
 using StbImporter.Section.Foundation;
+using Rect = StbImporter.Section.Foundation.Rect;
 
 namespace StbToGH.Utility
 {
@@ -86,7 +87,7 @@ namespace StbToGH.Utility
         {
             // The file name is appended directly to the directory string. Any existing file is
             // overwritten, not appended to.
-            var sw = new StreamWriter(directory + "./SectionList.csv", false, Encoding.UTF8);
+            var sw = new StreamWriter(directory + "/SectionList.csv", false, Encoding.UTF8);
 
             // Lines are written in Contents order, so the header rows come first.
             for (int i = 0; i < Contents.Count; i++) sw.WriteLine(Contents[i]);
@@ -131,7 +132,7 @@ namespace StbToGH.Utility
 
                 for (int j = 0; j < nameList.Count; j++)
                 {
-                    if (columns[i].SteelColumnCategory == SteelColumnCategory.SColumnSSame)
+                    if (columns[i].SteelColumnCategory == SteelColumnCategory.ColumnSame)
                     {
                         var squareColumn = (SColumnSSame)columns[i];
                         // If no steel section has this shape name, the loop stops and the
@@ -187,7 +188,7 @@ namespace StbToGH.Utility
                 for (int j = 0; j < nameList.Count; j++)
                 {
                     // Only SStraight steel beams fill in values.
-                    if (beams[i].SteelBeamCategory == SteelBeamCategory.SStraight)
+                    if (beams[i].SteelBeamCategory == SteelBeamCategory.Straight)
                     {
                         var beam = (SStraight)beams[i];
                         if (sections.Where(x => x.Name == beam.Shape).Count() == 0) { break; }
@@ -232,7 +233,7 @@ namespace StbToGH.Utility
                 {
                     // Girders also accept SJoint sections, using the joint's Shape for the steel
                     // section lookup.
-                    if (beams[i].SteelBeamCategory == SteelBeamCategory.SStraight)
+                    if (beams[i].SteelBeamCategory == SteelBeamCategory.Straight)
                     {
                         var beam = (SStraight)beams[i];
                         if (sections.Where(x => x.Name == beam.Shape).Count() == 0) { break; }
@@ -246,7 +247,7 @@ namespace StbToGH.Utility
                         profile = section.ShapeText;
                         stirrup = profile + "-" + string.Join("*", param.Select(x => Convert.ToString(x)).Where(x => x != "0"));
                     }
-                    else if (beams[i].SteelBeamCategory == SteelBeamCategory.SJoint)
+                    else if (beams[i].SteelBeamCategory == SteelBeamCategory.Joint)
                     {
                         var join = (SJoint)beams[i];
                         if (sections.Where(x => x.Name == join.Shape).Count() == 0) { break; }
@@ -303,8 +304,8 @@ namespace StbToGH.Utility
                         profile = "SR";
                         stirrup = profile + "-" + string.Join("*", param.Select(x => Convert.ToString(x)).Where(x => x != "0"));
 
-                        // Main braces get type 2 and every other KindBrace gets 4.
-                        structureType = (brace.Kind == KindBrace.Main) ? 2 : 4;
+                        // Vertical braces get type 2 and horizontal braces get 4.
+                        structureType = (brace.Kind == KindBrace.Vertical) ? 2 : 4;
 
                         string tempOutput = name + "," + profile + "," + string.Join(",", param) + "," + rotation.ToString() + "," + structureType.ToString() + "," + material + "," + stirrup;
                         braceList.Add(tempOutput);
@@ -325,7 +326,7 @@ namespace StbToGH.Utility
                     profile = section.ShapeText;
                     stirrup = profile + "-" + string.Join("*", param.Select(x => Convert.ToString(x)).Where(x => x != "0"));
 
-                    structureType = (brace.Kind == KindBrace.Main) ? 2 : 4;
+                    structureType = (brace.Kind == KindBrace.Vertical) ? 2 : 4;
 
                     string output = name + "," + profile + "," + string.Join(",", param) + "," + rotation.ToString() + "," + structureType.ToString() + "," + material + "," + stirrup;
                     braceList.Add(output);
@@ -546,9 +547,8 @@ namespace StbToGH.Utility
                 string reinforcementName = pileProductWhereID.Name;
                 string pileName = name;
                 string profile = "RC_Column_SR";
-                // P1 is repD of the product's first element and P2 is repT of its second. The
-                // indexer therefore needs at least two elements.
-                var param = new List<double>() { pileProductWhereID[0].repD, pileProductWhereID[1].repT, 0, 0, 0, 0, 0, 0, 0, 0 };
+                // P1 and P2 are repD and repT of the product's first element (id_order 1).
+                var param = new List<double>() { pileProductWhereID[0].repD, pileProductWhereID[0].repT, 0, 0, 0, 0, 0, 0, 0, 0 };
                 double rotation = 0;
                 int structureType = 0;
                 // Piles always carry the material text "Fc" and profile RC_Column_SR.

@@ -62,9 +62,9 @@ namespace StbToGH.Utility
         public void Export(string directory)
         {
             var constructElements = Contents;
-            // The path is plain concatenation with "./", so the directory string is used exactly
+            // The path is plain concatenation with "/", so the directory string is used exactly
             // as given; false overwrites any existing file.
-            var sw = new StreamWriter(directory + "./SlabList.csv", false, Encoding.UTF8);
+            var sw = new StreamWriter(directory + "/SlabList.csv", false, Encoding.UTF8);
             // The first line is a block label and the second a header; the data rows follow below
             // them.
             sw.WriteLine("SLAB");

@@ -48,7 +48,7 @@ namespace StbToGH.Utility
         {
             var constructElements = Contents;
             // Overwrites WallList.csv under the given directory with UTF-8 text.
-            var sw = new StreamWriter(directory + "./WallList.csv", false, Encoding.UTF8);
+            var sw = new StreamWriter(directory + "/WallList.csv", false, Encoding.UTF8);
             sw.WriteLine("WALL");
             sw.WriteLine("Name,Thick,Material");
             for (int i = 0; i < constructElements.Count; i++) sw.WriteLine(constructElements[i]);
