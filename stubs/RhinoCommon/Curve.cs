@@ -310,21 +310,22 @@ namespace Rhino.Geometry
 
     public class ArcCurve : Curve
     {
-        public ArcCurve() { }
-        /// <summary>An arc curve whose domain is its angle interval (radians).</summary>
-        public ArcCurve(Arc arc) : base(new[] { new ArcPiece(arc) }, arc.AngleDomain) { }
+        /// <summary>The unit circle about the world origin.</summary>
+        public ArcCurve() : this(new Circle(Plane.WorldXY, 1)) { }
+        /// <summary>An arc curve parameterized by length: domain [0, arc length].</summary>
+        public ArcCurve(Arc arc) : base(new[] { new ArcPiece(arc) }, new Interval(0, arc.Length)) { }
         public ArcCurve(Circle circle) : this(new Arc(circle)) { }
         internal ArcCurve(List<CurvePiece> pieces, Interval domain) : base(pieces, domain) { }
 
         internal override Curve CreateLike(List<CurvePiece> pieces, Interval domain) => new ArcCurve(pieces, domain);
     }
 
-    /// <summary>A NURBS curve made from a line, polyline, arc or circle; it keeps that exact shape.
-    /// Its domain is [0, length].</summary>
+    /// <summary>A NURBS curve made from a line, polyline, arc or circle; it keeps that exact shape and its
+    /// parameterization.</summary>
     public class NurbsCurve : Curve
     {
         public NurbsCurve(NurbsCurve other) : base(other.Pieces, other.Domain) { }
-        internal NurbsCurve(Curve source) : base(source.Pieces, new Interval(0, source.GetLength())) { }
+        internal NurbsCurve(Curve source) : base(source.Pieces, source.Domain) { }
         internal NurbsCurve(List<CurvePiece> pieces, Interval domain) : base(pieces, domain) { }
 
         public override NurbsCurve ToNurbsCurve() => new NurbsCurve(this);
