@@ -1,0 +1,203 @@
+using System;
+using System.Linq;
+using Grasshopper.Kernel;
+using Rhino.Geometry;
+using Xunit;
+
+namespace EEL.Tests
+{
+    /// <summary>The analyses, checked by hand: E = 205000 N/mm², a 100 × 100 column: I = 100⁴/12 mm⁴, Z = 100³/6 mm³.</summary>
+    public class SolverTests
+    {
+        private const double E = 205000, I = 1e8 / 12;
+
+        public SolverTests() => Frame.InstallSolver();
+
+        private static SolverComponent Solver(Host h, AssembleComponent assemble, string loadCase)
+        {
+            var solver = h.Add<SolverComponent>();
+            h.Wire(assemble, 0, solver, 0);
+            h.Give(solver, 1, loadCase);
+            return solver;
+        }
+
+        private static double[] Branch(GH_Component c, int output, int path) =>
+            c.Params.Output[output].VolatileData.get_Branch(path).Cast<Grasshopper.Kernel.Types.IGH_Goo>().Select(g => (double)g.ScriptVariable()).ToArray();
+
+        /// <summary>Reaction output: per support, its point then FX..RZ [kN, kNm], each wrapped twice.</summary>
+        private static object[] Reactions(GH_Component solver) =>
+            Host.Values(solver, 8).Select(v => { while (v is Grasshopper.Kernel.Types.IGH_Goo g) v = g.ScriptVariable(); return v; }).ToArray();
+
+        [Fact]
+        public void Solver_CantileverTip_MovesPL3Over3EI()
+        {
+            var h = new Host();
+            var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
+            var solver = Solver(h, assemble, "EX");
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(solver));
+            double P = 1000, L = 2000;
+            var tip = Branch(solver, 2, 1); // node 1: DX, DY, DZ [mm], RX, RY, RZ [rad]
+            Assert.Equal(P * L * L * L / (3 * E * I), tip[0], 9);
+            Assert.Equal(P * L * L / (2 * E * I), tip[4], 9);
+            // reaction at the base: the point, then FX..RZ [kN, kNm]: -P and the moment P·L
+            var reaction = Reactions(solver);
+            Assert.Equal(Frame.A, reaction[0]);
+            Assert.Equal(new[] { -1.0, 0, 0, 0, -2.0, 0 }, reaction.Skip(1).Cast<double>().Select(v => Math.Round(v, 9) + 0.0));
+        }
+
+        [Fact]
+        public void Solver_FixedPortalUnderLoadCombination_SharesTheSway()
+        {
+            var h = new Host();
+            var solver = Solver(h, Frame.Portal(h), "EX*2");
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(solver));
+            // equilibrium: the two bases take the 20 kN between them, the symmetric frame half each
+            var r = Reactions(solver);
+            Assert.Equal(-20.0, (double)r[1] + (double)r[8], 9);
+            Assert.Equal(-10.0, (double)r[1], 2);
+            // B and C move alike in X (the beam is axially almost rigid)
+            Assert.Equal(Branch(solver, 2, 2)[0], Branch(solver, 2, 3)[0], 2);
+        }
+
+        [Fact]
+        public void Solver_RefusesAModelWithNothingFree()
+        {
+            var h = new Host();
+            var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
+            h.Wire(Frame.Support(h, new[] { new Point3d(0, 0, 2) }), 0, assemble, 4);
+            var solver = Solver(h, assemble, "EX");
+
+            h.Solve();
+
+            Assert.Contains(solver.RuntimeMessages(GH_RuntimeMessageLevel.Error), m => m.Contains(EelErrorMessage.DegreeOfFreedomIsZero));
+            Assert.Empty(Host.Values(solver, 2));
+        }
+
+        [Fact]
+        public void Solver_RefusesALoadCaseWithoutLoads()
+        {
+            var h = new Host();
+            var solver = Solver(h, Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0)), "LL");
+
+            h.Solve();
+
+            Assert.Contains(EelErrorMessage.AnyLoadNotAssigned, solver.RuntimeMessages(GH_RuntimeMessageLevel.Error));
+        }
+
+        [Fact]
+        public void Solver_RefusesAnElementWithoutSection()
+        {
+            var h = new Host();
+            var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C9", new Line(Frame.A, Frame.B)) }, new[] { Frame.Section("C1", 100, 100) },
+                Frame.SS400(h), new GH_Component[] { Frame.Support(h, new[] { Frame.A }) }, Frame.PointLoad(h, Frame.B, "EX", 1, 0, 0));
+            var solver = Solver(h, assemble, "EX");
+
+            h.Solve();
+
+            Assert.NotEmpty(solver.RuntimeMessages(GH_RuntimeMessageLevel.Error));
+            Assert.Empty(Host.Values(solver, 2));
+        }
+
+        [Fact]
+        public void Solver_WithoutLicence_RefusesMoreThan20Elements()
+        {
+            var h = new Host();
+            var lines = Enumerable.Range(0, 21).Select(i => new Line(new Point3d(i, 0, 0), new Point3d(i + 1, 0, 0))).ToArray();
+            var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C1", lines) }, new[] { Frame.Section("C1", 100, 100) },
+                Frame.SS400(h), new GH_Component[] { Frame.Support(h, new[] { Frame.A }) }, Frame.PointLoad(h, new Point3d(21, 0, 0), "EX", 0, 0, -1));
+            assemble.CurrentLicenseStatus.IsAvailableSolverComponent = false;
+            var solver = Solver(h, assemble, "EX");
+
+            h.Solve();
+
+            Assert.Contains(EelErrorMessage.ExceedBeamElementLimit(20), solver.RuntimeMessages(GH_RuntimeMessageLevel.Error));
+        }
+
+        [Fact]
+        public void EigenSolver_CantileverWithTipMass_HasSqrt3EIOverML3()
+        {
+            var h = new Host();
+            var top = new Point3d(0, 0, 2);
+            // the top may only sway in X and turn about Y (one plane of the cantilever); its weight 9.80665 kN is the mass
+            var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, top, "M", 0, 0, -9.80665));
+            h.Wire(Frame.Support(h, new[] { top }, false, true, true, true, false, true), 0, assemble, 4);
+            var eigen = h.Add<EigenSolverComponent>();
+            h.Wire(assemble, 0, eigen, 0);
+            h.Give(eigen, 1, "M");
+            h.Give(eigen, 2, 1);
+            h.Give(eigen, 3, 1);
+
+            h.Solve();
+
+            // mass at the top [t]: 1 t from the load and half the column, 2 m × 0.01 m² × 76.98 kN/m³ / g
+            double m = 1 + 0.5 * 2 * 0.01 * 76.9822025 / 9.80665;
+            double omega = Math.Sqrt(3 * E * I / Math.Pow(2000, 3) / m); // N/mm over t: 1/s²
+            Assert.Equal(omega, Host.One<double>(eigen, 0), 4);
+            Assert.Equal(2 * Math.PI / omega, Host.One<double>(eigen, 2), 6);
+        }
+
+        [Fact]
+        public void EigenSolver_WithoutLicence_RefusesMoreThan20Elements()
+        {
+            var h = new Host();
+            var lines = Enumerable.Range(0, 21).Select(i => new Line(new Point3d(i, 0, 0), new Point3d(i + 1, 0, 0))).ToArray();
+            var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C1", lines) }, new[] { Frame.Section("C1", 100, 100) },
+                Frame.SS400(h), new GH_Component[] { Frame.Support(h, new[] { Frame.A }) });
+            assemble.CurrentLicenseStatus.IsAvailableEigenSolverComponent = false;
+            var eigen = h.Add<EigenSolverComponent>();
+            h.Wire(assemble, 0, eigen, 0);
+            h.Give(eigen, 2, 1);
+            h.Give(eigen, 3, 1);
+
+            h.Solve();
+
+            Assert.Contains(EelErrorMessage.ExceedBeamElementLimit(20), eigen.RuntimeMessages(GH_RuntimeMessageLevel.Warning));
+            Assert.Empty(Host.Values(eigen, 0));
+        }
+
+        [Fact]
+        public void SectionCalculation_CantileverBase_StressAndRatioByHand()
+        {
+            var h = new Host();
+            var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
+            var solver = Solver(h, assemble, "EX");
+            var check = h.Add<SectionCalculationComponent>();
+            h.Wire(solver, 0, check, 0);
+            h.Wire(solver, 1, check, 1);
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(check));
+            // M = 1 kN × 2 m at the base: σb = M/Z = 2e6 / (100³/6) = 12 N/mm²; τ = Q/(5/6 A) = 1000 / 8333 = 0.12 N/mm²
+            var stress = Branch(check, 0, 0);
+            Assert.Equal(0.12, stress[2], 9);
+            Assert.Equal(12, stress[3], 9);
+            // long term: fb = 235 / 1.5, fs = 235 / √3 / 1.5
+            var ratio = Branch(check, 1, 0);
+            Assert.Equal(12 / (235 / 1.5), ratio[3], 9);
+            Assert.Equal(0.12 / (235 / Math.Sqrt(3) / 1.5), ratio[2], 9);
+        }
+
+        [Fact]
+        public void SectionCalculation_WithoutLicence_IsRefused()
+        {
+            var h = new Host();
+            var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
+            assemble.CurrentLicenseStatus.IsAvailableSectionCalculationComponent = false;
+            var solver = Solver(h, assemble, "EX");
+            var check = h.Add<SectionCalculationComponent>();
+            h.Wire(solver, 0, check, 0);
+            h.Wire(solver, 1, check, 1);
+
+            h.Solve();
+
+            Assert.Contains(EelErrorMessage.NotAvailableForCurrentLicense, check.RuntimeMessages(GH_RuntimeMessageLevel.Error));
+        }
+    }
+}
