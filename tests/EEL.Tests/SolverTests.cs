@@ -13,56 +13,39 @@ namespace EEL.Tests
 
         public SolverTests() => Frame.InstallSolver();
 
-        private static SolverComponent Solver(Host h, AssembleComponent assemble, string loadCase)
-        {
-            var solver = h.Add<SolverComponent>();
-            h.Wire(assemble, 0, solver, 0);
-            h.Give(solver, 1, loadCase);
-            return solver;
-        }
-
-        private static double[] Branch(GH_Component c, int output, int path) =>
-            c.Params.Output[output].VolatileData.get_Branch(path).Cast<Grasshopper.Kernel.Types.IGH_Goo>().Select(g => (double)g.ScriptVariable()).ToArray();
-
-        /// <summary>Reaction output: per support, its point then FX..RZ [kN, kNm], each wrapped twice.</summary>
-        private static object[] Reactions(GH_Component solver) =>
-            Host.Values(solver, 8).Select(v => { while (v is Grasshopper.Kernel.Types.IGH_Goo g) v = g.ScriptVariable(); return v; }).ToArray();
-
         [Fact]
         public void Solver_CantileverTip_MovesPL3Over3EI()
         {
             var h = new Host();
             var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
-            var solver = Solver(h, assemble, "EX");
+            var solver = Frame.Solver(h, assemble, "EX");
 
             h.Solve();
 
             Assert.Empty(Host.Problems(solver));
             double P = 1000, L = 2000;
-            var tip = Branch(solver, 2, 1); // node 1: DX, DY, DZ [mm], RX, RY, RZ [rad]
+            var tip = Frame.Branch(solver, 2, 1); // node 1: DX, DY, DZ [mm], RX, RY, RZ [rad]
             Assert.Equal(P * L * L * L / (3 * E * I), tip[0], 9);
             Assert.Equal(P * L * L / (2 * E * I), tip[4], 9);
-            // reaction at the base: the point, then FX..RZ [kN, kNm]: -P and the moment P·L
-            var reaction = Reactions(solver);
-            Assert.Equal(Frame.A, reaction[0]);
-            Assert.Equal(new[] { -1.0, 0, 0, 0, -2.0, 0 }, reaction.Skip(1).Cast<double>().Select(v => Math.Round(v, 9) + 0.0));
+            // reaction at the base: -P and the moment P·L [kN, kNm]
+            Assert.Equal(new[] { -1.0, 0, 0, 0, -2.0, 0 }, Frame.Reactions(solver).Single().Select(v => Math.Round(v, 9) + 0.0));
         }
 
         [Fact]
         public void Solver_FixedPortalUnderLoadCombination_SharesTheSway()
         {
             var h = new Host();
-            var solver = Solver(h, Frame.Portal(h), "EX*2");
+            var solver = Frame.Solver(h, Frame.Portal(h), "EX*2");
 
             h.Solve();
 
             Assert.Empty(Host.Problems(solver));
             // equilibrium: the two bases take the 20 kN between them, the symmetric frame half each
-            var r = Reactions(solver);
-            Assert.Equal(-20.0, (double)r[1] + (double)r[8], 9);
-            Assert.Equal(-10.0, (double)r[1], 2);
+            var r = Frame.Reactions(solver);
+            Assert.Equal(-20.0, r[0][0] + r[1][0], 9);
+            Assert.Equal(-10.0, r[0][0], 2);
             // B and C move alike in X (the beam is axially almost rigid)
-            Assert.Equal(Branch(solver, 2, 2)[0], Branch(solver, 2, 3)[0], 2);
+            Assert.Equal(Frame.Branch(solver, 2, 2)[0], Frame.Branch(solver, 2, 3)[0], 2);
         }
 
         [Fact]
@@ -71,7 +54,7 @@ namespace EEL.Tests
             var h = new Host();
             var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
             h.Wire(Frame.Support(h, new[] { new Point3d(0, 0, 2) }), 0, assemble, 4);
-            var solver = Solver(h, assemble, "EX");
+            var solver = Frame.Solver(h, assemble, "EX");
 
             h.Solve();
 
@@ -83,7 +66,7 @@ namespace EEL.Tests
         public void Solver_RefusesALoadCaseWithoutLoads()
         {
             var h = new Host();
-            var solver = Solver(h, Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0)), "LL");
+            var solver = Frame.Solver(h, Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0)), "LL");
 
             h.Solve();
 
@@ -96,11 +79,11 @@ namespace EEL.Tests
             var h = new Host();
             var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C9", new Line(Frame.A, Frame.B)) }, new[] { Frame.Section("C1", 100, 100) },
                 Frame.SS400(h), new GH_Component[] { Frame.Support(h, new[] { Frame.A }) }, Frame.PointLoad(h, Frame.B, "EX", 1, 0, 0));
-            var solver = Solver(h, assemble, "EX");
+            var solver = Frame.Solver(h, assemble, "EX");
 
             h.Solve();
 
-            Assert.NotEmpty(solver.RuntimeMessages(GH_RuntimeMessageLevel.Error));
+            Assert.Equal(new[] { EelErrorMessage.NotAssignedSectionNameInBeamElement }, solver.RuntimeMessages(GH_RuntimeMessageLevel.Error));
             Assert.Empty(Host.Values(solver, 2));
         }
 
@@ -112,7 +95,7 @@ namespace EEL.Tests
             var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C1", lines) }, new[] { Frame.Section("C1", 100, 100) },
                 Frame.SS400(h), new GH_Component[] { Frame.Support(h, new[] { Frame.A }) }, Frame.PointLoad(h, new Point3d(21, 0, 0), "EX", 0, 0, -1));
             assemble.CurrentLicenseStatus.IsAvailableSolverComponent = false;
-            var solver = Solver(h, assemble, "EX");
+            var solver = Frame.Solver(h, assemble, "EX");
 
             h.Solve();
 
@@ -166,7 +149,7 @@ namespace EEL.Tests
         {
             var h = new Host();
             var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
-            var solver = Solver(h, assemble, "EX");
+            var solver = Frame.Solver(h, assemble, "EX");
             var check = h.Add<SectionCalculationComponent>();
             h.Wire(solver, 0, check, 0);
             h.Wire(solver, 1, check, 1);
@@ -175,11 +158,11 @@ namespace EEL.Tests
 
             Assert.Empty(Host.Problems(check));
             // M = 1 kN × 2 m at the base: σb = M/Z = 2e6 / (100³/6) = 12 N/mm²; τ = Q/(5/6 A) = 1000 / 8333 = 0.12 N/mm²
-            var stress = Branch(check, 0, 0);
+            var stress = Frame.Branch(check, 0, 0);
             Assert.Equal(0.12, stress[2], 9);
             Assert.Equal(12, stress[3], 9);
             // long term: fb = 235 / 1.5, fs = 235 / √3 / 1.5
-            var ratio = Branch(check, 1, 0);
+            var ratio = Frame.Branch(check, 1, 0);
             Assert.Equal(12 / (235 / 1.5), ratio[3], 9);
             Assert.Equal(0.12 / (235 / Math.Sqrt(3) / 1.5), ratio[2], 9);
         }
@@ -190,7 +173,7 @@ namespace EEL.Tests
             var h = new Host();
             var assemble = Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0));
             assemble.CurrentLicenseStatus.IsAvailableSectionCalculationComponent = false;
-            var solver = Solver(h, assemble, "EX");
+            var solver = Frame.Solver(h, assemble, "EX");
             var check = h.Add<SectionCalculationComponent>();
             h.Wire(solver, 0, check, 0);
             h.Wire(solver, 1, check, 1);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EEL.Utility;
 using Grasshopper.Kernel;
-using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Special;
 using Rhino.Display;
 using Rhino.Geometry;
@@ -28,8 +27,6 @@ namespace EEL.Tests
 
         private static void Set(IGH_Param input, params object[] values) => ((IGH_PersistentParam)input).SetPersistentData(values);
 
-        private static string Errors(GH_Component c) => string.Join("\n", c.RuntimeMessages(GH_RuntimeMessageLevel.Error));
-
         private static readonly Surface Ground = NurbsSurface.CreateFromCorners(P(0, 0, 0), P(1, 0, 0), P(1, 1, 0), P(0, 1, 0));
 
         [Fact]
@@ -48,7 +45,7 @@ namespace EEL.Tests
             Assert.Equal(new object[] { P(0, 0, 0), P(1, 0, 0) }, Host.Values(select, 0));
 
             Pick(select, 1, 4); // X range, a domain given backwards, both ends counted
-            Assert.Contains("Domain", Errors(select)); // the number 0 is no domain
+            Assert.Contains(Host.Problems(select), m => m.Contains("Domain")); // the number 0 is no domain
             Set(select.Params.Input[2], new Interval(2, 1));
             select.ExpireSolution(true);
             Assert.Equal(new object[] { P(1, 0, 0), P(2, 1, 0) }, Host.Values(select, 0));

@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using Grasshopper.Kernel;
 using Rhino.Geometry;
 
 namespace EEL.Tests
@@ -37,8 +34,7 @@ namespace EEL.Tests
             host.Give(load, 7, "EX");
 
             var assemble = host.Add<AssembleComponent>();
-            foreach (var flag in new[] { "HasLicenseStatus", "IsAvailableAssembleComponent", "IsAvailableSolverComponent", "IsAvailableSectionCalculationComponent" })
-                typeof(LicenseStatus).GetProperty(flag).SetValue(assemble.CurrentLicenseStatus, true);
+            assemble.CurrentLicenseStatus = new LicenseStatus { HasLicenseStatus = true, IsAvailableAssembleComponent = true, IsAvailableSolverComponent = true };
             host.Wire(columns, 0, assemble, 0);
             host.Wire(beam, 0, assemble, 0);
             host.Give(assemble, 1, "C1,H,200,200,8,12,0,0,0,0,0,0,0,1,M1,H-200x200", "G1,H,400,200,8,13,0,0,0,0,0,0,0,0,M1,H-400x200");

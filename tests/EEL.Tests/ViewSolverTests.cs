@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using Grasshopper.Kernel;
+using Grasshopper.Kernel.Types;
 using Rhino.Display;
 using Line = Rhino.Geometry.Line;
 using Xunit;
@@ -45,7 +46,7 @@ namespace EEL.Tests
             Assert.Empty(Host.Problems(view));
             var stress = Host.Values(solver, 3).Cast<double>().Take(12).ToList(); // element 1: Ni Qyi Qzi Mxi Myi Mzi, Nj ... Mzj
             var texts = pipeline.Calls.Where(c => c.Method == "Draw3dText").Select(c => c.Arguments[0].ToString()).ToList();
-            double fx = Host.Values(solver, 8).OfType<double>().First();                        // FX at the first support, (0,0,0)
+            double fx = Host.Values(solver, 8).OfType<GH_Number>().First().Value;                      // FX at the first support, (0,0,0)
             Assert.Equal(new[] { Math.Round(stress[4], 2).ToString(), Math.Round(stress[10], 2).ToString(), Math.Round(fx, 2) + "kN" }, texts);
 
             var lines = pipeline.Calls.Where(c => c.Method == "DrawLine").ToLookup(c => (Color)c.Arguments[1] == Color.Purple, c => (Line)c.Arguments[0]);

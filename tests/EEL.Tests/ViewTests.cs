@@ -137,6 +137,12 @@ namespace EEL.Tests
             types.ExpireSolution(true);
             Assert.Equal(3, LineCount(Preview(_view)));
 
+            // Back to a plain key: the check list is taken off the canvas after the solution.
+            keys.SelectItem(keys.ListItems.FindIndex(i => i.Name == "Name"));
+            keys.ExpireSolution(true);
+            Assert.Empty(filter.Params.Input[1].Sources);
+            Assert.DoesNotContain(types, _host.Doc.Objects);
+
             var wrong = Filter("Section");
             wrong.ExpireSolution(true);
             Assert.Contains(wrong.RuntimeMessages(GH_RuntimeMessageLevel.Error), m => m.Contains(EelErrorMessage.InvalidKeyInput));

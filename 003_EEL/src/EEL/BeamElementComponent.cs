@@ -351,10 +351,10 @@ namespace EEL
                     pt_new.Add(start_Pt);
                     pt_new.Add(end_Pt);
 
-                    var original_Curve = new LineCurve(line_List[numBeam]);
+                    var original_Curve = new LineCurve(original_segment);
 
-                    // Division points and both ends are ordered by their parameter on the input
-                    // line, so the segments chain end to end without gaps.
+                    // Division points and both ends are ordered by their parameter on the member
+                    // line (lowest end first), so the segments chain end to end without gaps.
                     SortIndex = SortPtsAlongCurve(pt_new, original_Curve);
 
                     pt_order.Add(pt_new[SortIndex[0]]);

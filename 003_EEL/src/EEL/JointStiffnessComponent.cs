@@ -130,7 +130,7 @@ namespace EEL
             {
                 return true;
             }
-            else if (state == JointStiffnessType.RelativeAndAbsoluteAreMixed)
+            else if ((state & JointStiffnessType.RelativeAndAbsoluteAreMixed) == JointStiffnessType.RelativeAndAbsoluteAreMixed)
             {
                 this.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, EelErrorMessage.MixedRelativeAndAbsoluteValues);
                 return false;

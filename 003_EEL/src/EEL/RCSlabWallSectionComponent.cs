@@ -132,11 +132,11 @@ namespace EEL
 				List<Point3d> tend = new List<Point3d>();
 				double fl = 0;
 				double dl = 0;
-				// Direction 0 runs main bars along u, so their count comes from l0's length and
-				// they are spaced along l2; direction 1 swaps this. Other values leave both
+				// Direction 0 runs main bars along u, so their count comes from the length they
+				// are spaced along, l2's; direction 1 swaps this. Other values leave both
 				// lengths zero and no bars are made.
-				if (direction == 0) { fl = l0.Length; dl = l2.Length; }
-				else if (direction == 1) { fl = l2.Length; dl = l0.Length; }
+				if (direction == 0) { fl = l2.Length; dl = l0.Length; }
+				else if (direction == 1) { fl = l0.Length; dl = l2.Length; }
 
 				// ワーク。配筋の線分を作る時の始終点のループに使う。
 				int c0 = (int)(Math.Ceiling(fl / mP) - 1);
