@@ -31,23 +31,23 @@ namespace EEL
         void UpdateControlValues()
         {
             var c = this.condition;
-            FillGrid(this.AddTablePage("節点"), new[] { "節点番号", "X", "Y", "Z", "階" }, c.NodeValues, true);
-            FillGrid(this.AddTablePage("梁要素"), new[] { "要素番号", "I", "J", "材料", "断面", "長さ", "接合Yi", "接合Yj", "種別", "回転角" }, c.ElementValues, true);
-            FillGrid(this.AddTablePage("バネ要素"), new[] { "要素番号", "I", "J", "Kx", "Ky", "Kz", "Krx", "Kry", "Krz", "種別", "回転角" }, c.SpringValues, true);
-            FillGrid(this.AddTablePage("メッシュ要素"), new[] { "要素番号", "A", "B", "C", "D", "材料", "厚さ", "回転角", "種別" }, c.MeshValues, true);
-            FillGrid(this.AddTablePage("壁要素"), new[] { "要素番号", "I", "J", "K", "L", "材料", "断面", "種別" }, c.WallElementValues, true);
-            FillGrid(this.AddTablePage("材料"), new[] { "材料番号", "名称", "種別" }, c.MaterialValues, true);
-            FillGrid(this.AddTablePage("荷重リスト"), new[] { "番号" }, c.LoadListValues, true);
-            FillGrid(this.AddTablePage("断面"), new[] { "断面番号", "名称", "種別", "p1", "p2", "p3", "p4", "p5", "p6", "p7", "p8", "p9", "p10", "p11", "部材種別", "材料種別", "形状", "副筋1", "副筋2" }, c.SectionValues, true);
-            FillGrid(this.AddTablePage("厚さ"), new[] { "厚さ番号", "厚さ(M)", "厚さ(B)", "材料種別" }, c.ThickValues, false);
-            FillGrid(this.AddTablePage("壁リスト"), new[] { "名称", "厚さ", "材料種別" }, c.WallListValues, false);
-            FillGrid(this.AddTablePage("境界条件"), new[] { "節点番号", "X", "Y", "Z", "RX", "RY", "RZ" }, c.BoundaryValues, false);
-            FillGrid(this.AddTablePage("重力荷重"), new[] { "番号", "GX", "GY", "GZ", "荷重ケース" }, c.GLoadValues, true);
-            FillGrid(this.AddTablePage("節点荷重"), new[] { "節点番号", "FX", "FY", "FZ", "MX", "MY", "MZ", "荷重ケース" }, c.PLoadValues, false);
-            FillGrid(this.AddTablePage("分布荷重"), new[] { "要素番号", "値", "方向", "荷重ケース" }, c.ULoadValues, false);
-            FillGrid(this.AddTablePage("圧力荷重"), new[] { "要素番号", "値", "方向", "荷重ケース" }, c.PresLoadValues, false);
-            FillGrid(this.AddTablePage("継手"), new[] { "名称", "種別" }.Concat(Enumerable.Range(1, 20).Select(k => "p" + k)).Concat(new[] { "千鳥" }).ToArray(), c.JointListValues, false);
-            FillGrid(this.AddTablePage("床荷重"), new[] { "名称" }, c.FloorLoadListValues, false);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "節点"), new[] { "節点番号", "X", "Y", "Z", "階" }, c.NodeValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "梁要素"), new[] { "要素番号", "I", "J", "材料", "断面", "長さ", "接合Yi", "接合Yj", "種別", "回転角" }, c.ElementValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "バネ要素"), new[] { "要素番号", "I", "J", "Kx", "Ky", "Kz", "Krx", "Kry", "Krz", "種別", "回転角" }, c.SpringValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "メッシュ要素"), new[] { "要素番号", "A", "B", "C", "D", "材料", "厚さ", "回転角", "種別" }, c.MeshValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "壁要素"), new[] { "要素番号", "I", "J", "K", "L", "材料", "断面", "種別" }, c.WallElementValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "材料"), new[] { "材料番号", "名称", "種別" }, c.MaterialValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "荷重リスト"), new[] { "番号" }, c.LoadListValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "断面"), new[] { "断面番号", "名称", "種別", "p1", "p2", "p3", "p4", "p5", "p6", "p7", "p8", "p9", "p10", "p11", "部材種別", "材料種別", "形状", "副筋1", "副筋2" }, c.SectionValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "厚さ"), new[] { "厚さ番号", "厚さ(M)", "厚さ(B)", "材料種別" }, c.ThickValues);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "壁リスト"), new[] { "名称", "厚さ", "材料種別" }, c.WallListValues);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "境界条件"), new[] { "節点番号", "X", "Y", "Z", "RX", "RY", "RZ" }, c.BoundaryValues);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "重力荷重"), new[] { "番号", "GX", "GY", "GZ", "荷重ケース" }, c.GLoadValues, i => i + 1);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "節点荷重"), new[] { "節点番号", "FX", "FY", "FZ", "MX", "MY", "MZ", "荷重ケース" }, c.PLoadValues);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "分布荷重"), new[] { "要素番号", "値", "方向", "荷重ケース" }, c.ULoadValues);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "圧力荷重"), new[] { "要素番号", "値", "方向", "荷重ケース" }, c.PresLoadValues);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "継手"), new[] { "名称", "種別" }.Concat(Enumerable.Range(1, 20).Select(k => "p" + k)).Concat(new[] { "千鳥" }).ToArray(), c.JointListValues);
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ModelTab, "床荷重"), new[] { "名称" }, c.FloorLoadListValues);
             // The settings pages stay after the tables.
             foreach (var page in new[] { this.OutputPage, this.LoadCombPage, this.LoadPreviewPage })
             {
@@ -67,9 +67,9 @@ namespace EEL
             this.InputSizeUnitComboBox.Text = c.InputSizeUnit;
             this.OutputForceUnitComboBox.Text = c.OutputForceUnit;
             this.OutputSizeUnitComboBox.Text = c.OutputSizeUnit;
-            SetValue(this.CoLengthUpDown, c.CoLength);
-            SetValue(this.OffsetUpDown, c.Offset);
-            SetValue(this.FontSizeUpDown, c.FontSize);
+            ConditionTables.SetValue(this.CoLengthUpDown, c.CoLength);
+            ConditionTables.SetValue(this.OffsetUpDown, c.Offset);
+            ConditionTables.SetValue(this.FontSizeUpDown, c.FontSize);
 
             this.LoadCombGridView.Rows.Clear();
             foreach (var loadComb in c.LoadCombinations)
@@ -85,8 +85,8 @@ namespace EEL
             }
             this.RenderFloorLoadRegionCheckBox.Checked = c.IsRenderFloorLoadRegion;
             this.LoadAutoScalingCheckBox.Checked = c.IsLoadAutoScaling;
-            SetValue(this.LoadPreviewScalingFactorUpDown, c.LoadPreviewScalingFactor);
-            SetValue(this.LoadPreviewBaseValueUpDown, c.LoadPreviewBaseValue);
+            ConditionTables.SetValue(this.LoadPreviewScalingFactorUpDown, c.LoadPreviewScalingFactor);
+            ConditionTables.SetValue(this.LoadPreviewBaseValueUpDown, c.LoadPreviewBaseValue);
         }
 
         /// <summary>
@@ -150,86 +150,6 @@ namespace EEL
             c.LoadPreviewScalingFactor = (double)this.LoadPreviewScalingFactorUpDown.Value;
             c.LoadPreviewBaseValue = (double)this.LoadPreviewBaseValueUpDown.Value;
             return true;
-        }
-
-        /// <summary>
-        /// Adds a tab with a read-only grid and returns the grid.
-        /// </summary>
-        private DataGridView AddTablePage(string title)
-        {
-            var grid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                RowHeadersVisible = false,
-                Name = title + "GridView",
-            };
-            var page = new TabPage(title) { Name = title + "Page" };
-            page.Controls.Add(grid);
-            this.ModelTab.TabPages.Add(page);
-            return grid;
-        }
-
-        /// <summary>
-        /// One row per entry: the 1-based row number when numbered, then the entry's public
-        /// fields in order (Value1..ValueN, or Item1..Item7 of a tuple with its nested rest
-        /// flattened), or the items of a list row. Columns beyond the given headers are named p1, p2
-        /// and so on.
-        /// </summary>
-        private static void FillGrid(DataGridView grid, string[] headers, IEnumerable rows, bool numbered)
-        {
-            grid.Rows.Clear();
-            grid.Columns.Clear();
-            foreach (var header in headers)
-            {
-                grid.Columns.Add(header, header);
-            }
-            int i = 0;
-            foreach (var row in rows)
-            {
-                var cells = new List<object>();
-                if (numbered)
-                {
-                    cells.Add(i + 1);
-                }
-                cells.AddRange(RowCells(row).Select(x => x is double d ? (object)d.ToString("G6") : x));
-                while (grid.Columns.Count < cells.Count)
-                {
-                    var extra = "p" + (grid.Columns.Count - headers.Length + 1);
-                    grid.Columns.Add(extra, extra);
-                }
-                grid.Rows.Add(cells.ToArray());
-                i++;
-            }
-        }
-
-        private static IEnumerable<object> RowCells(object row)
-        {
-            if (row is IEnumerable items && !(row is string))
-            {
-                foreach (var item in items) yield return item;
-                yield break;
-            }
-            foreach (var field in row.GetType().GetFields().OrderBy(f => f.MetadataToken))
-            {
-                var value = field.GetValue(row);
-                if (field.FieldType.Name.StartsWith("ValueTuple`"))
-                {
-                    foreach (var inner in RowCells(value)) yield return inner;
-                }
-                else
-                {
-                    yield return value;
-                }
-            }
-        }
-
-        /// <summary>Sets a spin box, kept within the range the designer gives it.</summary>
-        private static void SetValue(NumericUpDown upDown, double value)
-        {
-            upDown.Value = Math.Max(upDown.Minimum, Math.Min(upDown.Maximum, (decimal)value));
         }
 
         private void AssembleComponentInputForm_Load(object sender, EventArgs e)

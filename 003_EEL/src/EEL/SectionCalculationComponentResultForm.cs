@@ -30,15 +30,15 @@ namespace EEL
         /// </summary>
         void UpdateControlValues()
         {
-            FillGrid(this.AddTablePage("応力度"), new[] { "要素番号", "荷重", "断面種別", "σc", "τx(i)", "τy(i)", "σbx(i)", "σby(i)", "τx(j)", "τy(j)", "σbx(j)", "σby(j)" },
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ResultTab, "応力度"), new[] { "要素番号", "荷重", "断面種別", "σc", "τx(i)", "τy(i)", "σbx(i)", "σby(i)", "τx(j)", "τy(j)", "σbx(j)", "σby(j)" },
                 this.condition.StressRatioValues);
-            FillGrid(this.AddTablePage("応力度比"), new[] { "要素番号", "荷重", "断面種別", "N", "Qy(i)", "Qz(i)", "My(i)", "Mz(i)", "Qy(j)", "Qz(j)", "My(j)", "Mz(j)" },
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ResultTab, "応力度比"), new[] { "要素番号", "荷重", "断面種別", "N", "Qy(i)", "Qz(i)", "My(i)", "Mz(i)", "Qy(j)", "Qz(j)", "My(j)", "Mz(j)" },
                 this.condition.AllowableStressRatioValues);
-            FillGrid(this.AddTablePage("組合せ応力度比(S)"), new[] { "要素番号", "荷重", "断面種別", "N+M(i)", "N+M(j)", "N+M+Q(i)", "N+M+Q(j)" },
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ResultTab, "組合せ応力度比(S)"), new[] { "要素番号", "荷重", "断面種別", "N+M(i)", "N+M(j)", "N+M+Q(i)", "N+M+Q(j)" },
                 this.condition.AllowableStressRatioSteelComb);
-            FillGrid(this.AddTablePage("許容応力度"), new[] { "要素番号", "荷重", "断面種別", "fc", "ft", "fsx", "fsy", "fbx", "fby" },
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ResultTab, "許容応力度"), new[] { "要素番号", "荷重", "断面種別", "fc", "ft", "fsx", "fsy", "fbx", "fby" },
                 this.condition.AllowableStressValues);
-            FillGrid(this.AddTablePage("許容応力度(RC)"), new[] { "要素番号", "荷重", "断面種別", "fsx(i)", "fsy(i)", "fbx(i)", "fby(i)", "fsx(j)", "fsy(j)", "fbx(j)", "fby(j)" },
+            ConditionTables.FillGrid(ConditionTables.AddTablePage(this.ResultTab, "許容応力度(RC)"), new[] { "要素番号", "荷重", "断面種別", "fsx(i)", "fsy(i)", "fbx(i)", "fby(i)", "fsx(j)", "fsy(j)", "fbx(j)", "fby(j)" },
                 this.condition.AllowableStressValuesRC);
             // The settings page stays the last one.
             this.ResultTab.TabPages.Remove(this.DisplayPage);
@@ -47,12 +47,12 @@ namespace EEL
 
             this.IncludeWebCheckBox.Checked = this.condition.IncludeWeb;
             this.EmployFb2019CheckBox.Checked = this.condition.EmployFb2019;
-            SetValue(this.StressDisplayUpDown, this.condition.stressDisplay);
-            SetValue(this.AllowableStressDisplayUpDown, this.condition.AllowableStressDisplay);
-            SetValue(this.StressValueDisplayUpDown, this.condition.stressValueDisplay);
-            SetValue(this.AllowableStressValueDisplayUpDown, this.condition.AllowableStressValueDisplay);
-            SetValue(this.FontSizeUpDown, this.condition.FontSize);
-            SetValue(this.DigitsUpDown, this.condition.DigitsNumber);
+            ConditionTables.SetValue(this.StressDisplayUpDown, this.condition.stressDisplay);
+            ConditionTables.SetValue(this.AllowableStressDisplayUpDown, this.condition.AllowableStressDisplay);
+            ConditionTables.SetValue(this.StressValueDisplayUpDown, this.condition.stressValueDisplay);
+            ConditionTables.SetValue(this.AllowableStressValueDisplayUpDown, this.condition.AllowableStressValueDisplay);
+            ConditionTables.SetValue(this.FontSizeUpDown, this.condition.FontSize);
+            ConditionTables.SetValue(this.DigitsUpDown, this.condition.DigitsNumber);
             this.AutoScaleCheckBox.Checked = this.condition.autoScale;
         }
 
@@ -71,80 +71,6 @@ namespace EEL
             this.condition.FontSize = (double)this.FontSizeUpDown.Value;
             this.condition.DigitsNumber = (int)this.DigitsUpDown.Value;
             this.condition.autoScale = this.AutoScaleCheckBox.Checked;
-        }
-
-        /// <summary>
-        /// Adds a tab with a read-only grid in front of the display page and returns the grid.
-        /// </summary>
-        private DataGridView AddTablePage(string title)
-        {
-            var grid = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                ReadOnly = true,
-                AllowUserToAddRows = false,
-                AllowUserToDeleteRows = false,
-                RowHeadersVisible = false,
-                Name = title + "GridView",
-            };
-            var page = new TabPage(title) { Name = title + "Page" };
-            page.Controls.Add(grid);
-            this.ResultTab.TabPages.Add(page);
-            return grid;
-        }
-
-        /// <summary>
-        /// One row per entry: the optional row number, then the entry's public fields in order
-        /// (Value1..ValueN, or Item1..Item7 of a tuple with its nested rest flattened). Columns
-        /// beyond the given headers are named p1, p2 and so on.
-        /// </summary>
-        private static void FillGrid(DataGridView grid, string[] headers, IEnumerable rows, Func<int, int> number = null)
-        {
-            grid.Rows.Clear();
-            grid.Columns.Clear();
-            foreach (var header in headers)
-            {
-                grid.Columns.Add(header, header);
-            }
-            int i = 0;
-            foreach (var row in rows)
-            {
-                var cells = new List<object>();
-                if (number != null)
-                {
-                    cells.Add(number(i));
-                }
-                cells.AddRange(RowCells(row).Select(x => x is double d ? (object)d.ToString("G6") : x));
-                while (grid.Columns.Count < cells.Count)
-                {
-                    var extra = "p" + (grid.Columns.Count - headers.Length + 1);
-                    grid.Columns.Add(extra, extra);
-                }
-                grid.Rows.Add(cells.ToArray());
-                i++;
-            }
-        }
-
-        private static IEnumerable<object> RowCells(object row)
-        {
-            foreach (var field in row.GetType().GetFields().OrderBy(f => f.MetadataToken))
-            {
-                var value = field.GetValue(row);
-                if (field.FieldType.Name.StartsWith("ValueTuple`"))
-                {
-                    foreach (var inner in RowCells(value)) yield return inner;
-                }
-                else
-                {
-                    yield return value;
-                }
-            }
-        }
-
-        /// <summary>Sets a spin box, kept within the range the designer gives it.</summary>
-        private static void SetValue(NumericUpDown upDown, double value)
-        {
-            upDown.Value = Math.Max(upDown.Minimum, Math.Min(upDown.Maximum, (decimal)value));
         }
 
         private void SectionCalculationComponentResultForm_Load(object sender, EventArgs e)
