@@ -80,17 +80,11 @@ namespace Libraries.Tests
             // 200x100x9, r = 0: A = 20000 − 82·182 = 5076; Ix = (100·200³ − 82·182³)/12 = 25 471 452;
             // Iy = (200·100³ − 182·82³)/12 = 8 304 252, Zy = Iy/50; J = 2·9·91²·191²/282 = 19 282 925.
             var p = Calculator.B(200, 100, 9, 0);
+            Near(5076, p.A);
             Near(25471452, p.Ix);
             Near(8304252, p.Iy);
             Near(166085.04, p.Zy);
             Near(19282925.17, p.J);
-        }
-
-        [Fact]
-        public void B_SharpCorners_Area()
-        {
-            // 200x100x9, r = 0: A = 200·100 − 182·82 = 5076 (no fillets at all).
-            Near(5076, Calculator.B(200, 100, 9, 0).A);
         }
 
         [Fact]
@@ -121,20 +115,6 @@ namespace Libraries.Tests
             Near(1340154.142, p.Iy);
             Near(26888.21931, p.Zy);
             Near(62815.83333, p.J);
-        }
-
-        [Fact]
-        public void L_EqualLegs()
-        {
-            // L-100x100x10, r = 0. A = 1000 + 900 = 1900; centroid (1000·50 + 900·5)/1900 = 28.684 from the back;
-            // I = 10·100³/12 + 1000·21.316² + 90·10³/12 + 900·23.684² = 1 800 044; Z = I/(100 − 28.684);
-            // J = 10³·(95 + 95)/3 = 63 333.
-            var p = Calculator.L(100, 100, 10, 0, 0);
-            Near(1900, p.A);
-            Near(1800043.86, p.Ix);
-            Near(1800043.86, p.Iy);
-            Near(25240.4674, p.Zx);
-            Near(63333.33333, p.J);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using Rhino;
 using Rhino.Geometry;
 using Rhino.Geometry.Collections;
 using Rhino.Collections;
+using GH_IO.Serialization;
 using Grasshopper;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;

@@ -17,6 +17,7 @@ using System.Drawing;
 using System.Reflection;
 using MATH = System.Math;
 using MATRIX;
+using GH_IO.Serialization;
 using Matrix = MATRIX.Matrix;
 using EELLicense;
 using Rhino.ApplicationSettings;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Rhino.Geometry;
 using Rhino.Commands;
+using GH_IO.Serialization;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper;
 using Grasshopper.Kernel.Parameters;

@@ -2,6 +2,7 @@ using EEL.Export;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Attributes;
 using Grasshopper.Kernel.Types;
+using Grasshopper.Kernel.Parameters.Hints;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using System;

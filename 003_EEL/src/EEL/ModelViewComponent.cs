@@ -19,6 +19,7 @@ using NurbsCurve = Rhino.Geometry.NurbsCurve;
 using MATRIX;
 using Mesh = Rhino.Geometry.Mesh;
 using Matrix = MATRIX.Matrix;
+using GH_IO.Serialization;
 
 using static EEL.AssembleComponent;
 

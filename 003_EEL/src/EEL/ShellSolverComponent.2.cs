@@ -193,7 +193,7 @@ namespace EEL
                 else if (data.SectionList[i].type == "CB") //角型鋼管断面の場合
                 {
                     var sp = SectionProperty.Calculator.B(
-                    width: input0, height: input1, t1: input2, t2: input3);
+                    H: input0, B: input1, t: input2, r: input3);
                     data.sections[i].Type = 2;
                     data.sections[i].A = sp.A;
                     data.sections[i].Awx = sp.Asx;
@@ -225,7 +225,7 @@ namespace EEL
                 else if (data.SectionList[i].type == "H") //H形鋼断面の場合
                 {
                     var sp = SectionProperty.Calculator.H(
-                    height: input0, width: input1, tw: input2, tf: input3, r: input6);
+                    H: input0, B: input1, tw: input2, tf: input3, r: input6);
                     data.sections[i].Type = 4;
                     data.sections[i].A = sp.A;
                     data.sections[i].Awx = sp.Asx;
@@ -242,7 +242,7 @@ namespace EEL
 
                     //ウェブ中心位置での断面性能
                     var sp1_NotIncludeWeb = SectionProperty.Calculator.SteelH(
-                    height: input0, width: input1, tw: input2, tf: input3, r: input6, includeWeb: false);
+                    h: input0, b: input1, tw: input2, tf: input3, r: input6, includeWeb: false);
                     data.sections[i].IxNotIncludeWeb = sp1_NotIncludeWeb.Ix;
                     data.sections[i].IyNotIncludeWeb = sp1_NotIncludeWeb.Iy;
                     data.sections[i].KNotIncludeWeb = sp1_NotIncludeWeb.J;
@@ -254,13 +254,13 @@ namespace EEL
                     data.sections[i].ibNotIncludeWeb = sp1_NotIncludeWeb.ib;
                     data.sections[i].EtaNotIncludeWeb = sp1_NotIncludeWeb.Eta;
                     var sp2_IncludeWeb = SectionProperty.Calculator.SteelH(
-                    height: input0, width: input1, tw: input2, tf: input3, r: input6, includeWeb: true);
+                    h: input0, b: input1, tw: input2, tf: input3, r: input6, includeWeb: true);
                     data.sections[i].Iw = sp2_IncludeWeb.Iw;
                 }
                 else if (data.SectionList[i].type == "T") //T型鋼断面の場合
                 {
                     var sp = SectionProperty.Calculator.T(
-                    height: input0, width: input1, tw: input2, tf: input3, r: input4);
+                    H: input0, B: input1, t1: input2, t2: input3, r: input4);
                     data.sections[i].Type = 5;
                     data.sections[i].A = sp.A;
                     data.sections[i].Awx = sp.Asx;
@@ -276,7 +276,7 @@ namespace EEL
                 else if (data.SectionList[i].type == "C") //溝型鋼断面の場合
                 {
                     var sp = SectionProperty.Calculator.C(
-                    height: input0, width: input1, tw: input2, tf: input3, 
+                    H: input0, B: input1, t1: input2, t2: input3, 
                     r1: input6, r2: input7);
                     data.sections[i].Type = 6;
                     data.sections[i].A = sp.A;
@@ -294,7 +294,7 @@ namespace EEL
                 else if (data.SectionList[i].type == "2C") //背中穴あき溝型鋼断面の場合
                 {
                     var sp = SectionProperty.Calculator.C(
-                    height: input0, width: input1, tw: input2, tf: input3,
+                    H: input0, B: input1, t1: input2, t2: input3,
                     r1: input6, r2: input7);
                     data.sections[i].Type = 7;
                     data.sections[i].A = 2.0 * sp.A;
@@ -311,7 +311,7 @@ namespace EEL
                 else if (data.SectionList[i].type == "L") //L型鋼(アングル)断面の場合
                 {
                     var sp = SectionProperty.Calculator.L(
-                    height: input0, width: input1, tw: input2,  r1: input6, r2: input7);
+                    a: input0, b: input1, t: input2,  r1: input6, r2: input7);
                     data.sections[i].Type = 8;
                     data.sections[i].A = sp.A;
                     data.sections[i].Awx = sp.Asx;
@@ -327,7 +327,7 @@ namespace EEL
                 else if (data.SectionList[i].type == "2L") //2連アングル断面の場合
                 {
                     var sp = SectionProperty.Calculator.L(
-                    height: input0, width: input1, tw: input2, r1: input6, r2: input7);
+                    a: input0, b: input1, t: input2, r1: input6, r2: input7);
                     data.sections[i].Type = 9;
                     data.sections[i].A = 2.0 * sp.A;
                     data.sections[i].Awx = 2.0 * sp.Asx;

@@ -31,6 +31,8 @@ namespace EEL
         {
             int j, jj, n, m;
             MATRIX.Matrix disp_g = new MATRIX.Matrix(12, 1);
+            // Member end forces are kept by element index for CalStrainEnergy.
+            this.data.stress = new List<MATRIX.Matrix>();
 
             ////----梁要素の直ひずみを計算------
 
@@ -69,6 +71,7 @@ namespace EEL
                 this.data.displacement_local.Add(this.data.T[j] * this.data.displacement_global[j]);
 
                 MATRIX.Matrix stress = this.data.eke_local[j] * this.data.displacement_local[j];
+                this.data.stress.Add(stress);
 
                 // Type 0 is a beam and keeps all 12 end forces. Any other type is treated as a
                 // truss, and only the axial rows 0 and 6 are passed on.

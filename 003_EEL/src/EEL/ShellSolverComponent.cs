@@ -27,7 +27,7 @@ namespace EEL
                     {
                         // The thickness is looked up by its number. If no entry matches, indexing
                         // [0] throws.
-                        var thick = data.ThickList.Where(x => x.no == data.meshelements[j].thick_no).ToList()[0].thickM;
+                        var thick = data.ThickList.Where(x => x.thickNo == data.meshelements[j].thick_no).ToList()[0].thickM;
                         // mat_no is 1-based, so 1 is subtracted to index materials.
                         var rho = data.materials[data.meshelements[j].mat_no - 1].Rho;
                         var meshele = data.meshelements[j];

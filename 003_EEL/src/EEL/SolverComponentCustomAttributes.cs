@@ -4,6 +4,8 @@ using Grasshopper.GUI;
 using Grasshopper.GUI.Canvas;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Attributes;
+using Grasshopper.Kernel.Expressions;
+using Grasshopper.Kernel.Parameters.Hints;
 using Grasshopper.Kernel.Parameters.Hints.Humanizer;
 using Rhino.Display;
 using Rhino.DocObjects;

@@ -1,8 +1,10 @@
 using EEL.Properties;
+using GH_IO.Serialization;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Special;
 using Grasshopper.GUI.Canvas;
+using Grasshopper.Documentation;
 using Rhino;
 using Rhino.Geometry;
 using System;
