@@ -60,16 +60,16 @@ namespace Rhino.Display
     {
         public RhinoViewport() { }
 
-        public Point3d CameraLocation { get; set; } = new Point3d(100, -100, 100);
-        public Point3d CameraTarget { get; set; } = Point3d.Origin;
-        public Vector3d CameraUp { get; set; } = Vector3d.ZAxis;
-        public bool IsParallelProjection { get; set; }
+        public Point3d CameraLocation { get; } = new Point3d(100, -100, 100);
+        public Point3d CameraTarget { get; } = Point3d.Origin;
+        public Vector3d CameraUp { get; } = Vector3d.ZAxis;
+        public bool IsParallelProjection { get; }
         /// <summary>Vertical field of view (radians) of a perspective camera.</summary>
-        public double FieldOfView { get; set; } = 2 * Math.Atan(12.0 / 50.0);
+        public double FieldOfView { get; } = 2 * Math.Atan(12.0 / 50.0);
         /// <summary>World height of the view of a parallel camera.</summary>
-        public double ParallelViewHeight { get; set; } = 100;
-        public Size Size { get; set; } = new Size(1000, 600);
-        public double FrustumFar { get; set; } = 10000;
+        public double ParallelViewHeight { get; } = 100;
+        public Size Size { get; } = new Size(1000, 600);
+        public double FrustumFar { get; } = 10000;
 
         private Vector3d CameraDirection { get { var d = CameraTarget - CameraLocation; d.Unitize(); return d; } }
 

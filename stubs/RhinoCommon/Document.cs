@@ -108,8 +108,6 @@ namespace Rhino.DocObjects
             return true;
         }
 
-        public string GetUserString(string key) => key != null && userStrings.TryGetValue(key, out var v) ? v : null;
-
         public ObjectAttributes Duplicate()
         {
             var a = (ObjectAttributes)MemberwiseClone();
@@ -118,16 +116,11 @@ namespace Rhino.DocObjects
         }
     }
 
-    /// <summary>An object added to a document: its id, its geometry (a copy) and its attributes (a copy).</summary>
+    /// <summary>An object added to a document: its id.</summary>
     public class RhinoObject
     {
-        internal RhinoObject(GeometryBase geometry, ObjectAttributes attributes)
-        {
-            Geometry = geometry; Attributes = attributes;
-        }
+        internal RhinoObject() { }
         public Guid Id { get; } = Guid.NewGuid();
-        public GeometryBase Geometry { get; }
-        public ObjectAttributes Attributes { get; }
     }
 
 }
@@ -140,7 +133,6 @@ namespace Rhino.DocObjects.Tables
         private readonly List<Layer> layers = new List<Layer>();
         internal LayerTable(RhinoDoc doc) { this.doc = doc; }
 
-        public int Count => layers.Count;
         public Layer this[int index] => layers[index];
         internal Layer FindId(Guid id) => id == Guid.Empty ? null : layers.FirstOrDefault(l => l.Id == id);
 
@@ -171,8 +163,6 @@ namespace Rhino.DocObjects.Tables
         private readonly List<Material> materials = new List<Material>();
         internal MaterialTable(RhinoDoc doc) { this.doc = doc; }
 
-        public int Count => materials.Count;
-
         /// <summary>A copy of the material at index; its changes are kept after Material.CommitChanges().</summary>
         public Material this[int index] => materials[index].Copy();
 
@@ -200,12 +190,10 @@ namespace Rhino.DocObjects.Tables
         private readonly List<RhinoObject> objects = new List<RhinoObject>();
         internal ObjectTable(RhinoDoc doc) { this.doc = doc; }
 
-        public int Count => objects.Count;
-
         private Guid Add(GeometryBase geometry, ObjectAttributes attributes)
         {
             if (geometry == null || !geometry.IsValid) return Guid.Empty;
-            var o = new RhinoObject(geometry.Duplicate(), (attributes ?? new ObjectAttributes()).Duplicate());
+            var o = new RhinoObject();
             objects.Add(o);
             return o.Id;
         }

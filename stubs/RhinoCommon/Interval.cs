@@ -10,11 +10,7 @@ namespace Rhino.Geometry
         internal double T0 { get; set; }
         internal double T1 { get; set; }
 
-        public double this[int index]
-        {
-            get => index == 0 ? T0 : index == 1 ? T1 : throw new IndexOutOfRangeException();
-            set { if (index == 0) T0 = value; else if (index == 1) T1 = value; else throw new IndexOutOfRangeException(); }
-        }
+        public double this[int index] => index == 0 ? T0 : index == 1 ? T1 : throw new IndexOutOfRangeException();
 
         internal static Interval Unset => new Interval(RhinoMath.UnsetValue, RhinoMath.UnsetValue);
         internal double Min => Math.Min(T0, T1);

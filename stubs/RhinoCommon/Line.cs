@@ -16,12 +16,12 @@ namespace Rhino.Geometry
         public Point3d From { get; set; }
         public Point3d To { get; set; }
 
-        public double FromX { get => From.X; set => From = new Point3d(value, From.Y, From.Z); }
-        public double FromY { get => From.Y; set => From = new Point3d(From.X, value, From.Z); }
-        public double FromZ { get => From.Z; set => From = new Point3d(From.X, From.Y, value); }
-        public double ToX { get => To.X; set => To = new Point3d(value, To.Y, To.Z); }
-        public double ToY { get => To.Y; set => To = new Point3d(To.X, value, To.Z); }
-        public double ToZ { get => To.Z; set => To = new Point3d(To.X, To.Y, value); }
+        public double FromX => From.X;
+        public double FromY => From.Y;
+        public double FromZ => From.Z;
+        public double ToX => To.X;
+        public double ToY => To.Y;
+        public double ToZ => To.Z;
 
         public static Line Unset => new Line(Point3d.Unset, Point3d.Unset);
         internal bool IsValid => From.IsValid && To.IsValid && From != To;

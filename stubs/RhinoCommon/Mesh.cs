@@ -291,7 +291,6 @@ namespace Rhino.Geometry.Collections
         private readonly Mesh mesh;
         internal MeshFaceList(Mesh mesh) { this.mesh = mesh; }
 
-        public int Count => mesh.F.Count;
         public MeshFace this[int index] => mesh.F[index];
 
         public int AddFace(MeshFace face) { mesh.F.Add(face); return mesh.F.Count - 1; }
@@ -317,7 +316,7 @@ namespace Rhino.Geometry.Collections
     {
         private readonly Mesh mesh;
         internal MeshVertexColorList(Mesh mesh) { this.mesh = mesh; }
-        public Color this[int index] { get => mesh.Col[index]; set => mesh.Col[index] = value; }
+        public Color this[int index] => mesh.Col[index];
         public int Add(Color color) { mesh.Col.Add(color); return mesh.Col.Count - 1; }
         /// <summary>Gives every vertex the same colour.</summary>
         public bool CreateMonotoneMesh(Color baseColor)

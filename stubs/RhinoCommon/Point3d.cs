@@ -13,11 +13,7 @@ namespace Rhino.Geometry
         public double Z { get; set; }
 
         /// <summary>0 = X, 1 = Y, 2 = Z.</summary>
-        public double this[int index]
-        {
-            get => index == 0 ? X : index == 1 ? Y : index == 2 ? Z : throw new IndexOutOfRangeException();
-            set { if (index == 0) X = value; else if (index == 1) Y = value; else if (index == 2) Z = value; else throw new IndexOutOfRangeException(); }
-        }
+        public double this[int index] => index == 0 ? X : index == 1 ? Y : index == 2 ? Z : throw new IndexOutOfRangeException();
 
         internal static Point3d Origin => new Point3d(0, 0, 0);
         public static Point3d Unset => new Point3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue);

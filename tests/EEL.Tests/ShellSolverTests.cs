@@ -8,6 +8,7 @@ using Grasshopper.GUI;
 using Grasshopper.GUI.Canvas;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
+using Rhino.Display;
 using Rhino.Geometry;
 using Xunit;
 
@@ -174,6 +175,21 @@ namespace EEL.Tests
             {
                 form.Dispose();
             }
+        }
+
+        /// <summary>With DX switched on, the viewport shows the cantilever coloured by its displacement.</summary>
+        [Fact]
+        public void ShellSolver_DXView_DrawsTheDeformedMemberInColour()
+        {
+            var h = new Host();
+            var shell = Shell(h, Frame.Cantilever(h, 2, Frame.PointLoad(h, new Point3d(0, 0, 2), "EX", 1, 0, 0)), "EX");
+            ((EELShellSolverCustomAttributes)shell.Attributes).ResultRadioChecked[12] = true;
+            h.Solve();
+
+            var pipeline = new DisplayPipeline();
+            shell.DrawViewportWires(new GH_PreviewArgs(pipeline, new RhinoViewport()));
+
+            Assert.Equal(7, pipeline.Calls.Count(c => c.Method == nameof(DisplayPipeline.DrawLine)));
         }
 
         [Fact]

@@ -304,6 +304,10 @@ namespace EEL
 
                 // ReSolve re-solves while compression- or tension-only members change state, up
                 // to maxIteration times. ReactionForce reads the final tks lists and tu.
+                // No member or spring is left out until ReSolve finds one acting against its rule.
+                ExclusionBools = new bool[data.nElement];
+                ExclusionSpringBools = new bool[data.nSpring];
+                data.exclusionBools = ExclusionBools;
                 SolverCPlus();
                 Stress();
                 ReSolve();

@@ -11,12 +11,12 @@ namespace Grasshopper.Kernel
     public interface IGH_Attributes
     {
         IGH_DocumentObject DocObject { get; }
-        IGH_Attributes Parent { get; set; }
-        RectangleF Bounds { get; set; }
+        IGH_Attributes Parent { get; }
+        RectangleF Bounds { get; }
         PointF Pivot { get; set; }
         PointF InputGrip { get; }
         PointF OutputGrip { get; }
-        bool Selected { get; set; }
+        bool Selected { get; }
         void PerformLayout();
         void ExpireLayout();
         /// <summary>Draws the object with the canvas's Graphics on one channel (laying it out first when expired).</summary>
@@ -33,10 +33,10 @@ namespace Grasshopper.Kernel
 
         public T Owner { get; }
         public IGH_DocumentObject DocObject => Owner;
-        public virtual IGH_Attributes Parent { get; set; }
+        public virtual IGH_Attributes Parent { get; }
         public RectangleF Bounds { get; set; }
         public PointF Pivot { get; set; }
-        public bool Selected { get; set; }
+        public bool Selected { get; }
 
         public virtual PointF InputGrip => new PointF(Bounds.Left, Bounds.Top + Bounds.Height / 2);
         public virtual PointF OutputGrip => new PointF(Bounds.Right, Bounds.Top + Bounds.Height / 2);
@@ -94,11 +94,7 @@ namespace Grasshopper.Kernel.Attributes
 
         public GH_LinkedParamAttributes(IGH_Param owner, IGH_Component component) : base(owner) { _component = component; }
 
-        public override IGH_Attributes Parent
-        {
-            get => _component.Attributes ?? base.Parent;
-            set => base.Parent = value;
-        }
+        public override IGH_Attributes Parent => _component.Attributes ?? base.Parent;
 
         /// <summary>Places the parameter's zone (the component lays its parameters out).</summary>
         internal void Place(RectangleF bounds) => Bounds = bounds;

@@ -11,8 +11,8 @@ namespace Grasshopper.Kernel
     public interface IGH_Component : IGH_ActiveObject
     {
         GH_ComponentParamServer Params { get; }
-        string Message { get; set; }
-        bool Hidden { get; set; }
+        string Message { get; }
+        bool Hidden { get; }
     }
 
     /// <summary>The inputs and outputs of a component.</summary>
@@ -61,7 +61,7 @@ namespace Grasshopper.Kernel
         /// <summary>The text shown under the component.</summary>
         public string Message { get; set; }
         /// <summary>True when the component's preview is switched off.</summary>
-        public bool Hidden { get; set; }
+        public bool Hidden { get; }
 
         protected abstract void RegisterInputParams(GH_InputParamManager pManager);
         protected abstract void RegisterOutputParams(GH_OutputParamManager pManager);

@@ -15,7 +15,6 @@ namespace Grasshopper.Kernel
         private bool _solving;
 
         public IList<IGH_DocumentObject> Objects => _objects.AsReadOnly();
-        public int ObjectCount => _objects.Count;
 
         /// <summary>Adds an object at an index (past the end: last). With update the object is expired.</summary>
         public bool AddObject(IGH_DocumentObject obj, bool update, int index = -1)

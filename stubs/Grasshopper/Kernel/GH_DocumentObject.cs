@@ -10,14 +10,13 @@ namespace Grasshopper.Kernel
     public enum GH_RuntimeMessageLevel { Blank = 0, Remark = 1, Warning = 10, Error = 20 }
 
     [Flags]
-    public enum GH_Exposure { hidden = -1, primary = 2, secondary = 4, tertiary = 8, quarternary = 16 }
+    public enum GH_Exposure { primary = 2, secondary = 4, tertiary = 8, quarternary = 16 }
 
     /// <summary>Where an object is in a solution.</summary>
-    public enum GH_SolutionPhase { Blank, Collecting, Collected, Computing, Computed, Failed }
+    public enum GH_SolutionPhase { Blank, Collected, Computing, Computed, Failed }
 
     public interface IGH_DocumentObject
     {
-        Guid InstanceGuid { get; }
         Guid ComponentGuid { get; }
         string Name { get; set; }
         string NickName { get; set; }
@@ -31,12 +30,11 @@ namespace Grasshopper.Kernel
 
     public interface IGH_ActiveObject : IGH_DocumentObject
     {
-        bool Locked { get; set; }
+        bool Locked { get; }
         GH_SolutionPhase Phase { get; set; }
         GH_RuntimeMessageLevel RuntimeMessageLevel { get; }
         IList<string> RuntimeMessages(GH_RuntimeMessageLevel level);
         void AddRuntimeMessage(GH_RuntimeMessageLevel level, string text);
-        void ClearRuntimeMessages();
         void ExpireSolution(bool recompute);
         void ClearData();
         void CollectData();
@@ -57,7 +55,6 @@ namespace Grasshopper.Kernel
             SubCategory = subCategory;
         }
 
-        public Guid InstanceGuid { get; } = Guid.NewGuid();
         public abstract Guid ComponentGuid { get; }
         public string Name { get; set; }
         public string NickName { get; set; }
@@ -87,11 +84,7 @@ namespace Grasshopper.Kernel
 
         public virtual bool AppendMenuItems(ToolStripDropDown menu) => true;
 
-        public static ToolStripMenuItem Menu_AppendItem(ToolStrip menu, string text) => Menu_AppendItem(menu, text, null, true, false);
-
         public static ToolStripMenuItem Menu_AppendItem(ToolStrip menu, string text, EventHandler click) => Menu_AppendItem(menu, text, click, true, false);
-
-        public static ToolStripMenuItem Menu_AppendItem(ToolStrip menu, string text, EventHandler click, bool enabled) => Menu_AppendItem(menu, text, click, enabled, false);
 
         public static ToolStripMenuItem Menu_AppendItem(ToolStrip menu, string text, EventHandler click, bool enabled, bool @checked)
         {
@@ -119,7 +112,7 @@ namespace Grasshopper.Kernel
         protected GH_ActiveObject(string name, string nickname, string description, string category, string subCategory)
             : base(name, nickname, description, category, subCategory) { }
 
-        public bool Locked { get; set; }
+        public bool Locked { get; }
         public GH_SolutionPhase Phase { get; set; } = GH_SolutionPhase.Blank;
 
         public virtual GH_RuntimeMessageLevel RuntimeMessageLevel =>

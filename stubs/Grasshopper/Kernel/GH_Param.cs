@@ -12,7 +12,7 @@ namespace Grasshopper.Kernel
 
     public enum GH_DataMapping { None = 0, Flatten = 1, Graft = 2 }
 
-    public enum GH_ParamWireDisplay { @default = 0, faint = 1, hidden = 2 }
+    public enum GH_ParamWireDisplay { faint = 1, hidden = 2 }
 
     public interface IGH_Param : IGH_ActiveObject
     {
@@ -218,8 +218,6 @@ namespace Grasshopper.Kernel
 
         protected GH_PersistentParam(string name, string nickname, string description, string category, string subCategory, GH_ParamAccess access = GH_ParamAccess.item)
             : base(name, nickname, description, category, subCategory, access) { }
-
-        public GH_Structure<T> PersistentData => _persistent;
 
         protected override GH_Structure<T> LocalData => _persistent;
 

@@ -17,7 +17,6 @@ namespace Grasshopper.Kernel.Data
             _indices = indices == null || indices.Length == 0 ? new[] { 0 } : (int[])indices.Clone();
         }
 
-        public GH_Path(GH_Path other) : this(other._indices) { }
 
         public int Length => _indices.Length;
         public int this[int index] => _indices[index];
@@ -53,7 +52,6 @@ namespace Grasshopper.Kernel.Data
         IList get_Branch(int index);
         IList get_Branch(GH_Path path);
         IEnumerable<IGH_Goo> AllData(bool skipNulls);
-        void Clear();
     }
 
     /// <summary>A tree of goo: branches kept in path order.</summary>

@@ -11,7 +11,7 @@ using Grasshopper.Kernel.Types;
 
 namespace Grasshopper.Kernel.Special
 {
-    public enum GH_ValueListMode { CheckList = 0, DropDown = 1, Sequence = 2, Cycle = 3 }
+    public enum GH_ValueListMode { CheckList = 0, DropDown = 1 }
 
     /// <summary>One entry of a value list: the name shown and the expression that gives its value.</summary>
     public class GH_ValueListItem

@@ -10,13 +10,9 @@ namespace Grasshopper.Kernel.Types
     /// <summary>What every piece of data in a Grasshopper parameter is.</summary>
     public interface IGH_Goo
     {
-        bool IsValid { get; }
         string TypeName { get; }
-        IGH_Goo Duplicate();
         /// <summary>Takes the value of another goo or a plain value, converting as Grasshopper does.</summary>
         bool CastFrom(object source);
-        /// <summary>Gives the value as Q, converting as Grasshopper does.</summary>
-        bool CastTo<Q>(out Q target);
         /// <summary>The plain value inside.</summary>
         object ScriptVariable();
     }
@@ -29,20 +25,9 @@ namespace Grasshopper.Kernel.Types
         protected GH_Goo() { }
         protected GH_Goo(T value) { m_value = value; }
 
-        public virtual T Value
-        {
-            get => m_value;
-            set => m_value = value;
-        }
+        public virtual T Value => m_value;
 
-        public virtual bool IsValid => m_value != null;
         public virtual string TypeName => GetType().Name.Replace("GH_", "");
-
-        public virtual IGH_Goo Duplicate()
-        {
-            var copy = (GH_Goo<T>)MemberwiseClone();
-            return copy;
-        }
 
         public virtual object ScriptVariable() => m_value;
 
@@ -55,8 +40,6 @@ namespace Grasshopper.Kernel.Types
             }
             return false;
         }
-
-        public virtual bool CastTo<Q>(out Q target) => GooConversion.CastTo(this, out target);
 
         public override string ToString() => m_value == null ? "<null>" : Convert.ToString(m_value, CultureInfo.InvariantCulture);
     }
