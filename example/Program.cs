@@ -93,6 +93,12 @@ namespace Example
             }
         }
 
+        private static Rhino.Geometry.Point3d Point(string xyz)
+        {
+            var c = xyz.Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return new Rhino.Geometry.Point3d(c[0], c[1], c[2]);
+        }
+
         private static IGH_Param FindParam(List<IGH_Param> side, string name) =>
             side.FirstOrDefault(p => p.Name == name) ?? side.FirstOrDefault(p => p.NickName == name);
 
@@ -143,7 +149,11 @@ namespace Example
                     else if (eq >= 0)
                     {
                         if (!values.ContainsKey(input)) values[input] = new List<object>();
-                        values[input].Add(field.Substring(eq + 1).Trim().Replace("{dir}", dir));
+                        var text = field.Substring(eq + 1).Trim().Replace("{dir}", dir);
+                        // A line drawn in Rhino and set in a Line input: its two end points, "x,y,z;x,y,z".
+                        var ends = text.Split(';');
+                        values[input].Add(input is Grasshopper.Kernel.Parameters.Param_Line && ends.Length == 2
+                            ? (object)new Rhino.Geometry.Line(Point(ends[0]), Point(ends[1])) : text);
                     }
                 }
                 // A given value is kept by the input itself (converted as the input does).
