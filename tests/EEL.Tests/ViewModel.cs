@@ -1,3 +1,4 @@
+using Grasshopper.Kernel;
 using Rhino.Geometry;
 
 namespace EEL.Tests
@@ -15,32 +16,15 @@ namespace EEL.Tests
 
         public static AssembleComponent Assemble(Host host)
         {
-            var columns = host.Add<BeamElementComponent>();
-            host.Give(columns, 0, Column1, Column2);
-            host.Give(columns, 1, "C1");
-            host.Give(columns, 2, "M1");
+            var columns = Frame.Beam(host, "C1", Column1, Column2);
             host.Give(columns, 15, "col");
-            var beam = host.Add<BeamElementComponent>();
-            host.Give(beam, 0, Beam);
-            host.Give(beam, 1, "G1");
-            host.Give(beam, 2, "M1");
+            var beam = Frame.Beam(host, "G1", Beam);
             host.Give(beam, 15, "beam");
-            var feet = host.Add<BoundaryComponent>();
-            host.Give(feet, 0, P(0, 0, 0), P(4, 0, 0));
-            for (int i = 1; i <= 6; i++) host.Give(feet, i, true);
-            var load = host.Add<PointLoadComponent>();
-            host.Give(load, 0, P(0, 0, 3));
-            host.Give(load, 1, 10.0);
-            host.Give(load, 7, "EX");
-
-            var assemble = host.Add<AssembleComponent>();
-            assemble.CurrentLicenseStatus = new LicenseStatus { HasLicenseStatus = true, IsAvailableAssembleComponent = true, IsAvailableSolverComponent = true };
-            host.Wire(columns, 0, assemble, 0);
-            host.Wire(beam, 0, assemble, 0);
-            host.Give(assemble, 1, "C1,H,200,200,8,12,0,0,0,0,0,0,0,1,M1,H-200x200", "G1,H,400,200,8,13,0,0,0,0,0,0,0,0,M1,H-400x200");
+            var assemble = Frame.Assemble(host, new GH_Component[] { columns, beam },
+                new[] { "C1,H,200,200,8,12,0,0,0,0,0,0,0,1,M1,H-200x200", "G1,H,400,200,8,13,0,0,0,0,0,0,0,0,M1,H-400x200" }, null,
+                new GH_Component[] { Frame.Support(host, new[] { P(0, 0, 0), P(4, 0, 0) }, true, true, true, true, true, true) },
+                Frame.PointLoad(host, P(0, 0, 3), "EX", 10, 0, 0));
             host.Give(assemble, 3, "Steel,M1,205000,0.3,0.000012,77,7.85,235,235,235,135");
-            host.Wire(feet, 0, assemble, 4);
-            host.Wire(load, 0, assemble, 5);
             return assemble;
         }
     }

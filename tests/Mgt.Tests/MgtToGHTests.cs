@@ -120,7 +120,7 @@ namespace Mgt.Tests
             Assert.StartsWith("BR-1,Value,0.05,0,0,0,0,0,0,0,0.0019635,", File.ReadAllLines(Path.Combine(dir, "SectionList2.csv"))[2]);
             Assert.Contains(",0.15708,0,0.025,", File.ReadAllLines(Path.Combine(dir, "SectionList2.csv"))[2]);
             Assert.Equal("1,0.15,0.15,Fc24", File.ReadAllLines(Path.Combine(dir, "ThickList.csv"))[2]);
-            for (int i = 0; i < 50 && !File.Exists(log); i++) Thread.Sleep(100);
+            for (int i = 0; i < 50 && !(File.Exists(log) && new FileInfo(log).Length > 0); i++) Thread.Sleep(100);
             Assert.Equal("explorer\t" + dir, File.ReadAllText(log).Trim());
         }
 

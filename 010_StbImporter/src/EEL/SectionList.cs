@@ -8,7 +8,6 @@ using StbImporter.Section.SteelBeam;
 using StbImporter.Section.SteelBrace;
 using StbImporter.Section.SteelColumn;
 using StbImporter.Section.SteelSection;
-using Rect = StbImporter.Section.Foundation.Rect;
 using System;
 using System.Collections.Generic;
 using System.IO;
