@@ -291,6 +291,7 @@ namespace Rhino.Geometry.Collections
         private readonly Mesh mesh;
         internal MeshFaceList(Mesh mesh) { this.mesh = mesh; }
 
+        public int Count => mesh.F.Count;
         public MeshFace this[int index] => mesh.F[index];
 
         public int AddFace(MeshFace face) { mesh.F.Add(face); return mesh.F.Count - 1; }

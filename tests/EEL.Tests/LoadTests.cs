@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
@@ -75,6 +76,51 @@ namespace EEL.Tests
             var node = Frame.Model(assemble).nodes.FindIndex(n => n.X == 2);
             Assert.Equal(-5 * w * Math.Pow(L, 4) / (384 * E * I), Frame.Branch(solver, 2, node)[2], 6);
             Assert.All(Frame.Reactions(solver), r => Assert.Equal(10.0, r[2], 6)); // wL/2 each
+        }
+
+        /// <summary>
+        /// EEL Floor Load's floor 6 m × 4 m at z = 3 over the four beams round it, on four columns fixed at their feet,
+        /// loaded by the FloorLoadList.csv row FL1 (3 kN/m² down in case DL), its surface begun at a long or a short
+        /// edge: the columns carry 3 × 24 = 72 kN. Two-way (type 0), the long beams take 3 × 8 m² / 6 m and the short
+        /// ones 3 × 4 m² / 4 m; one-way in the long (1) or short (2) direction, the short or the long beams take all.
+        /// </summary>
+        [Theory]
+        [InlineData(0, 0, 4.0, 3.0)]
+        [InlineData(0, 1, 4.0, 3.0)]
+        [InlineData(1, 1, 0.0, 9.0)]
+        [InlineData(2, 0, 6.0, 0.0)]
+        public void FloorLoad_OverFourBeams_ColumnsCarryLoadTimesArea(int floorType, int firstCorner, double onLongBeams, double onShortBeams)
+        {
+            var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Grasshopper", "Libraries", "EEL", "FloorLoadList.csv");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllLines(file, new[] { "FLOORLOAD", "Name,Case,Load[kN/m2],Load for frame[kN/m2]", "FL1,DL,-3,-3" });
+            try
+            {
+                var h = new Host();
+                var corners = new[] { new Point3d(0, 0, 3), new Point3d(6, 0, 3), new Point3d(6, 4, 3), new Point3d(0, 4, 3) };
+                var feet = corners.Select(c => new Point3d(c.X, c.Y, 0)).ToArray();
+                var columns = Frame.Beam(h, "C1", feet.Select((f, i) => new Line(f, corners[i])).ToArray());
+                var beams = Frame.Beam(h, "G1", corners.Select((c, i) => new Line(c, corners[(i + 1) % 4])).ToArray());
+                var floor = h.Add<FloorLoadComponent>();
+                var s = Enumerable.Range(firstCorner, 4).Select(i => corners[i % 4]).ToArray();
+                h.Give(floor, 0, NurbsSurface.CreateFromCorners(s[0], s[1], s[2], s[3]).ToBrep());
+                h.Give(floor, 1, floorType);
+                h.Give(floor, 2, 5); // GlobalZ
+                h.Give(floor, 6, "FL1");
+                var assemble = Frame.Assemble(h, new GH_Component[] { columns, beams }, new[] { Frame.Section("C1", 200, 200), Frame.Section("G1", 300, 150) },
+                    Frame.SS400(h), new GH_Component[] { Frame.Support(h, feet) }, floor);
+
+                var solver = Solve(h, assemble, "DL");
+
+                Assert.Equal(72.0, Frame.Reactions(solver).Sum(r => r[2]), 6);
+                var onBeams = Frame.Model(assemble).Uload.Where(u => u.LineNumber != 0).ToLookup(u => u.Ln.Length, u => -u.Value);
+                Assert.Equal(onLongBeams, onBeams[6].Sum() / 2, 9);
+                Assert.Equal(onShortBeams, onBeams[4].Sum() / 2, 9);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

@@ -29,28 +29,73 @@ namespace EEL.Tests
             return shell;
         }
 
+        /// <summary>One mesh of four quads along X: the plate strip 2 m × 0.5 m, lying in XY.</summary>
+        private static Mesh StripMesh()
+        {
+            var mesh = new Mesh();
+            for (int i = 0; i <= 4; i++)
+            {
+                mesh.Vertices.Add(new Point3d(0.5 * i, 0, 0));
+                mesh.Vertices.Add(new Point3d(0.5 * i, 0.5, 0));
+            }
+            for (int i = 0; i < 4; i++) mesh.Faces.AddFace(2 * i, 2 * i + 2, 2 * i + 3, 2 * i + 1);
+            return mesh;
+        }
+
         /// <summary>
-        /// A plate strip 2 m × 0.5 m of thickness number thickNo (10 mm) in four quads along X, lying in XY, fixed
-        /// at both nodes of x = 0. No component makes plates, so Assemble gets them as an element input directly.
+        /// The strip as EEL Mesh Element's plates of thickness number thickNo (10 mm) and material M1, fixed at both
+        /// nodes of x = 0.
         /// </summary>
         private static AssembleComponent Strip(Host h, int thickNo, params GH_Component[] loads)
         {
-            var input = new AssembleComponent.Assemble_Input();
-            for (int i = 0; i < 4; i++)
-            {
-                var mesh = new Mesh();
-                mesh.Vertices.Add(new Point3d(0.5 * i, 0, 0));
-                mesh.Vertices.Add(new Point3d(0.5 * (i + 1), 0, 0));
-                mesh.Vertices.Add(new Point3d(0.5 * (i + 1), 0.5, 0));
-                mesh.Vertices.Add(new Point3d(0.5 * i, 0.5, 0));
-                mesh.Faces.AddFace(0, 1, 2, 3);
-                input.Meshes.Add(new AssembleComponent.Assemble_MeshModel(mesh, 0, 0, "M1", thickNo, Color.Gray, "", "", false));
-            }
-            var assemble = Frame.Assemble(h, new GH_Component[0], new string[0], Frame.SS400(h),
+            var plates = h.Add<MeshElementComponent>();
+            h.Give(plates, 0, StripMesh());
+            h.Give(plates, 1, thickNo);
+            h.Give(plates, 2, "M1");
+            var assemble = Frame.Assemble(h, new GH_Component[] { plates }, new string[0], Frame.SS400(h),
                 new GH_Component[] { Frame.Support(h, new[] { new Point3d(0, 0, 0), new Point3d(0, 0.5, 0) }) }, loads);
-            h.Give(assemble, 0, new GH_ObjectWrapper(input));
             h.Give(assemble, 2, thickNo + ",10,10,STEEL");
             return assemble;
+        }
+
+        /// <summary>
+        /// EEL Mesh Element's strip as a cantilever, 2 × 0.5 kN down at its free end: the tip sags close to PL³/(3EI)
+        /// of the equivalent beam, 1000 × 2000³ / (3 × 205000 × 500 × 10³/12) ≈ 312 mm.
+        /// </summary>
+        [Fact]
+        public void MeshElement_PlateCantileverTip_SagsPL3Over3EI()
+        {
+            var h = new Host();
+            Point3d end1 = new Point3d(2, 0, 0), end2 = new Point3d(2, 0.5, 0);
+            var assemble = Strip(h, 1, Frame.PointLoad(h, end1, "EZ", 0, 0, -0.5), Frame.PointLoad(h, end2, "EZ", 0, 0, -0.5));
+            var shell = Shell(h, assemble, "EZ");
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(shell));
+            Assert.Equal(4, Frame.Model(assemble).meshelements.Count);
+            int tip = Frame.Model(assemble).nodes.FindIndex(n => n.X == 2 && n.Y == 0);
+            double sag = 1000 * Math.Pow(2000, 3) / (3 * E * 500 * 1000 / 12.0);
+            Assert.Equal(-sag, Frame.Branch(shell, 2, tip)[2], sag * 0.03);
+        }
+
+        /// <summary>The strip under EEL Pressure Load's 2 kN/m² down on its mesh: the supports carry 2 × 1 m² = 2 kN.</summary>
+        [Fact]
+        public void PressureLoad_OnThePlateStrip_SupportsCarryPressureTimesArea()
+        {
+            var h = new Host();
+            var pressure = h.Add<PressureLoadComponent>();
+            h.Give(pressure, 0, StripMesh());
+            h.Give(pressure, 1, -2.0);
+            h.Give(pressure, 2, 5); // GlobalZ
+            h.Give(pressure, 3, "DL");
+            var shell = Shell(h, Strip(h, 1, pressure), "DL");
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(shell));
+            var reactions = Host.Values(shell, 11).Select(v => { while (v is IGH_Goo g) v = g.ScriptVariable(); return v; }).ToList();
+            Assert.Equal(2.0, (double)reactions[3] + (double)reactions[10], 9);
         }
 
         [Fact]
