@@ -11,7 +11,7 @@ using Xunit;
 
 namespace EEL.Tests
 {
-    /// <summary>The windows the Assemble, Solver and Section Calculation components open from their buttons (needs a display: xvfb).</summary>
+    /// <summary>The windows the Assemble, Solver, Section Calculation, Eigen Solver and Export components open from their buttons (needs a display: xvfb).</summary>
     public class FormTests
     {
         private readonly Host _host = new Host();
@@ -124,6 +124,65 @@ namespace EEL.Tests
                 Find<Button>(form, "okButton").PerformClick();
 
                 Assert.False(condition.IncludeWeb);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void EigenSolverResultForm_ShowsTheModeTablesAndOkWritesTheDisplaySettingsBack()
+        {
+            var eigen = _host.Add<EigenSolverComponent>();
+            var attributes = (EigenSolverComponentCustomAttributes)eigen.Attributes;
+            var condition = attributes.Condition;
+            condition.ModesCount = 1;
+            condition.NodeCount = 2;
+            condition.EigenValues.Add(new ValuePair3<double, double, double>(12.0, 1.91, 0.5236));
+            condition.EigenVectorsValues.Add(new ValuePair6<double, double, double, double, double, double>(0, 0, 0, 0, 0, 0));
+            condition.EigenVectorsValues.Add(new ValuePair6<double, double, double, double, double, double>(1, 0, 0, 0, 0.5, 0));
+
+            var form = Click<EigenSolverComponentResultForm>(attributes, "ResultFormButtonBounds", "inputForm");
+            try
+            {
+                Assert.Equal(new object[] { "1", "12.000", "1.910", "0.524" }, Row(form, "eigenValuesGridView", 0));
+                Assert.Equal(new object[] { "1", "2", "1.000", "0.000", "0.000", "0.000", "0.500", "0.000" }, Row(form, "eigenVectorsGridView", 1));
+
+                Find<NumericUpDown>(form, "EigenModesDigitsUpDown").Value = 5;
+                Find<CheckBox>(form, "FreedomDX").Checked = false;
+                Find<Button>(form, "okButton").PerformClick();
+
+                Assert.Equal(5, condition.eigenModesDigits);
+                Assert.False(condition.FreedomDX);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ExportSettingForm_ShowsTheLoadCombinationsAndOkWritesThemBack()
+        {
+            var export = _host.Add<ExportComponent>();
+            _host.Wire(ViewModel.Assemble(_host), 0, export, 0);
+            _host.Solve();
+            var attributes = (ExportCustomAttributes)export.Attributes;
+            attributes.Condition.LoadCombinations.Add(new LoadCombination("C1", "EX"));
+
+            var form = Click<EELExportForm>(attributes, "showButtonBounds", "exportForm");
+            try
+            {
+                Assert.Equal(new object[] { "C1", "EX" }, Row(form, "LoadCombGridView", 0));
+
+                Find<DataGridView>(form, "LoadCombGridView").Rows[0].Cells[1].Value = "EX*2";
+                Find<ComboBox>(form, "OutComboBox2").Text = "mm";
+                Find<Button>(form, "okButton").PerformClick();
+
+                var combination = attributes.Condition.LoadCombinations.Single();
+                Assert.Equal(("C1", "EX", 2.0), (combination.CombName, combination.CaseNames.Single(), combination.Coefficients.Single()));
+                Assert.Equal("mm", attributes.Condition.OutputSizeUnit);
             }
             finally
             {

@@ -228,7 +228,6 @@ namespace EEL
             // 
             // LoadCombGridView
             // 
-            this.LoadCombGridView.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.LoadCombGridView.AutoSizeRowsMode = System.Windows.Forms.DataGridViewAutoSizeRowsMode.AllCells;
             this.LoadCombGridView.ClipboardCopyMode = System.Windows.Forms.DataGridViewClipboardCopyMode.EnableAlwaysIncludeHeaderText;
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
@@ -243,6 +242,7 @@ namespace EEL
             this.LoadCombGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.NameColumn,
             this.Column1});
+            this.LoadCombGridView.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.LoadCombGridView.Location = new System.Drawing.Point(262, 61);
             this.LoadCombGridView.Name = "LoadCombGridView";
             this.LoadCombGridView.RowHeadersVisible = false;

@@ -375,7 +375,6 @@ namespace EEL
             this.eigenVectorsGridView.RowHeadersVisible = false;
             this.eigenVectorsGridView.RowHeadersWidth = 62;
             this.eigenVectorsGridView.RowTemplate.Height = 21;
-            this.eigenVectorsGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
             this.eigenVectorsGridView.Size = new System.Drawing.Size(926, 530);
             this.eigenVectorsGridView.TabIndex = 2;
             // 
@@ -503,7 +502,6 @@ namespace EEL
             this.eigenValuesGridView.RowHeadersVisible = false;
             this.eigenValuesGridView.RowHeadersWidth = 62;
             this.eigenValuesGridView.RowTemplate.Height = 21;
-            this.eigenValuesGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
             this.eigenValuesGridView.Size = new System.Drawing.Size(926, 509);
             this.eigenValuesGridView.TabIndex = 1;
             this.eigenValuesGridView.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.eigenValuesGridView_CellContentClick);
@@ -594,8 +592,10 @@ namespace EEL
             ((System.ComponentModel.ISupportInitialize)(this.EigenModesDisplayBaseValueUpDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.EigenModesDisplayFactorUpDown)).EndInit();
             this.EigenVectorsPage.ResumeLayout(false);
+            this.eigenVectorsGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
             ((System.ComponentModel.ISupportInitialize)(this.eigenVectorsGridView)).EndInit();
             this.EigenValuesPage.ResumeLayout(false);
+            this.eigenValuesGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
             ((System.ComponentModel.ISupportInitialize)(this.eigenValuesGridView)).EndInit();
             this.EELInputTab.ResumeLayout(false);
             this.ResumeLayout(false);
