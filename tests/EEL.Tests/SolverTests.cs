@@ -168,6 +168,38 @@ namespace EEL.Tests
         }
 
         [Fact]
+        public void SectionCalculation_SteelBesideConcrete_GivesTheSteelRatios()
+        {
+            var h = new Host();
+            var concrete = h.Add<MaterialDefinitionComponent>(); // listed first, so the solver gives it only Fc and the check skips it
+            h.Give(concrete, 0, "FC24");
+            h.Give(concrete, 1, "CONC");
+            h.Give(concrete, 3, "Fc24");
+            var top = new Point3d(0, 0, 2);
+            var column = h.Add<BeamElementComponent>();
+            h.Give(column, 0, new Line(Frame.D, new Point3d(4, 0, 3.5)));
+            h.Give(column, 1, "RC1");
+            h.Give(column, 2, "FC24");
+            var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C1", new Line(Frame.A, top)), column },
+                new[] { Frame.Section("C1", 100, 100), "RC1,RC_Column_SB,600,600,40,3,3,22,10,100,0,0,0,0,FC24," }, concrete,
+                new GH_Component[] { Frame.Support(h, new[] { Frame.A, Frame.D }) },
+                Frame.PointLoad(h, top, "EX", 1, 0, 0), Frame.PointLoad(h, new Point3d(4, 0, 3.5), "EX", 40, 0, -300));
+            h.Wire(Frame.SS400(h), 0, assemble, 3);
+            var solver = Frame.Solver(h, assemble, "EX");
+            var check = h.Add<SectionCalculationComponent>();
+            h.Wire(solver, 0, check, 0);
+            h.Wire(solver, 1, check, 1);
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(check));
+            // the steel column as the cantilever above: σb / fb, and the combined N + M ratio the same
+            var ratio = Frame.Branch(check, 1, 0);
+            Assert.Equal(12 / (235 / 1.5), ratio[3], 9);
+            Assert.Equal(12 / (235 / 1.5), ratio[9], 9);
+        }
+
+        [Fact]
         public void SectionCalculation_WithoutLicence_IsRefused()
         {
             var h = new Host();
