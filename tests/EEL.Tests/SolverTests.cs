@@ -200,6 +200,32 @@ namespace EEL.Tests
         }
 
         [Fact]
+        public void SectionCalculation_MaterialTurnedConcrete_DropsTheEarlierCombinedRatios()
+        {
+            var h = new Host();
+            var material = h.Add<MaterialDefinitionComponent>();
+            h.Give(material, 0, "M1");
+            var type = h.Give(material, 1, "STEEL");
+            h.Give(material, 2, "SS400");
+            h.Give(material, 3, "Fc24");
+            var top = new Point3d(0, 0, 3);
+            var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C1", new Line(Frame.A, top)) }, new[] { Frame.Section("C1", 150, 150) },
+                material, new GH_Component[] { Frame.Support(h, new[] { Frame.A }) }, Frame.PointLoad(h, top, "EX", 5, 0, 0));
+            var check = h.Add<SectionCalculationComponent>();
+            var solver = Frame.Solver(h, assemble, "EX");
+            h.Wire(solver, 0, check, 0);
+            h.Wire(solver, 1, check, 1);
+            h.Solve();
+            Assert.NotEqual(0.0, Host.Values(check, 2).Cast<double>().ElementAt(5));
+
+            ((IGH_PersistentParam)type).SetPersistentData("CONC");
+            type.ExpireSolution(true);
+
+            Assert.Empty(Host.Problems(check));
+            Assert.All(Host.Values(check, 2).Cast<double>(), r => Assert.Equal(0.0, r));
+        }
+
+        [Fact]
         public void SectionCalculation_WithoutLicence_IsRefused()
         {
             var h = new Host();

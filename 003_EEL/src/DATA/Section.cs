@@ -169,8 +169,8 @@ namespace DATA
         public List<Vector> AllowableStressQz;
         public List<Vector> AllowableStressConbi;
         /// <summary>
-        /// These two lists are created here, not in either constructor body. Initialize appends to
-        /// them without replacing them.
+        /// These two lists are created here, not in either constructor body. Initialize replaces
+        /// them like the others.
         /// </summary>
         public List<Vector> AllowableStressRatioNM = new List<Vector>();
         public List<Vector> AllowableStressRatioNMQ = new List<Vector>();
@@ -212,9 +212,8 @@ namespace DATA
         /// <summary>
         /// Replaces the lists below with new ones, then adds one zeroed entry per element. Vector
         /// sizes are fixed per result kind: 3 for the x-bending items and for My and Mz, and 2 for
-        /// the others. For example, nElement = 4 gives four entries in each list. fsx, fsy,
-        /// StressSeismic and both ratio lists are not replaced here, so entries are appended to
-        /// whatever they already hold.
+        /// the others. For example, nElement = 4 gives four entries in each list. StressSeismic is
+        /// not replaced here.
         /// </summary>
         public void Initialize(int nElement)
         {
@@ -231,6 +230,8 @@ namespace DATA
             fs = new List<double>();
             fc = new List<Vector>();
             ft = new List<double>();
+            fsx = new List<Vector>();
+            fsy = new List<Vector>();
             stress_conbi = new List<Vector>();
             AllowableStressMy = new List<Vector>();
             AllowableStressMz = new List<Vector>();
@@ -238,6 +239,8 @@ namespace DATA
             AllowableStressQz = new List<Vector>();
             AllowableStressConbi = new List<Vector>();
             AllowableStressN = new List<double>();
+            AllowableStressRatioNM = new List<Vector>();
+            AllowableStressRatioNMQ = new List<Vector>();
 
             Deflection = new List<double>();
 
