@@ -171,7 +171,7 @@ namespace EEL.Tests
         public void SectionCalculation_SteelBesideConcrete_GivesTheSteelRatios()
         {
             var h = new Host();
-            var concrete = h.Add<MaterialDefinitionComponent>(); // listed first, so the solver gives it only Fc and the check skips it
+            var concrete = h.Add<MaterialDefinitionComponent>(); // listed first, so the solver gives it only Fc
             h.Give(concrete, 0, "FC24");
             h.Give(concrete, 1, "CONC");
             h.Give(concrete, 3, "Fc24");
@@ -197,6 +197,34 @@ namespace EEL.Tests
             var ratio = Frame.Branch(check, 1, 0);
             Assert.Equal(12 / (235 / 1.5), ratio[3], 9);
             Assert.Equal(12 / (235 / 1.5), ratio[9], 9);
+        }
+
+        [Fact]
+        public void SectionCalculation_ConcreteOnly_GivesTheRCColumnRatios()
+        {
+            var h = new Host();
+            var concrete = h.Add<MaterialDefinitionComponent>();
+            h.Give(concrete, 0, "FC24");
+            h.Give(concrete, 1, "CONC");
+            h.Give(concrete, 3, "Fc24");
+            var top = new Point3d(0, 0, 3.5);
+            var column = h.Add<BeamElementComponent>();
+            h.Give(column, 0, new Line(Frame.A, top));
+            h.Give(column, 1, "RC1");
+            h.Give(column, 2, "FC24");
+            var assemble = Frame.Assemble(h, new GH_Component[] { column }, new[] { "RC1,RC_Column_SB,600,600,40,3,3,22,10,100,0,0,0,0,FC24," }, concrete,
+                new GH_Component[] { Frame.Support(h, new[] { Frame.A }) }, Frame.PointLoad(h, top, "EX", 40, 0, -300));
+            var solver = Frame.Solver(h, assemble, "EX");
+            var check = h.Add<SectionCalculationComponent>();
+            h.Wire(solver, 0, check, 0);
+            h.Wire(solver, 1, check, 1);
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(check));
+            var max = Host.Values(check, 2).Cast<double>().ToArray();
+            Assert.Equal(0.742, max[3], 3); // MyA
+            Assert.Equal(0.195, max[2], 3); // QzA
         }
 
         [Fact]

@@ -600,13 +600,14 @@ namespace EEL
 
             for (i = 0; i < data.nElement; i++)
             {
-                // Elements without a section (sec_no −1) or with any strength near zero are
+                // Elements without a section (sec_no −1) or with a strength near zero are
                 // skipped. This avoids dividing by zero. Their results keep whatever Initialize
-                // set.
+                // set. Concrete needs only Fc; the steel and user branches divide by all four.
+                bool concrete = data.elements[i].sec_no != -1 && MaterialType.IsConcrete(data.MaterialList[data.elements[i].mat_no - 1].type);
                 if (data.elements[i].sec_no != -1 && !ContainsZeroStrengthValue(data.materials[data.elements[i].mat_no - 1].Fc,
-                                                data.materials[data.elements[i].mat_no - 1].Ft,
-                                                data.materials[data.elements[i].mat_no - 1].Fb,
-                                                data.materials[data.elements[i].mat_no - 1].Fs,
+                                                concrete ? 1 : data.materials[data.elements[i].mat_no - 1].Ft,
+                                                concrete ? 1 : data.materials[data.elements[i].mat_no - 1].Fb,
+                                                concrete ? 1 : data.materials[data.elements[i].mat_no - 1].Fs,
                                                 0.001))
                 {
 
