@@ -50,7 +50,7 @@ namespace CEDXMImporter
       var xOtherFraming = xCadif.Element("補助部材情報");
 
       // Calculate X and Y grid list
-      this.Grid = string.IsNullOrEmpty(xInputPoints?.Element("通り芯")?.Element("X番付")?.Elements("座標").ToList()[0]?.Value)
+      this.Grid = string.IsNullOrEmpty(xInputPoints?.Element("通り芯")?.Element("X番付")?.Elements("座標").FirstOrDefault()?.Value)
         ? new Grid(10000, 10000)
         : new Grid(
         xInputPoints.Element("通り芯").Element("X番付"),
