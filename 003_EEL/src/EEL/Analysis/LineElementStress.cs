@@ -147,7 +147,7 @@ namespace EEL.Analysis
                 // Pin at i, fixed at j: w=1, length=8 gives Qyi=3, Qyj=5, Cyj=-8.
                 Qyi = 3 * w * length / 8;
                 Qyj = 5 * w * length / 8;
-                My = 9 * w * length * length / 128;
+                My = w * length * length / 8;
             }
             else if (jointI == 1 && jointJ == 0)
             {
@@ -155,7 +155,7 @@ namespace EEL.Analysis
                 Cyj = 0;
                 Qyi = 5 * w * length / 8;
                 Qyj = 3 * w * length / 8;
-                My = 9 * w * length * length / 128;
+                My = w * length * length / 8;
             }
             else if (jointI == 0 && jointJ != 0)
             {
@@ -164,9 +164,8 @@ namespace EEL.Analysis
                 jointPin = w * length / 2;
                 pinStiffness = w * length / 2;
                 Cyi = 0;
-                // Spring at j only; kj times length equal to 3EI makes the divisor zero, and kj of
-                // zero divides by zero.
-                Cyj = (fixityM + 0.5 * fixityN) / (1 - 3 * EI / (kj * length));
+                // Spring at j only; kj of zero divides by zero.
+                Cyj = (fixityM + 0.5 * fixityN) / (1 + 3 * EI / (kj * length));
                 Qyi = jointPin - (Cyi - Cyj) / length;
                 Qyj = pinStiffness + (Cyi - Cyj) / length;
                 My = w * length * length / 8;
@@ -177,7 +176,7 @@ namespace EEL.Analysis
                 fixityM = -w * length * length / 12;
                 jointPin = w * length / 2;
                 pinStiffness = w * length / 2;
-                Cyi = (fixityN + 0.5 * fixityM) / (1 - 3 * EI / (ki * length));
+                Cyi = (fixityN + 0.5 * fixityM) / (1 + 3 * EI / (ki * length));
                 Cyj = 0;
                 Qyi = jointPin - (Cyi - Cyj) / length;
                 Qyj = pinStiffness + (Cyi - Cyj) / length;
@@ -211,10 +210,10 @@ namespace EEL.Analysis
                 // With both ends fixed kiNew=kjNew=0 and this reduces to -wL²/12 at each end.
                 Cyi = -(kjj * fixityN - kjNew * fixityM) / (kjj * kii - kjNew * kiNew);
                 Cyj = -(kii * fixityM - kiNew * fixityN) / (kjj * kii - kjNew * kiNew);
-                // Signs here are the opposite of the one-spring branches because fixityN and
-                // fixityM are positive in this branch.
-                Qyi = jointPin + (Cyi - Cyj) / length;
-                Qyj = pinStiffness - (Cyi - Cyj) / length;
+                // Signs here match the one-spring branches because Cyi and Cyj are negated from
+                // the positive fixityN and fixityM in this branch.
+                Qyi = jointPin - (Cyi - Cyj) / length;
+                Qyj = pinStiffness + (Cyi - Cyj) / length;
                 My = w * length * length / 8;
             }
             return new double[] { Cyi, Cyj, My, Qyi, Qyj };
