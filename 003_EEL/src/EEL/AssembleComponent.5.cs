@@ -132,7 +132,7 @@ namespace EEL
                                 // the last Y grid, ends 10 units above it.
                                 gridXpoint1.Add(new Point3d(data.GridX[j].Value, data.GridY[k].Value - 10, data.floors[i].Z));
                             }
-                            else if (i == 0 && k == data.GridY.Count - 1)
+                            if (i == 0 && k == data.GridY.Count - 1)
                             {
                                 gridXpoint2.Add(new Point3d(data.GridX[j].Value, data.GridY[k].Value + 10, data.floors[i].Z));
                             }
@@ -142,7 +142,7 @@ namespace EEL
                                 // the last X grid, ends 10 units right of it.
                                 gridYpoint1.Add(new Point3d(data.GridX[j].Value - 10, data.GridY[k].Value, data.floors[i].Z));
                             }
-                            else if (i == 0 && j == data.GridX.Count - 1)
+                            if (i == 0 && j == data.GridX.Count - 1)
                             {
                                 gridYpoint2.Add(new Point3d(data.GridX[j].Value + 10, data.GridY[k].Value, data.floors[i].Z));
                             }
