@@ -107,10 +107,10 @@ namespace EEL
                     else if (data.wallelements[index].position == "LEFT")
                     {
                         srf2.Transform(Rhino.Geometry.Transform.Translation(v * WallList[data.wallelements[index].sec_no - 1].thick / dimension));
-                        // For LEFT, vec holds the full thickness even though the reference surface
-                        // itself is not moved. This shifts the outline loop onto the far face, and
-                        // the extrusion below is based on it.
-                        vec = v * ((WallList[data.wallelements[index].sec_no - 1].thick / dimension));
+                        // For LEFT, vec stays zero because the reference surface itself is not
+                        // moved, and vec2 holds the full thickness. The outline loop stays on the
+                        // reference face, and the extrusion below is based on it.
+                        vec2 = v * ((WallList[data.wallelements[index].sec_no - 1].thick / dimension));
                     }
                     else if (data.wallelements[index].position == "RIGHT")
                     {
