@@ -36,11 +36,11 @@ namespace EEL
             Point3d p;
             int nodeno = 0;
             double EPS = 0.001;
-            // nodeno is declared outside this loop and is not reset for each support. A support
-            // that matches no node keeps the node number found for the previous support.
+            // nodeno is reset for each support. A support that matches no node is skipped.
             for (kk = 0; kk < boundary_input.Count; kk++)
             {
                 p = boundary_input[kk].pt;
+                nodeno = -1;
 
                 //境界条件の座標は節点と一致するようにせよ
                 for (ii = 0; ii < data.nNode; ii++)
@@ -53,6 +53,7 @@ namespace EEL
                     }
 
                 }
+                if (nodeno == -1) continue;
                 // The flags are passed in the order dx, dy, dz, rx, ry, rz. SetDisplay reads a
                 // value of 1 in a flag as fixed.
                 data.boundaries.Add(new DATA.Boundary
@@ -602,7 +603,7 @@ namespace EEL
 
                             // The element number is the input index ii, not the element's final
                             // position in data.elements. These match only when data.elements was
-                            // empty before the AddRange below.
+                            // empty before the AddRange below and no beam was left unmatched.
                             Lines[ii] = new DATA.Element(ii, no1, no2, L, line_input[ii].mat, line_input[ii].name, Rad, jtyS, jtzS, jtyE, jtzE,
                                                             line_input[ii].type, line_input[ii].structure_type, line, line_input[ii].position, line_input[ii].group, flrNo, line_input[ii].userText,
                                                             line_input[ii].ID);
@@ -671,7 +672,11 @@ namespace EEL
                 });
 
             //elementsリストへの追加
-            data.elements.AddRange(Lines);
+            if (Lines.Contains(null))
+            {
+                messages.Add("Beam end point does not coincide with any node.");
+            }
+            data.elements.AddRange(Lines.Where(e => e != null));
             ecount = data.elements.Count;
             return messages;
 
