@@ -380,6 +380,7 @@ namespace EEL
 
 
 
+                I_p = 0; J_p = 0; I_u = 0; J_u = 0;
                 p = wall_input[ei].baseLine.From;
                 // Corner lookup uses the same 0.001 tolerance as the loads. The loop does not stop
                 // at a hit, so if several nodes match, the last one is used.
