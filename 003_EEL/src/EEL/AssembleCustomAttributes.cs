@@ -209,7 +209,7 @@ namespace EEL
 					sender.Invalidate();
 					return GH_ObjectResponse.Handled;
 				}
-				else
+				else if (this.ModelConditionsExpanded)
 				{
 					for (int i = 0; i < rowButton * colButton; i++)
 					{
