@@ -194,9 +194,9 @@ namespace EEL
                 {
                     if (branch.Count == 1)
                     {
-                        // Unlike the other cases, a single segment's values go on the branch path
-                        // itself with no element index appended.
-                        tree.AppendRange(this.JointStiffness.ToGHNumberList(), path);
+                        // As in the other cases, a single segment's values go on the branch path
+                        // with its element index appended.
+                        tree.AppendRange(this.JointStiffness.ToGHNumberList(), path.AppendElement(0));
                     }
                     else
                     {
