@@ -42,7 +42,7 @@ namespace EEL
             double textHeight = textSize / worldToScreenScale;
             // The offset is also given in screen units and is scaled the same way before moving
             // the origin along the plane's X.
-            drawingPlane.OriginX += offsetXTextSize / worldToScreenScale;
+            drawingPlane.Origin += drawingPlane.XAxis * (offsetXTextSize / worldToScreenScale);
 
             Text3d text3d = new Text3d(text, drawingPlane, textHeight)
             {
