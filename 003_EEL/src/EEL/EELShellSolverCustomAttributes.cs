@@ -235,6 +235,7 @@ namespace EEL
         if (((RectangleF)ResultButtonBounds).Contains(e.CanvasLocation))
         {
           ResultConditionsExpanded = !ResultConditionsExpanded;
+          if (!ResultConditionsExpanded) ResultRadioArea = new Rectangle[29];
           Layout();
           sender.Invalidate();
           return GH_ObjectResponse.Handled;
