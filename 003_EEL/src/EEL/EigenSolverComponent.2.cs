@@ -229,7 +229,7 @@ namespace EEL
                     data.sections[i].Iy = ( ( p1 * Math.Pow(p2, 3) ) - ( wb * Math.Pow(wh, 3) ) ) / 12;
                     // Thin-walled closed-section torsion written with centreline dimensions (p2 -
                     // p3) and (p1 - p4).
-                    data.sections[i].K = ( 2 * p4 * p3 * Math.Pow(p2 - p3, 2) * Math.Pow(p1 - p4, 2) ) / ( p4 * ( p2 - p3 ) + p3 * ( p1 - p4 ) );
+                    data.sections[i].K = ( 2 * p4 * p3 * Math.Pow(p2 - p3, 2) * Math.Pow(p1 - p4, 2) ) / ( p4 * ( p1 - p4 ) + p3 * ( p2 - p3 ) );
 
                     data.sections[i].Zx = data.sections[i].Ix / (p1 / 2);
                     data.sections[i].Zy = data.sections[i].Iy / (p2 / 2);
@@ -362,9 +362,9 @@ namespace EEL
                     data.sections[i].K = Calc.J * 2;
                     data.sections[i].Zx = Calc.Zx * 2;
                     data.sections[i].Zy = Calc.Zy * 2;
-                    // This line also multiplies the radius of gyration by 2.
-                    data.sections[i].ix = Calc.ix * 2;
-                    data.sections[i].iy = Calc.iy * 2;
+                    // The radius of gyration stays that of one piece, since area and inertia are both doubled.
+                    data.sections[i].ix = Calc.ix;
+                    data.sections[i].iy = Calc.iy;
                 }
                 else if (data.SectionList[i].type == "L")
                 {
@@ -395,9 +395,9 @@ namespace EEL
                     data.sections[i].K = Calc.J * 2;
                     data.sections[i].Zx = Calc.Zx * 2;
                     data.sections[i].Zy = Calc.Zy * 2;
-                    // This line also multiplies the radius of gyration by 2.
-                    data.sections[i].ix = Calc.ix * 2;
-                    data.sections[i].iy = Calc.iy * 2;
+                    // The radius of gyration stays that of one piece, since area and inertia are both doubled.
+                    data.sections[i].ix = Calc.ix;
+                    data.sections[i].iy = Calc.iy;
                 }
             }
 
