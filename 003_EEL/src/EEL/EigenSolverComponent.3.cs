@@ -128,8 +128,8 @@ namespace EEL
                             // it. A member can get records from all three blocks in one pass.
                             if (Py != 0)
                             {
-                                // Pw is copied before the direction check below, so the later sign
-                                // change applies to Py only.
+                                // Pw is copied before the direction check below and copied again
+                                // when the sign changes, so every branch sees the same value.
                                 Pw = Py;
 
                                 // A member counts as vertical when both plan differences are below
@@ -140,6 +140,7 @@ namespace EEL
                                     if (GeVz < 0)
                                     {
                                         Py *= -1.0;
+                                        Pw = Py;
                                     }
 
                                     // The flags are compared exactly: 0.0 means pinned and 1.0
@@ -213,15 +214,14 @@ namespace EEL
                                         Qba = Pw * bL / 2.0;
                                         CiY = 0.0;
                                         // The end moment at J is the fixed-end pair carried over
-                                        // to J and divided by 1 - 3·EIy/(kyj·bL). Take Pw = 2 and
+                                        // to J and divided by 1 + 3·EIy/(kyj·bL). Take Pw = 2 and
                                         // bL = 6, so Mab = Mba = -6 and the numerator is -9. A
                                         // very large kyj drives the divisor to 1, giving CjY = -9,
                                         // the pin-rigid value. If 3·EIy/(kyj·bL) = 0.5, the
-                                        // divisor is 0.5 and CjY = -18. If kyj·bL equals 3·EIy,
-                                        // the divisor is zero and the result is infinite. If kyj
-                                        // is 0 with EIy positive, the divisor is -infinity and CjY
-                                        // comes out as zero.
-                                        CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
+                                        // divisor is 1.5 and CjY = -6. If kyj is 0 with EIy
+                                        // positive, the divisor is infinity and CjY comes out as
+                                        // zero, the pin-pin value.
+                                        CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
                                         // The simple-span shears are shifted by the end-moment
                                         // difference over the length. With the numbers above, CiY
                                         // = 0 and CjY = -9, so QiY = 6 - 9/6 = 4.5 and QjY = 6 +
@@ -238,7 +238,7 @@ namespace EEL
                                         Mba = -Pw * bL * bL / 12.0;
                                         Qab = Pw * bL / 2.0;
                                         Qba = Pw * bL / 2.0;
-                                        CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
+                                        CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
                                         CjY = 0.0;
                                         // CjY is zero here, so the correction is -CiY/bL. A
                                         // negative CiY raises the I-end shear and lowers the J-end
@@ -356,16 +356,16 @@ namespace EEL
                                         Mba = Pw * bL * bL / 12.0;
                                         Qab = Pw * bL / 2.0;
                                         Qba = Pw * bL / 2.0;
-                                        M0Y = -Pw * bL * bL / 8.0;
+                                        M0Z = -Pw * bL * bL / 8.0;
                                         CiZ = 0.0;
                                         // This is the Z-bending counterpart of the Y pin and
                                         // semi-rigid solve. It reads EIz and kzj, and Mab and Mba
                                         // are positive here, so a very large kzj gives CjZ =
                                         // +1.5·Pw·bL²/12 = Pw·bL²/8, matching the pin-rigid Z
                                         // value.
-                                        CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
-                                        QiZ = Qab + (CiY - CjY) / bL;
-                                        QjZ = Qba - (CiY - CjY) / bL;
+                                        CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
+                                        QiZ = Qab + (CiZ - CjZ) / bL;
+                                        QjZ = Qba - (CiZ - CjZ) / bL;
                                         M0Z = -Pw * bL * bL / 8.0;
                                     }
                                     else if (aIz != 0.0 && bIz == 0.0)
@@ -375,10 +375,10 @@ namespace EEL
                                         Mba = Pw * bL * bL / 12.0;
                                         Qab = Pw * bL / 2.0;
                                         Qba = Pw * bL / 2.0;
-                                        CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
+                                        CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
                                         CjZ = 0.0;
-                                        QiZ = Qab + (CiY - CjY) / bL;
-                                        QjZ = Qba - (CiY - CjY) / bL;
+                                        QiZ = Qab + (CiZ - CjZ) / bL;
+                                        QjZ = Qba - (CiZ - CjZ) / bL;
                                         M0Z = -Pw * bL * bL / 8.0;
                                     }
                                     else
@@ -599,7 +599,7 @@ namespace EEL
                                         // This uses the same spring formula as the vertical
                                         // branch, but Mab and Mba are positive and scaled by Cy. A
                                         // very large kyj gives CjY = +Pw·bL²/8·Cy.
-                                        CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
+                                        CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
                                     }
@@ -612,7 +612,7 @@ namespace EEL
                                         Qba = Pw * bL / 2.0 * Cy;
                                         M0Y = -Pw * bL * bL / 8.0 * Cy;
                                         Mx = -Pw * bL / 2.0 * Cx;
-                                        CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
+                                        CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
                                         CjY = 0.0;
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
@@ -713,7 +713,7 @@ namespace EEL
                                         M0Y = -Pw * bL * bL / 8.0 * Cy;
                                         Mx = -Pw * bL / 2.0 * Cx;
                                         CiZ = 0.0;
-                                        CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
+                                        CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
                                         QiZ = Qab - (CiZ - CjZ) / bL;
                                         QjZ = Qba + (CiZ - CjZ) / bL;
                                     }
@@ -726,7 +726,7 @@ namespace EEL
                                         Qba = Pw * bL / 2.0 * Cy;
                                         M0Z = -Pw * bL * bL / 8.0 * Cy;
                                         Mx = -Pw * bL / 2.0 * Cx;
-                                        CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
+                                        CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
                                         CjZ = 0.0;
                                         QiZ = Qab - (CiZ - CjZ) / bL;
                                         QjZ = Qba + (CiZ - CjZ) / bL;
@@ -903,7 +903,7 @@ namespace EEL
                                         Qab = Pw * bL / 2.0;
                                         Qba = Pw * bL / 2.0;
                                         CiY = 0.0;
-                                        CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
+                                        CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
                                         M0Y = Pw * bL * bL / 8.0;
@@ -915,7 +915,7 @@ namespace EEL
                                         Mba = -Pw * bL * bL / 12.0;
                                         Qab = Pw * bL / 2.0;
                                         Qba = Pw * bL / 2.0;
-                                        CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
+                                        CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
                                         CjY = 0.0;
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
@@ -1007,7 +1007,7 @@ namespace EEL
                                         Qba = Pw * bL / 2.0;
                                         M0Y = -Pw * bL * bL / 8.0;
                                         CiZ = 0.0;
-                                        CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
+                                        CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
                                         QiZ = Qab + (CiZ - CjZ) / bL;
                                         QjZ = Qba - (CiZ - CjZ) / bL;
                                         M0Z = -Pw * bL * bL / 8.0;
@@ -1019,7 +1019,7 @@ namespace EEL
                                         Mba = Pw * bL * bL / 12.0;
                                         Qab = Pw * bL / 2.0;
                                         Qba = Pw * bL / 2.0;
-                                        CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
+                                        CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
                                         CjZ = 0.0;
                                         QiZ = Qab + (CiZ - CjZ) / bL;
                                         QjZ = Qba - (CiZ - CjZ) / bL;
@@ -1209,7 +1209,7 @@ namespace EEL
                                         M0Y = -Pw * bL * bL / 8.0 * Cx;
                                         Mx = -Pw * bL / 2.0 * Cy;
                                         CiY = 0.0;
-                                        CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
+                                        CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
                                     }
@@ -1222,7 +1222,7 @@ namespace EEL
                                         Qba = Pw * bL / 2.0 * Cx;
                                         M0Y = -Pw * bL * bL / 8.0 * Cx;
                                         Mx = -Pw * bL / 2.0 * Cy;
-                                        CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
+                                        CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
                                         CjY = 0.0;
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
@@ -1319,7 +1319,7 @@ namespace EEL
                                         M0Y = -Pw * bL * bL / 8.0 * Cx;
                                         Mx = -Pw * bL / 2.0 * Cy;
                                         CiZ = 0.0;
-                                        CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
+                                        CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
                                         QiZ = Qab - (CiZ - CjZ) / bL;
                                         QjZ = Qba + (CiZ - CjZ) / bL;
                                     }
@@ -1332,7 +1332,7 @@ namespace EEL
                                         Qba = Pw * bL / 2.0 * Cx;
                                         M0Z = -Pw * bL * bL / 8.0 * Cx;
                                         Mx = -Pw * bL / 2.0 * Cy;
-                                        CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
+                                        CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
                                         CjZ = 0.0;
                                         QiZ = Qab - (CiZ - CjZ) / bL;
                                         QjZ = Qba + (CiZ - CjZ) / bL;
@@ -1542,7 +1542,7 @@ namespace EEL
                                         M0Y = Pw * bL * bL / 8.0 * Ch;
                                         Mx = Pw * bL / 2.0 * Cv;
                                         CiY = 0.0;
-                                        CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
+                                        CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyj * bL));
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
                                     }
@@ -1555,7 +1555,7 @@ namespace EEL
                                         Qba = Pw * bL / 2.0 * Ch;
                                         M0Y = Pw * bL * bL / 8.0 * Ch;
                                         Mx = Pw * bL / 2.0 * Cv;
-                                        CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
+                                        CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIy / (data.elements[ei].kyi * bL));
                                         CjY = 0.0;
                                         QiY = Qab - (CiY - CjY) / bL;
                                         QjY = Qba + (CiY - CjY) / bL;
@@ -1605,7 +1605,7 @@ namespace EEL
                                         QiZ = Pw * bL / 2.0 * Ch;
                                         QjZ = Pw * bL / 2.0 * Ch;
                                         M0Z = -Pw * bL * bL / 8.0 * Ch;
-                                        Mx = -Pw * bL / 2.0 * Ch;
+                                        Mx = -Pw * bL / 2.0 * Cv;
                                     }
                                     else if (aIz == 1.0 && bIz == 1.0)
                                     {
@@ -1647,7 +1647,7 @@ namespace EEL
                                         M0Y = -Pw * bL * bL / 8.0 * Ch;
                                         Mx = -Pw * bL / 2.0 * Cv;
                                         CiZ = 0.0;
-                                        CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
+                                        CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzj * bL));
                                         QiZ = Qab - (CiZ - CjZ) / bL;
                                         QjZ = Qba + (CiZ - CjZ) / bL;
                                     }
@@ -1660,7 +1660,7 @@ namespace EEL
                                         Qba = Pw * bL / 2.0 * Ch;
                                         M0Z = -Pw * bL * bL / 8.0 * Ch;
                                         Mx = -Pw * bL / 2.0 * Cv;
-                                        CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
+                                        CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[ei].EIz / (data.elements[ei].kzi * bL));
                                         CjZ = 0.0;
                                         QiZ = Qab - (CiZ - CjZ) / bL;
                                         QjZ = Qba + (CiZ - CjZ) / bL;
@@ -1883,7 +1883,7 @@ namespace EEL
                                 CiY = 0.0;
                                 // This is the Z-side spring formula with positive Mab and Mba. A
                                 // very large kzj gives CjY = +Pw·bL²/8.
-                                CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
+                                CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
                                 QiY = Qab + (CiY - CjY) / bL;
                                 QjY = Qba - (CiY - CjY) / bL;
                             }
@@ -1895,7 +1895,7 @@ namespace EEL
                                 Qab = Pw * bL / 2.0;
                                 Qba = Pw * bL / 2.0;
                                 M0Y = -Pw * bL * bL / 8.0;
-                                CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
+                                CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
                                 CjY = 0.0;
                                 QiY = Qab + (CiY - CjY) / bL;
                                 QjY = Qba - (CiY - CjY) / bL;
@@ -2008,7 +2008,7 @@ namespace EEL
                                 CiY = 0.0;
                                 // This is the same spring formula as the Y vertical branch. For Pw
                                 // = 2 and bL = 6 with a very large kyj, CjY = -9.
-                                CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
+                                CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
                                 QiY = Qab - (CiY - CjY) / bL;
                                 QjY = Qba + (CiY - CjY) / bL;
                                 M0Y = Pw * bL * bL / 8.0;
@@ -2020,7 +2020,7 @@ namespace EEL
                                 Mba = -Pw * bL * bL / 12.0;
                                 Qab = Pw * bL / 2.0;
                                 Qba = Pw * bL / 2.0;
-                                CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
+                                CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
                                 CjY = 0.0;
                                 QiY = Qab - (CiY - CjY) / bL;
                                 QjY = Qba + (CiY - CjY) / bL;
@@ -2141,7 +2141,7 @@ namespace EEL
                                     Qab = Pw * bL / 2.0;
                                     Qba = Pw * bL / 2.0;
                                     CiY = 0.0;
-                                    CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
+                                    CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
                                     M0Y = Pw * bL * bL / 8.0;
@@ -2153,7 +2153,7 @@ namespace EEL
                                     Mba = -Pw * bL * bL / 12.0;
                                     Qab = Pw * bL / 2.0;
                                     Qba = Pw * bL / 2.0;
-                                    CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
+                                    CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
                                     CjY = 0.0;
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
@@ -2239,9 +2239,9 @@ namespace EEL
                                     Qba = Pw * bL / 2.0;
                                     M0Y = -Pw * bL * bL / 8.0;
                                     CiZ = 0.0;
-                                    CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
-                                    QiZ = Qab + (CiY - CjY) / bL;
-                                    QjZ = Qba - (CiY - CjY) / bL;
+                                    CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
+                                    QiZ = Qab + (CiZ - CjZ) / bL;
+                                    QjZ = Qba - (CiZ - CjZ) / bL;
                                     M0Z = -Pw * bL * bL / 8.0;
                                 }
                                 else if (aIz != 0.0 && bIz == 0.0)
@@ -2251,10 +2251,10 @@ namespace EEL
                                     Mba = Pw * bL * bL / 12.0;
                                     Qab = Pw * bL / 2.0;
                                     Qba = Pw * bL / 2.0;
-                                    CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
+                                    CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
                                     CjZ = 0.0;
-                                    QiZ = Qab + (CiY - CjY) / bL;
-                                    QjZ = Qba - (CiY - CjY) / bL;
+                                    QiZ = Qab + (CiZ - CjZ) / bL;
+                                    QjZ = Qba - (CiZ - CjZ) / bL;
                                     M0Z = -Pw * bL * bL / 8.0;
                                 }
                                 else
@@ -2419,7 +2419,7 @@ namespace EEL
                                     M0Y = -Pw * bL * bL / 8.0 * Cy;
                                     Mx = -Pw * bL / 2.0 * Cx;
                                     CiY = 0.0;
-                                    CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
+                                    CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
                                 }
@@ -2432,7 +2432,7 @@ namespace EEL
                                     Qba = Pw * bL / 2.0 * Cy;
                                     M0Y = -Pw * bL * bL / 8.0 * Cy;
                                     Mx = -Pw * bL / 2.0 * Cx;
-                                    CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
+                                    CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
                                     CjY = 0.0;
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
@@ -2526,7 +2526,7 @@ namespace EEL
                                     M0Y = -Pw * bL * bL / 8.0 * Cy;
                                     Mx = -Pw * bL / 2.0 * Cx;
                                     CiZ = 0.0;
-                                    CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
+                                    CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
                                     QiZ = Qab - (CiZ - CjZ) / bL;
                                     QjZ = Qba + (CiZ - CjZ) / bL;
                                 }
@@ -2539,7 +2539,7 @@ namespace EEL
                                     Qba = Pw * bL / 2.0 * Cy;
                                     M0Z = -Pw * bL * bL / 8.0 * Cy;
                                     Mx = -Pw * bL / 2.0 * Cx;
-                                    CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
+                                    CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
                                     CjZ = 0.0;
                                     QiZ = Qab - (CiZ - CjZ) / bL;
                                     QjZ = Qba + (CiZ - CjZ) / bL;
@@ -2705,7 +2705,7 @@ namespace EEL
                                     Qab = Pw * bL / 2.0;
                                     Qba = Pw * bL / 2.0;
                                     CiY = 0.0;
-                                    CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
+                                    CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
                                     M0Y = Pw * bL * bL / 8.0;
@@ -2717,7 +2717,7 @@ namespace EEL
                                     Mba = -Pw * bL * bL / 12.0;
                                     Qab = Pw * bL / 2.0;
                                     Qba = Pw * bL / 2.0;
-                                    CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
+                                    CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
                                     CjY = 0.0;
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
@@ -2806,7 +2806,7 @@ namespace EEL
                                     Qba = Pw * bL / 2.0;
                                     M0Y = -Pw * bL * bL / 8.0;
                                     CiZ = 0.0;
-                                    CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
+                                    CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
                                     QiZ = Qab + (CiZ - CjZ) / bL;
                                     QjZ = Qba - (CiZ - CjZ) / bL;
                                     M0Z = -Pw * bL * bL / 8.0;
@@ -2818,7 +2818,7 @@ namespace EEL
                                     Mba = Pw * bL * bL / 12.0;
                                     Qab = Pw * bL / 2.0;
                                     Qba = Pw * bL / 2.0;
-                                    CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
+                                    CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
                                     CjZ = 0.0;
                                     QiZ = Qab + (CiZ - CjZ) / bL;
                                     QjZ = Qba - (CiZ - CjZ) / bL;
@@ -2992,7 +2992,7 @@ namespace EEL
                                     M0Y = -Pw * bL * bL / 8.0 * Cx;
                                     Mx = -Pw * bL / 2.0 * Cy;
                                     CiY = 0.0;
-                                    CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
+                                    CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
                                 }
@@ -3005,7 +3005,7 @@ namespace EEL
                                     Qba = Pw * bL / 2.0 * Cx;
                                     M0Y = -Pw * bL * bL / 8.0 * Cx;
                                     Mx = -Pw * bL / 2.0 * Cy;
-                                    CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
+                                    CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
                                     CjY = 0.0;
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
@@ -3099,7 +3099,7 @@ namespace EEL
                                     M0Y = -Pw * bL * bL / 8.0 * Cx;
                                     Mx = -Pw * bL / 2.0 * Cy;
                                     CiZ = 0.0;
-                                    CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
+                                    CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
                                     QiZ = Qab - (CiZ - CjZ) / bL;
                                     QjZ = Qba + (CiZ - CjZ) / bL;
                                 }
@@ -3112,7 +3112,7 @@ namespace EEL
                                     Qba = Pw * bL / 2.0 * Cx;
                                     M0Z = -Pw * bL * bL / 8.0 * Cx;
                                     Mx = -Pw * bL / 2.0 * Cy;
-                                    CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
+                                    CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
                                     CjZ = 0.0;
                                     QiZ = Qab - (CiZ - CjZ) / bL;
                                     QjZ = Qba + (CiZ - CjZ) / bL;
@@ -3302,7 +3302,7 @@ namespace EEL
                                     M0Y = Pw * bL * bL / 8.0 * Ch;
                                     Mx = Pw * bL / 2.0 * Cv;
                                     CiY = 0.0;
-                                    CjY = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
+                                    CjY = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyj * bL));
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
                                 }
@@ -3315,7 +3315,7 @@ namespace EEL
                                     Qba = Pw * bL / 2.0 * Ch;
                                     M0Y = Pw * bL * bL / 8.0 * Ch;
                                     Mx = Pw * bL / 2.0 * Cv;
-                                    CiY = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
+                                    CiY = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIy / (data.elements[eI].kyi * bL));
                                     CjY = 0.0;
                                     QiY = Qab - (CiY - CjY) / bL;
                                     QjY = Qba + (CiY - CjY) / bL;
@@ -3365,7 +3365,7 @@ namespace EEL
                                     QiZ = Pw * bL / 2.0 * Ch;
                                     QjZ = Pw * bL / 2.0 * Ch;
                                     M0Z = -Pw * bL * bL / 8.0 * Ch;
-                                    Mx = -Pw * bL / 2.0 * Ch;
+                                    Mx = -Pw * bL / 2.0 * Cv;
                                 }
                                 else if (aIz == 1.0 && bIz == 1.0)
                                 {
@@ -3407,7 +3407,7 @@ namespace EEL
                                     M0Y = -Pw * bL * bL / 8.0 * Ch;
                                     Mx = -Pw * bL / 2.0 * Cv;
                                     CiZ = 0.0;
-                                    CjZ = (Mba + 0.5 * Mab) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
+                                    CjZ = (Mba + 0.5 * Mab) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzj * bL));
                                     QiZ = Qab - (CiZ - CjZ) / bL;
                                     QjZ = Qba + (CiZ - CjZ) / bL;
                                 }
@@ -3420,7 +3420,7 @@ namespace EEL
                                     Qba = Pw * bL / 2.0 * Ch;
                                     M0Z = -Pw * bL * bL / 8.0 * Ch;
                                     Mx = -Pw * bL / 2.0 * Cv;
-                                    CiZ = (Mab + 0.5 * Mba) / (1 - 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
+                                    CiZ = (Mab + 0.5 * Mba) / (1 + 3 * data.elements[eI].EIz / (data.elements[eI].kzi * bL));
                                     CjZ = 0.0;
                                     QiZ = Qab - (CiZ - CjZ) / bL;
                                     QjZ = Qba + (CiZ - CjZ) / bL;
