@@ -20,6 +20,8 @@ namespace Rhino.Geometry
 
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         public bool IsZero => X == 0 && Y == 0 && Z == 0;
+        /// <summary>True when no component is larger than RhinoMath.ZeroTolerance in size.</summary>
+        public bool IsTiny() => Math.Abs(X) <= RhinoMath.ZeroTolerance && Math.Abs(Y) <= RhinoMath.ZeroTolerance && Math.Abs(Z) <= RhinoMath.ZeroTolerance;
         internal bool IsValid => RhinoMath.IsValidDouble(X) && RhinoMath.IsValidDouble(Y) && RhinoMath.IsValidDouble(Z);
 
         /// <summary>Scales the vector to length 1; false (and unchanged) for a zero or invalid vector.</summary>

@@ -253,7 +253,7 @@ namespace EEL
                     zzvector = new Vector3d(0, ln[1, 0], ln[2, 0]);
                     // Angle in degrees between that projection and local z (0,0,1). VectorAngle
                     // returns values from 0 to 180.
-                    double aerad = Vector3d.VectorAngle(v_ref, zzvector) * 180 / Math.PI;
+                    double aerad = zzvector.IsTiny() ? 0 : Vector3d.VectorAngle(v_ref, zzvector) * 180 / Math.PI;
                     Rotation = aerad;
                     if (Rotation > 180)
                     {
