@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using Grasshopper.Kernel;
 using Grasshopper.GUI.Canvas;
 using static EEL.AssembleComponent;
@@ -153,7 +154,7 @@ namespace EEL
                 // Every branch writes eleven fields, and the field positions carry the meaning.
                 // For STEEL the code sits in the third field and the four stiffness and weight
                 // fields are written as 0.
-                resultString = materialType + "," + name + "," + steelCode + "," + 0 + "," + 0 + "," + 0 + "," + 0 + "," + fc.ToString() + "," + ft.ToString() + "," + fb.ToString() + "," + fs.ToString();
+                resultString = materialType + "," + name + "," + steelCode + "," + 0 + "," + 0 + "," + 0 + "," + 0 + "," + fc.ToString(CultureInfo.InvariantCulture) + "," + ft.ToString(CultureInfo.InvariantCulture) + "," + fb.ToString(CultureInfo.InvariantCulture) + "," + fs.ToString(CultureInfo.InvariantCulture);
             }
             else if(materialType == "CONC")
             {
@@ -163,9 +164,9 @@ namespace EEL
             else if(materialType == "USER")
             {
                 // USER records have no code field, so E moves into the third field and all eleven
-                // values come from the inputs. ToString uses the current culture, so the decimal
-                // separator can change between machines.
-                resultString = materialType + "," + name + "," + e.ToString() + "," + poisson.ToString() + "," + linearExpansion.ToString() + "," + specificGravity.ToString() + "," + massDensity.ToString() + "," + fc.ToString() + "," + ft.ToString() + "," + fb.ToString() + "," + fs.ToString();
+                // values come from the inputs. ToString uses the invariant culture, so the decimal
+                // separator is the same on every machine.
+                resultString = materialType + "," + name + "," + e.ToString(CultureInfo.InvariantCulture) + "," + poisson.ToString(CultureInfo.InvariantCulture) + "," + linearExpansion.ToString(CultureInfo.InvariantCulture) + "," + specificGravity.ToString(CultureInfo.InvariantCulture) + "," + massDensity.ToString(CultureInfo.InvariantCulture) + "," + fc.ToString(CultureInfo.InvariantCulture) + "," + ft.ToString(CultureInfo.InvariantCulture) + "," + fb.ToString(CultureInfo.InvariantCulture) + "," + fs.ToString(CultureInfo.InvariantCulture);
             }
             DA.SetData(0, resultString);
         }
