@@ -535,11 +535,11 @@ namespace EEL.MeshTest
             else
             {
                 //千鳥ではない場合
-                Point3d boltLU = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX + (height / 2 - flangeBoltEdge) * LocalUnitY;
-                Point3d boltLD = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX - (height / 2 - flangeBoltEdge) * LocalUnitY;
+                Point3d boltLU = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX + (height / 2 - flangeBoltEdge2) * LocalUnitY;
+                Point3d boltLD = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX - (height / 2 - flangeBoltEdge2) * LocalUnitY;
 
-                Point3d boltRU = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX + (height / 2 - flangeBoltEdge) * LocalUnitY;
-                Point3d boltRD = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX - (height / 2 - flangeBoltEdge) * LocalUnitY;
+                Point3d boltRU = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX + (height / 2 - flangeBoltEdge2) * LocalUnitY;
+                Point3d boltRD = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX - (height / 2 - flangeBoltEdge2) * LocalUnitY;
 
                 List<Point3d> Pts = new List<Point3d>();
                 for (int j = 0; j < flangeBoltN; j++)
