@@ -70,6 +70,8 @@ namespace EEL.Midas
                     return 450;
 
                 case "BCR295":
+                    return 295;
+
                 case "BCP235":
                     return 235;
 
@@ -142,9 +144,9 @@ namespace EEL.Midas
             switch (materialType.ToUpper())
             {
                 case "STEEL":
-                    return "0.05";
-                case "CONC":
                     return "0.02";
+                case "CONC":
+                    return "0.05";
                 default:
                     return "0.0";
             }
