@@ -111,6 +111,10 @@ namespace EEL
             pManager.AddNumberParameter("BandPitch", "BandPitch", "あばら筋ピッチ [m]", GH_ParamAccess.item);
             pManager.AddNumberParameter("BandStart", "BandStart", "梁端部からのあばら筋の開始位置 [m]", GH_ParamAccess.item);
             pManager.AddNumberParameter("BandDiameter", "BandD", "あばら筋径[m]", GH_ParamAccess.item);
+            pManager[5].Optional = true;
+            pManager[6].Optional = true;
+            pManager[11].Optional = true;
+            pManager[12].Optional = true;
         }
 
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
@@ -173,14 +177,14 @@ namespace EEL
             if (!DA.GetData(2, ref D)) return;
             if (!DA.GetData(3, ref cover)) return;
             if (!DA.GetData(4, ref rotation)) return;
-            if (!DA.GetData(5, ref center_x)) return;
-            if (!DA.GetData(6, ref center_y)) return;
+            DA.GetData(5, ref center_x);
+            DA.GetData(6, ref center_y);
             if (!DA.GetData(7, ref upper_steel_num)) return;
             if (!DA.GetData(8, ref lower_steel_num)) return;
             if (!DA.GetData(9, ref double_upper_steel_num)) return;
             if (!DA.GetData(10, ref double_lower_steel_num)) return;
-            if (!DA.GetData(11, ref dt2_upper)) return;
-            if (!DA.GetData(12, ref dt2_lower)) return;
+            DA.GetData(11, ref dt2_upper);
+            DA.GetData(12, ref dt2_lower);
             if (!DA.GetData(13, ref steel_diameter)) return;
             if (!DA.GetData(14, ref band_pitch)) return;
             if (!DA.GetData(15, ref band_start)) return;
