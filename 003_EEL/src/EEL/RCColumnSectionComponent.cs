@@ -246,18 +246,18 @@ namespace EEL
                 // The loop count is Length/b - 1, and each tie is placed at parameter k/(Length/b
                 // - 1) along the shortened corner line. For example, Length = 3 and b = 0.1 give
                 // 29 ties at k/29. The first is at s and the last falls just short of the end.
-                for (int k = 0; k < linelist[i].Length / b - 1; k++)
+                for (int k = 0; k < ahsline1.Length / b - 1; k++)
                 {
                     // Each straight tie leg is trimmed by d/2 + dah/2 at both ends, which leaves
                     // room for the corner arcs below.
-                    Point3d h1 = ahsline1.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) + x_axis2 * (d / 2 + (dah / 2));
-                    Line line1 = new(h1, ahsline2.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) - x_axis2 * (d / 2 + (dah / 2)));
-                    Point3d h2 = ahsline2.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) + y_axis2 * (d / 2 + (dah / 2));
-                    Line line2 = new(h2, ahsline3.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) - y_axis2 * (d / 2 + (dah / 2)));
-                    Point3d h3 = ahsline3.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) - x_axis2 * (d / 2 + (dah / 2));
-                    Line line3 = new(h3, ahsline4.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) + x_axis2 * (d / 2 + (dah / 2)));
-                    Point3d h4 = ahsline4.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) - y_axis2 * (d / 2 + (dah / 2));
-                    Line line4 = new(h4, ahsline1.PointAt(k * 1D / ((linelist[i].Length / b) - 1)) + y_axis2 * (d / 2 + (dah / 2)));
+                    Point3d h1 = ahsline1.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) + x_axis2 * (d / 2 + (dah / 2));
+                    Line line1 = new(h1, ahsline2.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) - x_axis2 * (d / 2 + (dah / 2)));
+                    Point3d h2 = ahsline2.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) + y_axis2 * (d / 2 + (dah / 2));
+                    Line line2 = new(h2, ahsline3.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) - y_axis2 * (d / 2 + (dah / 2)));
+                    Point3d h3 = ahsline3.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) - x_axis2 * (d / 2 + (dah / 2));
+                    Line line3 = new(h3, ahsline4.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) + x_axis2 * (d / 2 + (dah / 2)));
+                    Point3d h4 = ahsline4.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) - y_axis2 * (d / 2 + (dah / 2));
+                    Line line4 = new(h4, ahsline1.PointAt(k * 1D / ((ahsline1.Length / b) - 1)) + y_axis2 * (d / 2 + (dah / 2)));
                     bandlist.Add(line1.ToNurbsCurve());
                     bandlist.Add(line2.ToNurbsCurve());
                     bandlist.Add(line3.ToNurbsCurve());
