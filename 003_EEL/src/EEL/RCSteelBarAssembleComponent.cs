@@ -212,8 +212,8 @@ namespace EEL
                         Az = B.Z - A.Z;
 
                         Vector3d direction_z2;
-                        // L is the full node-to-node length. The SR column branch uses it as the
-                        // main bar length, ignoring the end offsets that the other branches apply
+                        // L is the full node-to-node length. The SR column branch takes the end
+                        // offsets off it for the main bar length, as the other branches do
                         // through S and E.
                         double L = Math.Pow(Ax * Ax + Ay * Ay + Az * Az, 0.5);
                         unti_vector_1 = new Vector3d(Ax / L, Ay / L, Az / L);
@@ -474,9 +474,9 @@ namespace EEL
                             double tieCircleD = (width - 2 * (cover + D_sub / 2));
                             Circle circle_tie = new Circle(plane, tieCircleD / 2);
 
-                            // In this branch render_lock skips the estimates as well as the
-                            // meshes, so SR columns add nothing to the totals while locked.
-                            if (!render_lock)
+                            // As in the rectangular branches, render_lock only suppresses the
+                            // meshes; SR columns still add to the totals while locked.
+                            if (render_steelbar)
                             {
                                 // On a closed circle DivideByCount returns nx_main parameters, one
                                 // per bar, evenly spaced around the ring.
@@ -486,10 +486,10 @@ namespace EEL
                                 Array.Copy(divisionPointsBottom, divisionPointsTop, divisionPointsBottom.Length);
                                 for (int j = 0; j < divisionPointsTop.Length; j++)
                                 {
-                                    // The top points are the bottom points moved a distance L
-                                    // along the plane normal, so each main bar is a straight line
-                                    // of length L.
-                                    divisionPointsTop[j].Transform(Transform.Translation(zAxis * (L)));
+                                    // The top points are the bottom points moved the trimmed
+                                    // length along the plane normal, so each main bar is a
+                                    // straight line from the start trim to the end trim.
+                                    divisionPointsTop[j].Transform(Transform.Translation(zAxis * (L - start_off - end_off)));
                                 }
                                 for (int j = 0; j < nx_main; j++)
                                 {
@@ -824,7 +824,7 @@ namespace EEL
 
                                         Line subBar = new Line(subBarCurve1.PointAt(0.5), subBarCurve2.PointAt(0.5));
                                         SubSteelBarCurves.Add(subBar.ToNurbsCurve());
-                                        break;
+                                        continue;
                                     }
 
                                     LineCurve _LineAB = new LineCurve(LineAB.PointAt(j * 1.0 / num_rebar_intermediate) + xAxis * (D_main / 2 + D_sub / 2),
