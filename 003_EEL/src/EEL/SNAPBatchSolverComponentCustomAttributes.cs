@@ -164,9 +164,9 @@ namespace EEL
                     return GH_ObjectResponse.Handled;
                 }
 
-                // Radio areas are checked even when the panel is collapsed, so they rely on the
+                // Radio areas are checked only while the panel is expanded, and they rely on the
                 // last drawn positions.
-                for (int i = 0; i < 9; i++)
+                for (int i = 0; i < 9 && this.ResultConditionsExpanded; i++)
                 {
                     if (((RectangleF)this.ResultRadioArea[i]).Contains(e.CanvasLocation))
                     {
