@@ -259,8 +259,8 @@ namespace EEL
                             angle += 360;
                         }
                         sw.WriteLine($"<StbColumn id=\"{Elements[i].No + 1}\" name=\"{Elements[i].Sec}\" id_node_bottom=\"{Elements[i].I + 1}\" id_node_top=\"{Elements[i].J + 1}\" rotate=\"{angle}\" id_section=\"{stbno}\" kind_structure=\"{structType}\"" +
-                          $" offset_bottom_X=\"{Elements[i].offsetStartSTB[0]}\" offset_bottom_Y=\"{Elements[i].offsetStartSTB[1]}\"  offset_bottom_Z=\"{Elements[i].offsetStartSTB[2]}\"" +
-                          $"  offset_top_X=\"{Elements[i].offsetEndSTB[0]}\" offset_top_Y=\"{Elements[i].offsetEndSTB[1]}\"  offset_top_Z=\"{Elements[i].offsetEndSTB[2]}\" condition_bottom=\"FIX\"" +
+                          $" offset_bottom_X=\"{Elements[i].offsetStartSTB[0]* Dimension}\" offset_bottom_Y=\"{Elements[i].offsetStartSTB[1]* Dimension}\"  offset_bottom_Z=\"{Elements[i].offsetStartSTB[2]* Dimension}\"" +
+                          $"  offset_top_X=\"{Elements[i].offsetEndSTB[0]* Dimension}\" offset_top_Y=\"{Elements[i].offsetEndSTB[1]* Dimension}\"  offset_top_Z=\"{Elements[i].offsetEndSTB[2]* Dimension}\" condition_bottom=\"FIX\"" +
                           $"  condition_top=\"FIX\"/>");
                     }
                 }
@@ -862,8 +862,8 @@ namespace EEL
                         // Unlike the 2.0 writer, the angle is not wrapped into 0 to 360, so a
                         // turned T or C column can be written with a negative rotate.
                         sw.WriteLine($"<StbColumn id=\"{Elements[i].No + 1}\" name=\"{Elements[i].Sec}\" idNode_bottom=\"{Elements[i].I + 1}\" idNode_top=\"{Elements[i].J + 1}\" rotate=\"{angle}\" id_section=\"{stbno}\" kind_structure=\"{structType}\"" +
-                          $" offset_bottom_X=\"{Elements[i].offsetStartSTB[0]}\" offset_bottom_Y=\"{Elements[i].offsetStartSTB[1]}\"  offset_bottom_Z=\"{Elements[i].offsetStartSTB[2]}\"" +
-                          $"  offset_top_X=\"{Elements[i].offsetEndSTB[0]}\" offset_top_Y=\"{Elements[i].offsetEndSTB[1]}\"  offset_top_Z=\"{Elements[i].offsetEndSTB[2]}\" condition_bottom=\"FIX\"" +
+                          $" offset_bottom_X=\"{Elements[i].offsetStartSTB[0]* Dimension}\" offset_bottom_Y=\"{Elements[i].offsetStartSTB[1]* Dimension}\"  offset_bottom_Z=\"{Elements[i].offsetStartSTB[2]* Dimension}\"" +
+                          $"  offset_top_X=\"{Elements[i].offsetEndSTB[0]* Dimension}\" offset_top_Y=\"{Elements[i].offsetEndSTB[1]* Dimension}\"  offset_top_Z=\"{Elements[i].offsetEndSTB[2]* Dimension}\" condition_bottom=\"FIX\"" +
                           $"  condition_top=\"FIX\"/>");
                     }
                 }
@@ -975,7 +975,7 @@ namespace EEL
                             {
                                 angle = Elements[i].RotateAxis;
                             }
-                            sw.WriteLine($"<StbGirder id=\"{Elements[i].No + 1}\" name=\"{Elements[i].Sec}\" idNode_start=\"{ Elements[i].I + 1}\" idNode_end=\"{ Elements[i].J + 1}\" rotate=\"{angle}\" id_section=\"{stbno}\" kind_structure=\"{structType}\"" +
+                            sw.WriteLine($"<StbBeam id=\"{Elements[i].No + 1}\" name=\"{Elements[i].Sec}\" idNode_start=\"{ Elements[i].I + 1}\" idNode_end=\"{ Elements[i].J + 1}\" rotate=\"{angle}\" id_section=\"{stbno}\" kind_structure=\"{structType}\"" +
                               $" offset_start_X=\"{Elements[i].offsetStartSTB[0] * Dimension}\" offset_start_Y=\"{Elements[i].offsetStartSTB[1] * Dimension}\"  offset_start_Z=\"{Elements[i].offsetStartSTB[2] * Dimension}\"" +
                               $"  offset_end_X=\"{Elements[i].offsetEndSTB[0] * Dimension}\" offset_end_Y=\"{Elements[i].offsetEndSTB[1] * Dimension}\"  offset_end_Z=\"{Elements[i].offsetEndSTB[2] * Dimension}\" condition_start=\"FIX\"" +
                               $"  condition_end=\"FIX\"/>");
@@ -1003,7 +1003,7 @@ namespace EEL
                         // Braces drop SB and SR sections the same way that girders and beams do.
                         if (sectionType != "SB" && sectionType != "SR")
                         {
-                            sw.WriteLine($"<StbBrace id=\"{Elements[i].No + 1}\" name=\"{Elements[i].Sec}\" id_node_start=\"{ Elements[i].I + 1}\" id_node_end=\"{ Elements[i].J + 1}\" rotate=\"{ Elements[i].RotateAxis}\" id_section=\"{stbno}\" kind_structure=\"{structType}\"" +
+                            sw.WriteLine($"<StbBrace id=\"{Elements[i].No + 1}\" name=\"{Elements[i].Sec}\" idNode_start=\"{ Elements[i].I + 1}\" idNode_end=\"{ Elements[i].J + 1}\" rotate=\"{ Elements[i].RotateAxis}\" id_section=\"{stbno}\" kind_structure=\"{structType}\"" +
                               $" offset_start_X=\"{Elements[i].offsetStartSTB[0] * Dimension}\" offset_start_Y=\"{Elements[i].offsetStartSTB[1] * Dimension}\"  offset_start_Z=\"{Elements[i].offsetStartSTB[2] * Dimension}\"" +
                               $"  offset_end_X=\"{Elements[i].offsetEndSTB[0] * Dimension}\" offset_end_Y=\"{Elements[i].offsetEndSTB[1] * Dimension}\"  offset_end_Z=\"{Elements[i].offsetEndSTB[2] * Dimension}\" condition_start=\"FIX\"" +
                               $"  condition_end=\"FIX\"/>");
