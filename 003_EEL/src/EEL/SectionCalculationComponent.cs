@@ -674,7 +674,7 @@ namespace EEL
 
                                     // Timber buckling in three ranges. p ≤ 30 gives the full Fc. p
                                     // = 50 gives (1.3 − 0.5)·Fc = 0.8·Fc. p = 110 gives
-                                    // 1100/12100·Fc ≈ 0.091·Fc.
+                                    // 3000/12100·Fc ≈ 0.248·Fc.
                                     if (p <= 30)
                                     {
                                         scResult.fc[i][j] = Fc;
@@ -686,7 +686,7 @@ namespace EEL
                                     }
                                     else
                                     {
-                                        scResult.fc[i][j] = 1100d * Fc / (Math.Pow(p, 2.0d));
+                                        scResult.fc[i][j] = 3000d * Fc / (Math.Pow(p, 2.0d));
                                     }
                                 }
 
@@ -892,7 +892,7 @@ namespace EEL
                                     // the stress and the allowable stress stay consistent.
                                     double Iy = attributes.Condition.IncludeWeb ? CurrentSection.Iy : CurrentSection.IyNotIncludeWeb;
                                     double zeta = attributes.Condition.IncludeWeb ? CurrentSection.K : CurrentSection.KNotIncludeWeb;
-                                    double Iw = attributes.Condition.IncludeWeb ? CurrentSection.Iw : CurrentSection.KNotIncludeWeb;
+                                    double Iw = attributes.Condition.IncludeWeb ? CurrentSection.Iw : CurrentSection.IwNotIncludeWeb;
 
                                     double lt = data.elements[i].bucklingParamter[1] * 1000.0;
                                     // Shear modulus passed to the 2019 lateral buckling routine.
@@ -1506,12 +1506,11 @@ namespace EEL
                 {
                     minMzA = scResult.AllowableStressMz[i][1];
                 }
-                // The combined ratios track the minimum from the i end and the maximum from the j
-                // end only.
-                minNMyMz = Math.Min(minNMyMz, scResult.AllowableStressRatioNM[i][0]);
-                maxNMyMz = Math.Max(maxNMyMz, scResult.AllowableStressRatioNM[i][1]);
-                minCombi = Math.Min(minCombi, scResult.AllowableStressRatioNMQ[i][0]);
-                maxCombi = Math.Max(maxCombi, scResult.AllowableStressRatioNMQ[i][1]);
+                // The combined ratios track the minimum and the maximum over both ends.
+                minNMyMz = Math.Min(minNMyMz, Math.Min(scResult.AllowableStressRatioNM[i][0], scResult.AllowableStressRatioNM[i][1]));
+                maxNMyMz = Math.Max(maxNMyMz, Math.Max(scResult.AllowableStressRatioNM[i][0], scResult.AllowableStressRatioNM[i][1]));
+                minCombi = Math.Min(minCombi, Math.Min(scResult.AllowableStressRatioNMQ[i][0], scResult.AllowableStressRatioNMQ[i][1]));
+                maxCombi = Math.Max(maxCombi, Math.Max(scResult.AllowableStressRatioNMQ[i][0], scResult.AllowableStressRatioNMQ[i][1]));
             }
 
             maxAllowableStress.Add(maxNA);
