@@ -164,10 +164,15 @@ namespace EEL
             //入力した断面タイプによって、コンポーネント説明文を変更する
             this.UpdateInputDescriptions(sectionType);
 
-            // Fields are joined with commas and never escaped, so a comma inside any input (for
-            // example Profile "A,B") adds a field and shifts every later position. Sixteen fields
-            // result, for example "S1,H,0.0,...,0.0,0.0,,,".
+            // Fields are joined with commas and never escaped, so an input that contains a comma
+            // (for example Profile "A,B") is rejected rather than shifting later positions. Sixteen
+            // fields result, for example "S1,H,0.0,...,0.0,0.0,,,".
             string inputsString = name + "," + sectionType + "," + p1 + "," + p2 + "," + p3 + "," + p4 + "," + p5 + "," + p6 + "," + p7 + "," + p8 + "," + p9 + "," + p10 + "," + rotation + "," + structureType + "," + material + "," + profile;
+            if (inputsString.Split(',').Length != 16)
+            {
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Inputs must not contain commas.");
+                return;
+            }
 
             DA.SetData(0, inputsString);
         }
