@@ -179,8 +179,8 @@ namespace EEL
             if (!DA.GetDataList(0, lineList)) { return; }
             if (!DA.GetData(1, ref H)) { return; }
             if (!DA.GetData(2, ref B)) { return; }
-            if (!DA.GetData(3, ref tw)) { return; }
-            if (!DA.GetData(4, ref tf)) { return; }
+            DA.GetData(3, ref tw);
+            DA.GetData(4, ref tf);
             DA.GetData(5, ref N);
             DA.GetData(6, ref rotation);
             DA.GetDataList(7, offsets);
@@ -250,6 +250,9 @@ namespace EEL
                 // Half-depth vector. Section outlines are built symmetric about the line by adding
                 // and subtracting it. Example: H = 0.4 with posVector1 = (0,0,1) gives (0,0,0.2).
                 posVector2 = (H / 2.0) * posVector1;
+
+                surface = NurbsSurface.CreateFromCorners(P1 + posVector2, P2 + posVector2, P2 - posVector2, P1 - posVector2);
+                nv = surface.NormalAt(0.5, 0.5);
 
 
                 // TOP moves the section down by H/2 so the line runs along its top edge, and
@@ -531,11 +534,11 @@ namespace EEL
                 // 多角形
                 else if (sectionType == 6)
                 {
-                    surface = NurbsSurface.CreateFromCorners(P1 + posVector2, P2 + posVector2, P2 - posVector2, P1 - posVector2);
+                    surface = NurbsSurface.CreateFromCorners(startPoint + posVector2, endPoint + posVector2, endPoint - posVector2, startPoint - posVector2);
 
                     nv = surface.NormalAt(0.5, 0.5);
 
-                    Plane Circleplane = new Plane(P1, nv, posVector1);
+                    Plane Circleplane = new Plane(startPoint, nv, posVector1);
 
                     // The polygon's vertices lie on a circle of radius H/2, so H is the
                     // circumscribed diameter.
