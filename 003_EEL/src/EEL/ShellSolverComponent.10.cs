@@ -214,7 +214,7 @@ namespace EEL
 			// maxStress is taken before the zeros are filtered out, so the auto scale always
 			// divides by the largest magnitude of either principal value. If every value is zero
 			// (or is zeroed by the tension/compression filter), maxStress is 0, the auto-scale
-			// division gives NaN, and standard != 0 is then true.
+			// division is skipped and standard stays 0.
 			double maxStress = Math.Max(Math.Abs(stresses.Max()), Math.Abs(stresses.Min()));
 			// Zeros are removed so that the colour range runs only over elements that actually
 			// show a value. When nothing is left, both the min and max stay at 0.
@@ -276,7 +276,7 @@ namespace EEL
 					ZAxis = new Vector3d(trans[2][0], trans[2][1], trans[2][2]);
 				}
 				Plane principalPlane = new Plane(point, XAxis, YAxis);
-				if (AlignPlane.IsValid)
+				if (AlignPlane.IsValid && ZAxis * AlignPlane.ZAxis != 0d)
 				{
 					// 面内の三角形の場合、必ず、弱軸優先
 					Vector3d UVector = AlignPlane.XAxis;
@@ -284,7 +284,8 @@ namespace EEL
 					Vector3d Local_x = ZAxis;
 					// AlignPlane.XAxis is projected onto the element plane along AlignPlane.ZAxis;
 					// the scalar is (n·U)/(n·V) with n as the element normal. If the element
-					// normal is perpendicular to AlignPlane.ZAxis, the denominator is 0.
+					// normal is perpendicular to AlignPlane.ZAxis, the denominator is 0 and the element
+					// is not aligned.
 					Vector3d proj_x = UVector - (Local_x.X * UVector.X + Local_x.Y * UVector.Y + Local_x.Z * UVector.Z) / (Local_x.X * vVector.X + Local_x.Y * vVector.Y + Local_x.Z * vVector.Z) * vVector; // 主軸の軸線ベクトルをローカル座標に変換、ローカルベクトル=Σw(Global) 
 					double YAngle = Vector3d.VectorAngle(XAxis, proj_x, principalPlane);
 					double center = (Stress_SX[i] + Stress_SY[i]) / 2;
@@ -294,6 +295,16 @@ namespace EEL
 					// SX=10, SY=2 and SXY=3, the center is 6, r is 5, and Δ=0 gives 11 and 1.
 					Stress_10[i] = center + r * Math.Cos(2 * (Stress_Theta[i] - YAngle));
 					Stress_11[i] = center - r * Math.Cos(2 * (Stress_Theta[i] - YAngle));
+					if (!Positive_view)
+					{
+						Stress_10[i] = Math.Min(Stress_10[i], 0);
+						Stress_11[i] = Math.Min(Stress_11[i], 0);
+					}
+					if (!Negative_view)
+					{
+						Stress_10[i] = Math.Max(Stress_10[i], 0);
+						Stress_11[i] = Math.Max(Stress_11[i], 0);
+					}
 					// After alignment, the drawn direction is the projected reference axis rather
 					// than the solver's principal angle.
 					Stress_Theta[i] = YAngle;
@@ -312,7 +323,7 @@ namespace EEL
 					if (attributes.Condition.autoScale == true)
 					{
 						// 自動スケール変換にチェックが入っている場合
-						standard = Math.Abs(alpha[j]) / maxStress * StressVectorDisplayRatio * displayParameter;
+						standard = maxStress == 0d ? 0d : Math.Abs(alpha[j]) / maxStress * StressVectorDisplayRatio * displayParameter;
 					}
 					else
 					{
@@ -375,10 +386,9 @@ namespace EEL
 				
 				// The colour ratio maps minStressAbs→0 and maxStressAbs→1. For example, with a min
 				// of -10, a max of 30 and a value of 10, the ratio is 20/40 = 0.5, so the hue is
-				// 120. If min equals max, the divisor is 0, the ratio is NaN or infinite, and the
-				// hue follows.
-				var ratio0 = (Stress_10[i] - minStressAbs) / Math.Abs(maxStressAbs - minStressAbs);
-				var ratio1 = (Stress_11[i] - minStressAbs) / Math.Abs(maxStressAbs - minStressAbs);
+				// 120. If min equals max, the ratio is 0.
+				var ratio0 = maxStressAbs == minStressAbs ? 0d : (Stress_10[i] - minStressAbs) / Math.Abs(maxStressAbs - minStressAbs);
+				var ratio1 = maxStressAbs == minStressAbs ? 0d : (Stress_11[i] - minStressAbs) / Math.Abs(maxStressAbs - minStressAbs);
 				Color col0 = GetColorFromHSV(Math.Round(hs + ((he - hs) * ratio0), MidpointRounding.AwayFromZero), 255, 255);
 				Color col1 = GetColorFromHSV(Math.Round(hs + ((he - hs) * ratio1), MidpointRounding.AwayFromZero), 255, 255);
 				result_color.Add(new List<Color>() { col0, col1 });
