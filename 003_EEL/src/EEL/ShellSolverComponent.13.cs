@@ -31,6 +31,7 @@ namespace EEL
       {
         int newindex = rd.Materials.Add();
         Rhino.DocObjects.Material mat = rd.Materials[newindex];
+        mat.Name = materialName;
         mat.DiffuseColor = color;
         mat.SpecularColor = color;
         // CommitChanges writes the edited colours back to the document's material table.
