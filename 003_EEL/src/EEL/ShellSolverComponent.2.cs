@@ -184,7 +184,7 @@ namespace EEL
                     data.sections[i].Awy = 2.0 * input2 * (input0 - 2.0 * input3);
                     data.sections[i].Ix = (input1 * Math.Pow(input0, 3.0) - height * Math.Pow(width, 3.0)) / 12.0;
                     data.sections[i].Iy = (input0 * Math.Pow(input1, 3.0) - width * Math.Pow(height, 3.0)) / 12.0;
-                    data.sections[i].K = 2.0 * input3 * input2 * Math.Pow(input1 - input2, 2.0) * Math.Pow(input0 - input3, 2.0) / (input3 * (input1 - input2) + input2 * (input0 - input3));
+                    data.sections[i].K = 2.0 * input3 * input2 * Math.Pow(input1 - input2, 2.0) * Math.Pow(input0 - input3, 2.0) / (input3 * (input0 - input3) + input2 * (input1 - input2));
                     data.sections[i].Zx = data.sections[i].Ix / (input0 / 2.0);
                     data.sections[i].Zy = data.sections[i].Iy / (input1 / 2.0);
                     data.sections[i].ix = Math.Sqrt(data.sections[i].Ix / data.sections[i].A);
@@ -305,8 +305,8 @@ namespace EEL
                     data.sections[i].K = 2.0 * sp.J;
                     data.sections[i].Zx = 2.0 * sp.Zx;
                     data.sections[i].Zy = 2.0 * sp.Zy;
-                    data.sections[i].ix = 2.0 * sp.ix;
-                    data.sections[i].iy = 2.0 * sp.iy;
+                    data.sections[i].ix = sp.ix;
+                    data.sections[i].iy = sp.iy;
                 }
                 else if (data.SectionList[i].type == "L") //L型鋼(アングル)断面の場合
                 {
@@ -337,8 +337,8 @@ namespace EEL
                     data.sections[i].K = 2.0 * sp.J;
                     data.sections[i].Zx = 2.0 * sp.Zx;
                     data.sections[i].Zy = 2.0 * sp.Zy;
-                    data.sections[i].ix = 2.0 * sp.ix;
-                    data.sections[i].iy = 2.0 * sp.iy;
+                    data.sections[i].ix = sp.ix;
+                    data.sections[i].iy = sp.iy;
                 }
             }
             //断面名と断面番号と部材を対応させるためのループ
