@@ -207,12 +207,12 @@ namespace EEL
             dof[6] = data.dIndex[node4id * 6];
             dof[7] = data.dIndex[node4id * 6 + 1];
 
-            // Equation numbers for the sixth DOF of each node; the load correction is only added
-            // when that DOF is free.
-            int dof1z = data.dIndex[node1id * 6 + 5];
-            int dof2z = data.dIndex[node2id * 6 + 5];
-            int dof3z = data.dIndex[node3id * 6 + 5];
-            int dof4z = data.dIndex[node4id * 6 + 5];
+            // Equation numbers for the third DOF (z-translation) of each node; the load correction
+            // is only added when that DOF is free.
+            int dof1z = data.dIndex[node1id * 6 + 2];
+            int dof2z = data.dIndex[node2id * 6 + 2];
+            int dof3z = data.dIndex[node3id * 6 + 2];
+            int dof4z = data.dIndex[node4id * 6 + 2];
 
             if (dof1z != -1)
             {
