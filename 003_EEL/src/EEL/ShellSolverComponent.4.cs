@@ -268,7 +268,7 @@ namespace EEL
                     var va2 = new List<int> { 0, 1, 2, 3 };
                     va1.RemoveAt(j);
                     va2.RemoveAt(i);
-                    va[i][j] = (ajacoc[va1[0]][va2[0]] * ajacoc[va1[1]][va2[1]] * ajacoc[va1[2]][va2[2]] +
+                    va[i][j] = ((i + j) % 2 == 0 ? 1 : -1) * (ajacoc[va1[0]][va2[0]] * ajacoc[va1[1]][va2[1]] * ajacoc[va1[2]][va2[2]] +
                                 ajacoc[va1[0]][va2[1]] * ajacoc[va1[1]][va2[2]] * ajacoc[va1[2]][va2[0]] +
                                 ajacoc[va1[0]][va2[2]] * ajacoc[va1[1]][va2[0]] * ajacoc[va1[2]][va2[1]] -
                                 ajacoc[va1[0]][va2[2]] * ajacoc[va1[1]][va2[1]] * ajacoc[va1[2]][va2[0]] -
@@ -381,13 +381,13 @@ namespace EEL
                     // Quadratic triangle derivatives: corner nodes are 0 to 2 and mid-side nodes
                     // are 3 to 5. The Gauss points used are square-rule points, so (0.577, 0.577)
                     // lies outside the triangle r+s<=1.
-                    dn1[0] = -3 + 4 * r;
+                    dn1[0] = -3 + 4 * r + 4 * s;
                     dn1[1] = 4 * r - 1;
                     dn1[2] = 0;
                     dn1[3] = 4 - 8 * r - 4 * s;
                     dn1[4] = 4 * s;
                     dn1[5] = -4 * s;
-                    dn2[0] = -3 + 4 * s;
+                    dn2[0] = -3 + 4 * r + 4 * s;
                     dn2[1] = 0;
                     dn2[2] = 4 * s - 1;
                     dn2[3] = -4 * r;
