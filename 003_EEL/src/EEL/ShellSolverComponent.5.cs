@@ -304,7 +304,7 @@ namespace EEL
                         {
                             // Bending and shear are summed, then weighted by the Gauss weights and
                             // the Jacobian determinant before being accumulated into mkb.
-                            mkb[i_r][j_r] += (h * h * h) / 12 * weights1d[i] * weights1d[j] * jacobi * (fx[i_r][j_r] + gl[i_r][j_r]);
+                            mkb[i_r][j_r] += weights1d[i] * weights1d[j] * jacobi * (fx[i_r][j_r] + gl[i_r][j_r]);
                         }
                     }
                 }
