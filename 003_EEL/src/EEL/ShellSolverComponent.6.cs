@@ -580,7 +580,7 @@ namespace EEL
 
                 // もともと(ExclusionBools)ture(消した)ている && 追加して引っ張りとなったもの・反対にする分をもう一回やる
                 // ExclusionBools.And([false,true]) 現在[2つ前の状態] false_trueは現在の状態
-                if (is_converged) { break; }
+                if (is_converged) { re_s_count = 0; break; }
                 // Keep the previous round's exclusion flags before rebuilding them, because
                 // stiffness is only added or removed for members whose flag changed. Comparing
                 // against a fresh array instead would subtract an already-removed member a second
