@@ -162,6 +162,7 @@ namespace EEL
                     double poissonbending = data.materials.Where(x => x.Name == meel.Mat).ToList()[0].Poisson;
 
                     double tt = data.ThickList.Where(x => x.thickNo == meel.thick_no).ToList()[0].thickB;
+                    double tm = data.ThickList.Where(x => x.thickNo == meel.thick_no).ToList()[0].thickM;
 
                     (List<List<double>> tr, double hensu) = TransformMatrix(node1, node2, node3);
                     List<List<double>> position = Position(node1, node2, node3, tr);
@@ -213,8 +214,8 @@ namespace EEL
                             temp3 += B[i1][j1] * displacement[j1];
                         }
                         // Membrane stress is constant over the triangle. It is multiplied by the
-                        // thickness tt, so this value is a force per unit length, not a stress.
-                        tempMebU[i1] = temp3 * tt;
+                        // membrane thickness tm, so this value is a force per unit length, not a stress.
+                        tempMebU[i1] = temp3 * tm;
                     }
 
                     // Bending is evaluated at the centroid, where the area coordinates are (1/3,
