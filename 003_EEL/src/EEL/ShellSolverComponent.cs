@@ -170,10 +170,10 @@ namespace EEL
             int total = data.Presload.Count;
             int LCcount = LoadCaseList.Count;
 
-            // Four slots are reserved per pressure load so that each parallel iteration writes
-            // only to its own block 4*ii..4*ii+3. No locking is needed and no shared list is
-            // touched inside the loop.
-            var ForceList = new List<Force>(new Force[4 * total]);
+            // Four slots are reserved per pressure load and load case so that each parallel
+            // iteration writes only to its own blocks 4*(ii*LCcount+lc)..+3. No locking is needed
+            // and no shared list is touched inside the loop.
+            var ForceList = new List<Force>(new Force[4 * total * LCcount]);
 
             System.Threading.Tasks.Parallel.For(0, total, ii =>
             {
@@ -219,9 +219,9 @@ namespace EEL
                         // equivalent loads are found.
                         var LLC = LoadCaseParameterList[lc];
 
-                        ForceList[4 * ii + 0] = new Force(inode, answer[0] * LLC, answer[1] * LLC, answer[2] * LLC, answer[3] * LLC, answer[4] * LLC, answer[5] * LLC);
-                        ForceList[4 * ii + 1] = new Force(jnode, answer[6] * LLC, answer[7] * LLC, answer[8] * LLC, answer[9] * LLC, answer[10] * LLC, answer[11] * LLC);
-                        ForceList[4 * ii + 2] = new Force(knode, answer[12] * LLC, answer[13] * LLC, answer[14] * LLC, answer[15] * LLC, answer[16] * LLC, answer[17] * LLC);
+                        ForceList[4 * (ii * LCcount + lc) + 0] = new Force(inode, answer[0] * LLC, answer[1] * LLC, answer[2] * LLC, answer[3] * LLC, answer[4] * LLC, answer[5] * LLC);
+                        ForceList[4 * (ii * LCcount + lc) + 1] = new Force(jnode, answer[6] * LLC, answer[7] * LLC, answer[8] * LLC, answer[9] * LLC, answer[10] * LLC, answer[11] * LLC);
+                        ForceList[4 * (ii * LCcount + lc) + 2] = new Force(knode, answer[12] * LLC, answer[13] * LLC, answer[14] * LLC, answer[15] * LLC, answer[16] * LLC, answer[17] * LLC);
 
                     }
                     //rectangle
@@ -241,10 +241,10 @@ namespace EEL
                         var answer = GetEquivalent(ic, Q.ToArray(), M.ToArray(), node1, node2, node3, node4);
 
                         var LLC = LoadCaseParameterList[lc];
-                        ForceList[4 * ii + 0] = new Force(inode, answer[0] * LLC, answer[1] * LLC, answer[2] * LLC, answer[3] * LLC, answer[4] * LLC, answer[5] * LLC);
-                        ForceList[4 * ii + 1] = new Force(jnode, answer[6] * LLC, answer[7] * LLC, answer[8] * LLC, answer[9] * LLC, answer[10] * LLC, answer[11] * LLC);
-                        ForceList[4 * ii + 2] = new Force(knode, answer[12] * LLC, answer[13] * LLC, answer[14] * LLC, answer[15] * LLC, answer[16] * LLC, answer[17] * LLC);
-                        ForceList[4 * ii + 3] = new Force(lnode, answer[18] * LLC, answer[19] * LLC, answer[20] * LLC, answer[21] * LLC, answer[22] * LLC, answer[23] * LLC);
+                        ForceList[4 * (ii * LCcount + lc) + 0] = new Force(inode, answer[0] * LLC, answer[1] * LLC, answer[2] * LLC, answer[3] * LLC, answer[4] * LLC, answer[5] * LLC);
+                        ForceList[4 * (ii * LCcount + lc) + 1] = new Force(jnode, answer[6] * LLC, answer[7] * LLC, answer[8] * LLC, answer[9] * LLC, answer[10] * LLC, answer[11] * LLC);
+                        ForceList[4 * (ii * LCcount + lc) + 2] = new Force(knode, answer[12] * LLC, answer[13] * LLC, answer[14] * LLC, answer[15] * LLC, answer[16] * LLC, answer[17] * LLC);
+                        ForceList[4 * (ii * LCcount + lc) + 3] = new Force(lnode, answer[18] * LLC, answer[19] * LLC, answer[20] * LLC, answer[21] * LLC, answer[22] * LLC, answer[23] * LLC);
 
                     }
                 }
