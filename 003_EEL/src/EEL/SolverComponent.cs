@@ -288,6 +288,9 @@ namespace EEL
             // data and results held from the last unlocked run.
             if (solver_lock == false)
             {
+                // モデルデータGHObjectからデータ変換
+                if (Model != null) data = Model.Value as DATA.Data;
+
                 data.SolverAutoScale = attributes.Condition.autoScale;
                 data.SolverStressValueDisplay = attributes.Condition.stressValueDisplay;
                 data.SolverStressDisplay = attributes.Condition.stressDisplay;
@@ -296,10 +299,6 @@ namespace EEL
                 data.SolverDeformationValueDisplay = attributes.Condition.deformationValueDisplay;
                 data.SolverFontSize = attributes.Condition.FontSize;
                 data.SolverDigitNumber = attributes.Condition.DigitsNumber;
-
-
-                // モデルデータGHObjectからデータ変換
-                if (Model != null) data = Model.Value as DATA.Data;
 
                 
 
@@ -354,6 +353,12 @@ namespace EEL
                 points = data.points;
                 lines = data.lines;
 
+                // SetSection and SetMaterial must precede Statistics, which reads A and Rho
+                // through sec_no and mat_no.
+                SetNodes();
+                SetSection();
+                SetMaterial();
+
                 //例外処理でエラーメッセージを表示するためのリストを作成する
                 var errorMessages = RaiseSectionMaterialErrorMessages();
                 if (errorMessages.Count > 0)
@@ -365,12 +370,6 @@ namespace EEL
 
                     return;
                 }
-
-                // SetSection and SetMaterial must precede Statistics, which reads A and Rho
-                // through sec_no and mat_no.
-                SetNodes();
-                SetSection();
-                SetMaterial();
 
                 // 各材料別に集計を行う
                 Statistics();
@@ -1073,7 +1072,7 @@ namespace EEL
                     data.sections[i].Awy = tf * (tmp_d - r * 2) * 2;
                     data.sections[i].Ix = (tmp_b * Math.Pow(tmp_d, 3) - tmp_m * Math.Pow(tmp_n, 3)) / 12;
                     data.sections[i].Iy = (tmp_d * Math.Pow(tmp_b, 3) - tmp_n * Math.Pow(tmp_m, 3)) / 12;
-                    data.sections[i].K = 2 * r * tf * Math.Pow(tmp_b - tf, 2) * Math.Pow(tmp_d - r, 2) / (r * (tmp_b - tf) + tf * (tmp_d - r));
+                    data.sections[i].K = 2 * r * tf * Math.Pow(tmp_b - tf, 2) * Math.Pow(tmp_d - r, 2) / (tf * (tmp_b - tf) + r * (tmp_d - r));
                     data.sections[i].Zx = data.sections[i].Ix / (tmp_d / 2);
                     data.sections[i].Zy = data.sections[i].Iy / (tmp_b / 2);
 
@@ -1190,8 +1189,8 @@ namespace EEL
                 // 断面が組C型の時
                 else if (data.SectionList[i].type == "2C")
                 {
-                    // Paired sections double every property of one C or L, radii of gyration
-                    // included.
+                    // Paired sections double every property of one C or L except the radii of
+                    // gyration, which stay those of one member.
                     var sp = Calculator.C(tmp_d, tmp_b, tf, r, tmp_m, tmp_n);
                     data.sections[i].Type = 7;
                     data.sections[i].A = 2 * sp.A;
@@ -1202,8 +1201,8 @@ namespace EEL
                     data.sections[i].K = 2 * sp.J;
                     data.sections[i].Zx = 2 * sp.Zx;
                     data.sections[i].Zy = 2 * sp.Zy;
-                    data.sections[i].ix = 2 * sp.ix;
-                    data.sections[i].iy = 2 * sp.iy;
+                    data.sections[i].ix = sp.ix;
+                    data.sections[i].iy = sp.iy;
                 }
                 // 断面がL型の時
                 else if (data.SectionList[i].type == "L")
@@ -1234,8 +1233,8 @@ namespace EEL
                     data.sections[i].K = 2 * Sp.J;
                     data.sections[i].Zx = 2 * Sp.Zx;
                     data.sections[i].Zy = 2 * Sp.Zy;
-                    data.sections[i].ix = 2 * Sp.ix;
-                    data.sections[i].iy = 2 * Sp.iy;
+                    data.sections[i].ix = Sp.ix;
+                    data.sections[i].iy = Sp.iy;
                 }
             }
 
@@ -2161,6 +2160,7 @@ namespace EEL
             for (i = 0; i < data.nElement; i++)
             {
                 var tmpElements = data.elements[i];
+                u = new Matrix(12, 1);
                 ti = tmpElements.I;
                 tj = tmpElements.J;
 
@@ -4075,6 +4075,7 @@ namespace EEL
             {
                 int o = rd.Materials.Add();
                 Rhino.DocObjects.Material tmp_mat = rd.Materials[o];
+                tmp_mat.Name = materialName;
                 tmp_mat.DiffuseColor = color;
                 // Sets the skyline profile for the native solver. SkylineIndex[i] is the packed
                 // position of diagonal entry i, and SkylineHeight[i] is the number of stored
