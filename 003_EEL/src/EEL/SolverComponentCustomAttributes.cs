@@ -328,6 +328,10 @@ namespace EEL
                 if (rec.Contains(e.CanvasLocation))
                 {
                     ResultConditionsExpanded = !ResultConditionsExpanded;
+                    if (!ResultConditionsExpanded)
+                    {
+                        Array.Clear(ResultRadioArea, 0, ResultRadioArea.Length);
+                    }
                     // Relayout is needed because expanding or collapsing changes the component
                     // height.
                     Layout();
