@@ -22,6 +22,7 @@ namespace Grasshopper
 
         public IList<GH_Path> Paths => _branches.Keys;
         public int BranchCount => _branches.Count;
+        public bool PathExists(GH_Path path) => _branches.ContainsKey(path);
         public int DataCount => _branches.Values.Sum(b => b.Count);
 
         private List<T> EnsurePath(GH_Path path)

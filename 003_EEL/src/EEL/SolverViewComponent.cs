@@ -851,8 +851,11 @@ namespace EEL
                                 displayMaterial.Transparency = 0.3;
 
                                 // Member_mesh_disp must have been filled by Render with the same
-                                // path numbering. Otherwise the lookup finds no mesh for this
-                                // path.
+                                // path numbering. A path with no mesh is skipped.
+                                if (!data.Member_mesh_disp.PathExists(path))
+                                {
+                                    continue;
+                                }
                                 args.Display.DrawMeshShaded(data.Member_mesh_disp[path, 0], displayMaterial);
                                 args.Display.DrawMeshWires(data.Member_mesh_disp[path, 0], result_displacement_colorRGBTree[path, 0]);
                             }
@@ -1081,7 +1084,7 @@ namespace EEL
             stress_All.AddRange(stress2);
             // Arrow lengths are scaled by the largest absolute stress, taken before zeros are
             // dropped, so the longest arrow equals vectorDisplayRatio.
-            double stressAllMax = Math.Max(Math.Abs(stress_All.Max()), Math.Abs(stress_All.Min()));
+            double stressAllMax = stress_All.Count > 0 ? Math.Max(Math.Abs(stress_All.Max()), Math.Abs(stress_All.Min())) : 0.0;
             // Zeros are dropped so the colour range covers only stresses that are actually shown.
             // If all are zero, both limits stay 0.
             stress_All = stress_All.Where(x => x != 0).ToList();
@@ -1130,7 +1133,7 @@ namespace EEL
                     vec_Syy_1 = new Vector3d(tMatrix[2, 0], tMatrix[2, 1], tMatrix[2, 2]);
 
                 }
-                else if (data.meshelements[i].ms.Faces[0].IsQuad)
+                else if (plates[i].ms.Faces[0].IsQuad)
                 {
                     // 四辺形の場合の中心点の計算
                     var i4 = element.indexD;
@@ -1175,6 +1178,16 @@ namespace EEL
                     var r = Math.Sqrt(Math.Pow(sigmaX[i] - v, 2) + Math.Pow(tauXY[i], 2));
                     stress1[i] = v + r * Math.Cos(2 * (angle[i] - newAngle));
                     stress2[i] = v - r * Math.Cos(2 * (angle[i] - newAngle));
+                    if (!Positive_view)
+                    {
+                        stress1[i] = Math.Min(stress1[i], 0);
+                        stress2[i] = Math.Min(stress2[i], 0);
+                    }
+                    if (!Negative_view)
+                    {
+                        stress1[i] = Math.Max(stress1[i], 0);
+                        stress2[i] = Math.Max(stress2[i], 0);
+                    }
                     angle[i] = newAngle;
                 }
 
@@ -3961,6 +3974,7 @@ namespace EEL
             // costliest step.
             if (DisplacementRender_view)
             {
+                DrawDisplacement();
                 AssignDisplacementResult();
                 Render();
             }
