@@ -467,15 +467,14 @@ namespace EEL
                     Surface surf = Surface.CreateExtrusion(curve, end - start);
                     Member_brep.Add(surf.ToBrep(), pth);
 
-                    // IJoint must hold at least two values, because both entries are read whenever
-                    // type is 2. True at index 0 adds an end web plate at the start, and index 1
-                    // adds one at the end.
-                    if (IJoint[0])
+                    // IJoint may be empty, since its input is optional. True at index 0 adds an end
+                    // web plate at the start, and index 1 adds one at the end.
+                    if (IJoint.Count > 0 && IJoint[0])
                     {
                         Joint_brep.AddRange(CreateIWebJoint(start, LocalUnitX, LocalUnitZ, LocalUnitY_, tw, tf, webBoltN, webBoltM, webBoltGauge, webBoltEdge, webBoltPitch, webThick, webBoltD, 1, pth), pth);
                     }
 
-                    if (IJoint[1])
+                    if (IJoint.Count > 1 && IJoint[1])
                     {
                         Joint_brep.AddRange(CreateIWebJoint(end, LocalUnitX, LocalUnitZ, LocalUnitY_, tw, tf, webBoltN, webBoltM, webBoltGauge, webBoltEdge, webBoltPitch, webThick, webBoltD, -1, pth), pth);
                     }
@@ -915,12 +914,12 @@ namespace EEL
             }
             else
             {
-                // Non-staggered bolts use the plain edge distance from each flange edge. M / 2
+                // Non-staggered bolts use the across-width edge distance from each flange edge. M / 2
                 // lines are placed on each side of the web.
-                Point3d flangeTopLargePoint = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX + (z / 2 - flangeBoltEdge) * LocalUnitY;
-                Point3d flangeTopSmallPoint = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX - (z / 2 - flangeBoltEdge) * LocalUnitY;
-                Point3d flangeBotLargePoint = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX + (z / 2 - flangeBoltEdge) * LocalUnitY;
-                Point3d flangeBotSmallPoint = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX - (z / 2 - flangeBoltEdge) * LocalUnitY;
+                Point3d flangeTopLargePoint = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX + (z / 2 - flangeBoltEdge2) * LocalUnitY;
+                Point3d flangeTopSmallPoint = PointJoint + (flangeBoltEdge + 0.005) * LocalUnitX - (z / 2 - flangeBoltEdge2) * LocalUnitY;
+                Point3d flangeBotLargePoint = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX + (z / 2 - flangeBoltEdge2) * LocalUnitY;
+                Point3d flangeBotSmallPoint = PointJoint - (flangeBoltEdge + 0.005) * LocalUnitX - (z / 2 - flangeBoltEdge2) * LocalUnitY;
 
                 List<Point3d> pointList5 = new List<Point3d>();
 
@@ -1081,6 +1080,7 @@ namespace EEL
         /// </summary>
         public override void DrawViewportWires(IGH_PreviewArgs args)
         {
+            if (Member_brep == null) return;
             for (int i = 0; i < Member_brep.BranchCount; i++)
             {
                 DisplayMaterial shader = new DisplayMaterial(color);
