@@ -24,7 +24,7 @@ namespace Rhino.Geometry
         public double ToZ => To.Z;
 
         public static Line Unset => new Line(Point3d.Unset, Point3d.Unset);
-        internal bool IsValid => From.IsValid && To.IsValid && From != To;
+        public bool IsValid => From.IsValid && To.IsValid && From != To;
         public double Length => From.DistanceTo(To);
         internal Vector3d Direction => To - From;
         public Vector3d UnitTangent { get { var d = To - From; d.Unitize(); return d; } }

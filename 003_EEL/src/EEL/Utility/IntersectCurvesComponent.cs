@@ -265,6 +265,11 @@ namespace EEL.Utility
             foreach (var curve in curves)
             {
                 var line = new Line(curve.PointAtStart, curve.PointAtEnd);
+                if (!line.IsValid)
+                {
+                    lines.Add(curve);
+                    continue;
+                }
                 lines.Add(line.ToNurbsCurve());
             }
 
