@@ -421,7 +421,7 @@ namespace Eigen
                 for (int iter = 0; iter < itemp; iter++)
                 {
                     NMx pre_x = x0.Duplicate();
-                    x0.Values = SolveTridiagonalLU(alpha2, beta2, beta4, pre_x.Values, n);
+                    x0.Values = SolveTridiagonalLU(alpha2, beta2, beta4, pre_x.Values.ToArray(), n);
                     double length = x0.GetLength();
                     for (int j = 0; j < n; j++) { x0.Values[j] /= length; }
 
