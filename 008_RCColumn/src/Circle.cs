@@ -131,8 +131,8 @@ namespace RCColumn
             }
             else
             {
-                // Adds π/2 so that theta_c is still measured correctly when xn_c ≤ 0.
-                theta_c = Math.Atan(-l / xn_c) + 0.5 * Math.PI;
+                // Measures theta_c from π so that it is still correct when xn_c ≤ 0.
+                theta_c = Math.PI - Math.Atan(l / Math.Abs(xn_c));
             }
 
             double coswn;
