@@ -144,11 +144,11 @@ namespace RCColumn
             else
             {
                 // Parses the nominal diameter from the designation, e.g. "D25" gives 25. A second
-                // layer sits a clear spacing of max(1.5 × diameter, 31.25) plus one tie diameter
-                // further in.
+                // layer sits a clear spacing of max(1.5 × diameter, 31.25) plus one main-bar
+                // diameter further in.
                 double temp = double.Parse(mname.Substring(1));
                 temp = Math.Max(1.5 * temp, 31.25);
-                temp = dt + temp + BarDiam(sname);
+                temp = dt + temp + BarDiam(mname);
 
                 // Count-weighted centroid of the two layers. Mnum1 + Mnum2 equal to 0 divides by
                 // zero, but that path is reached only when n2 ≠ 0.
