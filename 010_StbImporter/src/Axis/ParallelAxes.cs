@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -39,11 +40,10 @@ namespace StbImporter.Axis
             // The attributes group_name, X, Y and angle are required: a missing one throws
             // NullReferenceException, and bad numbers throw FormatException.
             GroupName = xElement.Attribute("group_name").Value;
-            // double.Parse uses the current culture, so a file with "." decimals can fail to parse
-            // on locales that use a comma.
-            X = double.Parse(xElement.Attribute("X").Value);
-            Y = double.Parse(xElement.Attribute("Y").Value);
-            Angle = double.Parse(xElement.Attribute("angle").Value);
+            // Numbers are parsed with the invariant culture, so "." decimals work on every locale.
+            X = double.Parse(xElement.Attribute("X").Value, CultureInfo.InvariantCulture);
+            Y = double.Parse(xElement.Attribute("Y").Value, CultureInfo.InvariantCulture);
+            Angle = double.Parse(xElement.Attribute("angle").Value, CultureInfo.InvariantCulture);
             // Axes keep the document order of the StbParallelAxis child elements; an element with
             // none gives an empty list.
             var parallelAxes = xElement.Elements(XmlUtil.STBNameSpace + "StbParallelAxis");
@@ -92,7 +92,7 @@ namespace StbImporter.Axis
             // id, name and distance are required; only guid and the node list are optional.
             ID = int.Parse(xElement.Attribute("id").Value);
             Name = xElement.Attribute("name").Value;
-            Distance = double.Parse(xElement.Attribute("distance").Value);
+            Distance = double.Parse(xElement.Attribute("distance").Value, CultureInfo.InvariantCulture);
 
             var xAttribute = xElement.Attribute("guid");
             // GUID stays null when the attribute is absent.
