@@ -10,6 +10,7 @@ using StbImporter.Section.SteelColumn;
 using StbImporter.Section.SteelSection;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -125,8 +126,9 @@ namespace StbImporter.EEL
                 // does no lookup at all.
                 for (int j = 0; j < matchedMembers.Count; j++)
                 {
-                    // Only the ColumnSame category fills the fields. Any other category still adds
-                    // a line for each member, built from the defaults above with an empty name.
+                    // Only the ColumnSame category fills the fields. Any other category adds no
+                    // line.
+                    if (columns[i].SteelColumnCategory != SteelColumnCategory.ColumnSame) continue;
                     if (columns[i].SteelColumnCategory == SteelColumnCategory.ColumnSame)
                     {
                         SColumnSSame s = (SColumnSSame)columns[i];
@@ -145,14 +147,14 @@ namespace StbImporter.EEL
                         section = section1.ShapeText;
                         // Zero parameters are dropped from the group key. For example, ShapeText
                         // "X" with params 400, 200, 8, 13, 0, ... gives "X-400*200*8*13".
-                        // Convert.ToString uses the current culture, so the decimal separator
-                        // follows the machine's settings.
-                        shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                        // Numbers use the invariant culture, so the decimal separator is always
+                        // a dot.
+                        shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                     }
                     string info =
                        dimension + "," +
                        section + "," +
-                       string.Join(",", sectionParam) + "," +
+                       string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                        materialGroup.ToString() + "," +
                        dim.ToString() + "," +
                        strength + "," +
@@ -181,6 +183,7 @@ namespace StbImporter.EEL
                 string shapeGroup = "";
                 for (int j = 0; j < matchedMembers.Count; j++)
                 {
+                    if (beams[i].SteelBeamCategory != SteelBeamCategory.Straight) continue;
                     if (beams[i].SteelBeamCategory == SteelBeamCategory.Straight)
                     {
                         SStraight s = (SStraight)beams[i];
@@ -193,12 +196,12 @@ namespace StbImporter.EEL
                         strength = s.Strength[0];
                         sectionParam = section1.Params.ToList();
                         section = section1.ShapeText;
-                        shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                        shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                     }
                     string info =
                        dimension + "," +
                        section + "," +
-                       string.Join(",", sectionParam) + "," +
+                       string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                        materialGroup.ToString() + "," +
                        dim.ToString() + "," +
                        strength + "," +
@@ -227,6 +230,7 @@ namespace StbImporter.EEL
                 string shapeGroup = "";
                 for (int j = 0; j < matchedMembers.Count; j++)
                 {
+                    if (beams[i].SteelBeamCategory != SteelBeamCategory.Straight) continue;
                     if (beams[i].SteelBeamCategory == SteelBeamCategory.Straight)
                     {
                         SStraight s = (SStraight)beams[i];
@@ -239,12 +243,12 @@ namespace StbImporter.EEL
                         strength = s.Strength[0];
                         sectionParam = section1.Params.ToList();
                         section = section1.ShapeText;
-                        shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                        shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                     }
                     string info =
                        dimension + "," +
                        section + "," +
-                       string.Join(",", sectionParam) + "," +
+                       string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                        materialGroup.ToString() + "," +
                        dim.ToString() + "," +
                        strength + "," +
@@ -284,13 +288,13 @@ namespace StbImporter.EEL
                     strength = brace.Strength[0];
                     sectionParam = section1.Params.ToList();
                     section = section1.ShapeText;
-                    shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                    shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                     // A Kind whose integer value is 0 gives dim code 2, and every other kind gives
                     // 4.
                     dim = (int)(brace.Kind) == 0 ? 2 : 4;
                     string info = dimension + "," +
                    section + "," +
-                   string.Join(",", sectionParam) + "," +
+                   string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                    materialGroup.ToString() + "," +
                    dim.ToString() + "," +
                    strength + "," +
@@ -318,7 +322,7 @@ namespace StbImporter.EEL
                 string strength = sections[i].StrengthConcrete;
                 // The shape group is built before the swap below, so it keeps the section's
                 // original parameter order while the exported columns carry the swapped order.
-                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                 double tmp;
                 // Swaps the first two parameters for the exported columns. For example, 600, 500
                 // is written as 500, 600. This needs at least two parameters.
@@ -331,7 +335,7 @@ namespace StbImporter.EEL
                     string info =
                       dimension + "," +
                       section + "," +
-                      string.Join(",", sectionParam) + "," +
+                      string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                       materialGroup.ToString() + "," +
                       dim.ToString() + "," +
                       strength + "," +
@@ -360,14 +364,14 @@ namespace StbImporter.EEL
                 double materialGroup = 0;
                 int dim = 3;
                 string strength = sections[i].StrengthConcrete;
-                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                 for (int j = 0; j < matchedMembers.Count; j++)
                 {
                     dimension = matchedMembers[j];
                     string info =
                       dimension + "," +
                       section + "," +
-                      string.Join(",", sectionParam) + "," +
+                      string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                       materialGroup.ToString() + "," +
                       dim.ToString() + "," +
                       strength + "," +
@@ -397,14 +401,14 @@ namespace StbImporter.EEL
                 double materialGroup = 0;
                 int dim = 1;
                 string strength = sections[i].StrengthConcrete;
-                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                 for (int j = 0; j < matchedMembers.Count; j++)
                 {
                     dimension = matchedMembers[j];
                     string info =
                       dimension + "," +
                       section + "," +
-                      string.Join(",", sectionParam) + "," +
+                      string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                       materialGroup.ToString() + "," +
                       dim.ToString() + "," +
                       strength + "," +
@@ -435,7 +439,7 @@ namespace StbImporter.EEL
                 int dim = 0;
                 string strength = sections[i].StrengthConcrete;
                 // Built before the swap, like the RC column key.
-                string shapeGroup = "S" + section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                string shapeGroup = "S" + section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                 double tmp;
                 tmp = sectionParam[0];
                 sectionParam[0] = sectionParam[1];
@@ -446,7 +450,7 @@ namespace StbImporter.EEL
                     string info =
                       dimension + "," +
                       section + "," +
-                      string.Join(",", sectionParam) + "," +
+                      string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                       materialGroup.ToString() + "," +
                       dim.ToString() + "," +
                       strength + "," +
@@ -475,14 +479,14 @@ namespace StbImporter.EEL
                 double materialGroup = 0;
                 int dim = 3;
                 string strength = sections[i].StrengthConcrete;
-                string shapeGroup = "S" + section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                string shapeGroup = "S" + section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                 for (int j = 0; j < matchedMembers.Count; j++)
                 {
                     dimension = matchedMembers[j];
                     string info =
                       dimension + "," +
                       section + "," +
-                      string.Join(",", sectionParam) + "," +
+                      string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                       materialGroup.ToString() + "," +
                       dim.ToString() + "," +
                       strength + "," +
@@ -511,7 +515,7 @@ namespace StbImporter.EEL
                 double materialGroup = 0;
                 int dim = 1;
                 string strength = sections[i].StrengthConcrete;
-                string shapeGroup = "S" + section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                string shapeGroup = "S" + section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
 
                 for (int j = 0; j < matchedMembers.Count; j++)
                 {
@@ -519,7 +523,7 @@ namespace StbImporter.EEL
                     string info =
                       dimension + "," +
                       section + "," +
-                      string.Join(",", sectionParam) + "," +
+                      string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                       materialGroup.ToString() + "," +
                       dim.ToString() + "," +
                       strength + "," +
@@ -558,11 +562,11 @@ namespace StbImporter.EEL
                 string strength = "Fc";
                 string shapeGroup =
                     "Pile-"
-                    + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                    + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                 string info =
                    dimension + "," +
                    command + "," +
-                   string.Join(",", sectionParam) + "," +
+                   string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                    materialGroup.ToString() + "," +
                    dim.ToString() + "," +
                    strength + "," +
@@ -606,11 +610,11 @@ namespace StbImporter.EEL
             string strength = section.StrengthConcrete;
             string shapeGroup =
                 "Footing-"
-                + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
             string info =
                dimension + "," +
                command + "," +
-               string.Join(",", sectionParam) + "," +
+               string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                materialGroup.ToString() + "," +
                dim.ToString() + "," +
                strength + "," +
@@ -638,7 +642,7 @@ namespace StbImporter.EEL
                 int dim = 0;
                 string strength = sections[i].StrengthConcrete;
                 // Built before the swap, like the RC column key.
-                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x)).Where(x => x != "0"));
+                string shapeGroup = section + "-" + string.Join("*", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture)).Where(x => x != "0"));
                 double tmp;
                 tmp = sectionParam[0];
                 sectionParam[0] = sectionParam[1];
@@ -651,7 +655,7 @@ namespace StbImporter.EEL
                     string info =
                       dimension + "," +
                       section + "," +
-                      string.Join(",", sectionParam) + "," +
+                      string.Join(",", sectionParam.Select(x => Convert.ToString(x, CultureInfo.InvariantCulture))) + "," +
                       materialGroup.ToString() + "," +
                       dim.ToString() + "," +
                       strength + "," +
