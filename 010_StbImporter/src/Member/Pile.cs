@@ -59,9 +59,9 @@ namespace StbImporter.Member
             LengthHead = xElement.Attribute("length_head") != null
                 ? double.Parse(xElement.Attribute("length_head").Value)
                 : 0;
-            // LengthFoot is read from the attribute named level_foot.
-            LengthFoot = xElement.Attribute("level_foot") != null
-                ? double.Parse(xElement.Attribute("level_foot").Value)
+            // LengthFoot is read from the attribute named length_foot.
+            LengthFoot = xElement.Attribute("length_foot") != null
+                ? double.Parse(xElement.Attribute("length_foot").Value)
                 : 0;
         }
     }
