@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -127,11 +128,11 @@ namespace StbImporter.Member
                     var temp = xoffsets[i];
 
                     var id = int.Parse(temp.Attribute("id_node").Value);
-                    // double.Parse uses the current culture, so a comma-decimal locale misreads
-                    // values written like "12.5".
-                    var x = double.Parse(temp.Attribute("offset_X").Value);
-                    var y = double.Parse(temp.Attribute("offset_Y").Value);
-                    var z = double.Parse(temp.Attribute("offset_Z").Value);
+                    // double.Parse uses the invariant culture, so values written like "12.5"
+                    // read the same under any locale.
+                    var x = double.Parse(temp.Attribute("offset_X").Value, CultureInfo.InvariantCulture);
+                    var y = double.Parse(temp.Attribute("offset_Y").Value, CultureInfo.InvariantCulture);
+                    var z = double.Parse(temp.Attribute("offset_Z").Value, CultureInfo.InvariantCulture);
 
                     list.Add(new Offset(id, x, y, z));
                 }
