@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -62,10 +63,10 @@ namespace StbImporter.Model
             for(var i = 0; i < xNodes.Count; i++)
             {
                 var id = int.Parse(xNodes[i].Attribute("id").Value);
-                // Parsed with the current culture, as with wall offsets.
-                var x = double.Parse(xNodes[i].Attribute("X").Value);
-                var y = double.Parse(xNodes[i].Attribute("Y").Value);
-                var z = double.Parse(xNodes[i].Attribute("Z").Value);
+                // Parsed with the invariant culture, independent of system settings.
+                var x = double.Parse(xNodes[i].Attribute("X").Value, CultureInfo.InvariantCulture);
+                var y = double.Parse(xNodes[i].Attribute("Y").Value, CultureInfo.InvariantCulture);
+                var z = double.Parse(xNodes[i].Attribute("Z").Value, CultureInfo.InvariantCulture);
                 var kind = xNodes[i].Attribute("kind").Value;
 
                 nodes.Add(new Node(id, x, y, z, kind));
