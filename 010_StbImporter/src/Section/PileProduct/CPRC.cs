@@ -24,7 +24,7 @@ namespace StbImporter.Section.PileProduct
         // Inherited via IRC
         public string StrengthConcrete { get; }
 
-        public PileProductCategory Category { get; } = PileProductCategory.NodularPHC;
+        public PileProductCategory Category { get; } = PileProductCategory.CPRC;
         /// <summary>
         /// The representative diameter and thickness come from D and tc.
         /// </summary>
