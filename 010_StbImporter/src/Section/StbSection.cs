@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using StbImporter.Section.DeckSlab;
@@ -330,14 +331,14 @@ namespace StbImporter.Section
                 if (type == "StbSecRoll-H")
                 {
                     string name = item.Attribute("name")!.Value;
-                    // Double.Parse uses the current culture, so a decimal point in the file can
-                    // misparse under a comma-decimal culture. A missing attribute throws
+                    // Double.Parse uses the invariant culture, so a decimal point in the file is
+                    // read the same under any culture. A missing attribute throws
                     // NullReferenceException despite the null-forgiving operator.
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double b = Double.Parse(item.Attribute("B")!.Value);
-                    double t1 = Double.Parse(item.Attribute("t1")!.Value);
-                    double t2 = Double.Parse(item.Attribute("t2")!.Value);
-                    double r = Double.Parse(item.Attribute("r")!.Value);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
+                    double t1 = Double.Parse(item.Attribute("t1")!.Value, CultureInfo.InvariantCulture);
+                    double t2 = Double.Parse(item.Attribute("t2")!.Value, CultureInfo.InvariantCulture);
+                    double r = Double.Parse(item.Attribute("r")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new RollH(name, a, b, t1, t2, r));
                 }
                 else if (type == "StbSecBuild-H")
