@@ -179,6 +179,26 @@ namespace Rhino.Geometry
             return ts;
         }
 
+        /// <summary>Where the point lies against this closed curve in the plane: the curve's samples are mapped
+        /// into the plane and the point is tested by crossings; within tolerance of an edge it is Coincident.</summary>
+        public PointContainment Contains(Point3d testPoint, Plane plane, double tolerance)
+        {
+            var pts = new List<Point3d>();
+            foreach (var piece in Pieces)
+                foreach (var u in piece.Samples()) { plane.RemapToPlaneSpace(piece.At(u), out var q); pts.Add(q); }
+            plane.RemapToPlaneSpace(testPoint, out var p);
+            bool inside = false;
+            for (int i = 0, j = pts.Count - 1; i < pts.Count; j = i++)
+            {
+                var a = pts[j]; var b = pts[i];
+                var ab = new Vector3d(b.X - a.X, b.Y - a.Y, 0);
+                double s = ab * ab == 0 ? 0 : Math.Max(0, Math.Min(1, ((p.X - a.X) * ab.X + (p.Y - a.Y) * ab.Y) / (ab * ab)));
+                if (Math.Sqrt(Math.Pow(a.X + s * ab.X - p.X, 2) + Math.Pow(a.Y + s * ab.Y - p.Y, 2)) <= tolerance) return PointContainment.Coincident;
+                if ((a.Y > p.Y) != (b.Y > p.Y) && p.X < a.X + (p.Y - a.Y) / (b.Y - a.Y) * (b.X - a.X)) inside = !inside;
+            }
+            return inside ? PointContainment.Inside : PointContainment.Outside;
+        }
+
         public bool ClosestPoint(Point3d testPoint, out double t)
         {
             t = RhinoMath.UnsetValue;
@@ -293,6 +313,8 @@ namespace Rhino.Geometry
 
         internal override Curve CreateLike(List<CurvePiece> pieces, Interval domain) => new LineCurve(pieces, domain);
     }
+
+    public enum PointContainment { Unset = 0, Inside = 1, Outside = 2, Coincident = 3 }
 
     public class PolylineCurve : Curve
     {

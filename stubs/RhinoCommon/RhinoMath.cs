@@ -5,7 +5,7 @@ namespace Rhino
     public static class RhinoMath
     {
         internal const double UnsetValue = -1.23432101234321E+308;
-        internal const double ZeroTolerance = 2.3283064365386963e-10;
+        public const double ZeroTolerance = 2.3283064365386963e-10;
         internal const double SqrtEpsilon = 1.490116119385000000e-8;
 
         internal static bool IsValidDouble(double x) => x != UnsetValue && !double.IsNaN(x) && !double.IsInfinity(x);

@@ -66,6 +66,8 @@ namespace Rhino.Geometry
     {
         public Polyline(IEnumerable<Point3d> collection) : base(collection) { }
 
+        public PolylineCurve ToPolylineCurve() => new PolylineCurve(this);
+
         public Line[] GetSegments()
         {
             if (Count < 2) return null;

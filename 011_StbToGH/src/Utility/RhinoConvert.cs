@@ -1,5 +1,6 @@
 using Grasshopper.Kernel.Geometry;
 using Grasshopper.Kernel.Geometry.Delaunay;
+using Rhino;
 using Rhino.Geometry;
 using StbImporter.Member;
 using StbImporter.Model;
@@ -237,14 +238,20 @@ namespace StbToGH.Utility
                         pts2d.Add(temp_pt);
                     }
                     Node2List node2List2 = new Node2List(pts2d);
-                    // Delaunay triangulates the convex hull of the points. A concave outline will
-                    // therefore get triangles that cover its notches.
+                    var outline = new Polyline(pts2d.Select(p => new Point3d(p.X, p.Y, 0.0)));
+                    outline.Add(outline[0]);
+                    var outlineCurve = outline.ToPolylineCurve();
+                    // Delaunay triangulates the convex hull of the points. Triangles whose centre
+                    // lies outside the plate outline cover notches of a concave plate and are skipped.
                     var faceNum = Solver.Solve_Faces(node2List2, 0);
                     for (int j = 0; j < faceNum.Count; j++)
                     {
                         var faceIndA = faceNum[j].A;
                         var faceIndB = faceNum[j].B;
                         var faceIndC = faceNum[j].C;
+                        var centre = (pts2d[faceIndA] + pts2d[faceIndB] + pts2d[faceIndC]) / 3.0;
+                        centre.Z = 0.0;
+                        if (outlineCurve.Contains(centre, Plane.WorldXY, RhinoMath.ZeroTolerance) == PointContainment.Outside) continue;
                         tempSurfs.Add(NurbsSurface.CreateFromCorners(Points[faceIndA], Points[faceIndB], Points[faceIndC])) ;
                     }
                 }
@@ -265,9 +272,9 @@ namespace StbToGH.Utility
 
         public static List<List<Point3d>>? GetPoint3dOnPlateElement(IReadOnlyList<Node> stbNodes, IReadOnlyList<IPlateMember> stbMembers)
         {
-            // Uses a fixed 0.001 rather than Setting.ScaleFactor, so these point lists can differ
-            // in scale from the surfaces built by ToSurface for the same plate members.
-            double scaleFactor = 0.001;
+            // Uses Setting.ScaleFactor, so these point lists match the scale of the surfaces
+            // built by ToSurface for the same plate members.
+            double scaleFactor = Setting.ScaleFactor;
             if (stbMembers == null) return null;
             List<List<Point3d>> surfaces = new List<List<Point3d>>();
             for (int i = 0; i < stbMembers.Count; i++)
