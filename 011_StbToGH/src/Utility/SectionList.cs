@@ -289,8 +289,9 @@ namespace StbToGH.Utility
 
                 for (int j = 0; j < nameList.Count; j++)
                 {
-                    // Every brace section is cast to SBraceSSame before its shape is read.
-                    var brace = (SBraceSSame)braces[i];
+                    // Only SBraceSSame brace sections are read; other categories get no rows.
+                    var brace = braces[i] as SBraceSSame;
+                    if (brace == null) break;
                     // A brace whose shape is this literal gets no section lookup. It is written as
                     // profile "SR" with P1 = 12 and the other parameters zero, and its row is
                     // added before moving to the next name.
