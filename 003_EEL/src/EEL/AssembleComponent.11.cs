@@ -4,6 +4,7 @@ using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Dynamic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -859,14 +860,14 @@ namespace EEL
                                 MaterialList[i].name,
                                 MaterialList[i].type,
                                 MaterialList[i].p[0],
-                                double.Parse(MaterialList[i].p[1]),
-                                double.Parse(MaterialList[i].p[2]),
-                                double.Parse(MaterialList[i].p[3]),
-                                double.Parse(MaterialList[i].p[4]),
-                                double.Parse(MaterialList[i].p[5]),
-                                double.Parse(MaterialList[i].p[6]),
-                                double.Parse(MaterialList[i].p[7]),
-                                double.Parse(MaterialList[i].p[8])
+                                double.Parse(MaterialList[i].p[1], CultureInfo.InvariantCulture),
+                                double.Parse(MaterialList[i].p[2], CultureInfo.InvariantCulture),
+                                double.Parse(MaterialList[i].p[3], CultureInfo.InvariantCulture),
+                                double.Parse(MaterialList[i].p[4], CultureInfo.InvariantCulture),
+                                double.Parse(MaterialList[i].p[5], CultureInfo.InvariantCulture),
+                                double.Parse(MaterialList[i].p[6], CultureInfo.InvariantCulture),
+                                double.Parse(MaterialList[i].p[7], CultureInfo.InvariantCulture),
+                                double.Parse(MaterialList[i].p[8], CultureInfo.InvariantCulture)
                                 ));
                         }
                     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using Rhino;
 using Rhino.Display;
@@ -517,15 +518,15 @@ namespace EEL
                     // unit weight from 3, and Fc, Ft, Fb, Fs from 5 to 8. Positions 2 and 4 are
                     // not used here. Double.Parse uses the current culture and throws on empty or
                     // non-numeric text, which stops the whole loop.
-                    E = Double.Parse(data.MaterialList[i].p[0]);
-                    v = Double.Parse(data.MaterialList[i].p[1]);
-                    g = Double.Parse(data.MaterialList[i].p[3]);
+                    E = Double.Parse(data.MaterialList[i].p[0], CultureInfo.InvariantCulture);
+                    v = Double.Parse(data.MaterialList[i].p[1], CultureInfo.InvariantCulture);
+                    g = Double.Parse(data.MaterialList[i].p[3], CultureInfo.InvariantCulture);
                     type = MaterialType.User;
 
-                    Fc = Double.Parse(data.MaterialList[i].p[5]);
-                    Ft = Double.Parse(data.MaterialList[i].p[6]);
-                    Fb = Double.Parse(data.MaterialList[i].p[7]);
-                    Fs = Double.Parse(data.MaterialList[i].p[8]);
+                    Fc = Double.Parse(data.MaterialList[i].p[5], CultureInfo.InvariantCulture);
+                    Ft = Double.Parse(data.MaterialList[i].p[6], CultureInfo.InvariantCulture);
+                    Fb = Double.Parse(data.MaterialList[i].p[7], CultureInfo.InvariantCulture);
+                    Fs = Double.Parse(data.MaterialList[i].p[8], CultureInfo.InvariantCulture);
                 }
 
                 // The constructor takes Fs before Fb, the reverse of the order the values are read

@@ -1,6 +1,7 @@
 using Rhino.Geometry;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -497,15 +498,15 @@ namespace EEL
                 {
                     // Double.Parse uses the current culture and throws on text that is not a
                     // number. Entries p[2] and p[4] are not read.
-                    youngm = Double.Parse(data.MaterialList[i].p[0]);
-                    poi = Double.Parse(data.MaterialList[i].p[1]);
-                    sigmav = Double.Parse(data.MaterialList[i].p[3]);
+                    youngm = Double.Parse(data.MaterialList[i].p[0], CultureInfo.InvariantCulture);
+                    poi = Double.Parse(data.MaterialList[i].p[1], CultureInfo.InvariantCulture);
+                    sigmav = Double.Parse(data.MaterialList[i].p[3], CultureInfo.InvariantCulture);
                     mattype = MaterialType.User;
 
-                    Fc = Double.Parse(data.MaterialList[i].p[5]);
-                    Ft = Double.Parse(data.MaterialList[i].p[6]);
-                    Fb = Double.Parse(data.MaterialList[i].p[7]);
-                    Fs = Double.Parse(data.MaterialList[i].p[8]);
+                    Fc = Double.Parse(data.MaterialList[i].p[5], CultureInfo.InvariantCulture);
+                    Ft = Double.Parse(data.MaterialList[i].p[6], CultureInfo.InvariantCulture);
+                    Fb = Double.Parse(data.MaterialList[i].p[7], CultureInfo.InvariantCulture);
+                    Fs = Double.Parse(data.MaterialList[i].p[8], CultureInfo.InvariantCulture);
                 }
                 data.materials.Add(new DATA.Material(data.MaterialList[i].no, data.MaterialList[i].name, youngm, poi, sigmav, mattype,Fc,Ft,Fs,Fb));
             }

@@ -3,6 +3,7 @@ using Grasshopper.Kernel;
 using Rhino.Geometry;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Drawing;
 using MATRIX;
 using Rhino.DocObjects;
@@ -1387,14 +1388,14 @@ namespace EEL
                 }
                 else if (MaterialType.IsUser(data.MaterialList[i].type))
                 {
-                    tmpYoungRatio = Double.Parse(data.MaterialList[i].p[0]);
-                    tmpPoisson = Double.Parse(data.MaterialList[i].p[1]);
-                    tmpRho = Double.Parse(data.MaterialList[i].p[3]);
+                    tmpYoungRatio = Double.Parse(data.MaterialList[i].p[0], CultureInfo.InvariantCulture);
+                    tmpPoisson = Double.Parse(data.MaterialList[i].p[1], CultureInfo.InvariantCulture);
+                    tmpRho = Double.Parse(data.MaterialList[i].p[3], CultureInfo.InvariantCulture);
                     tmpType = MaterialType.User;
-                    tmpFc = Double.Parse(data.MaterialList[i].p[5]);
-                    tmpFt = Double.Parse(data.MaterialList[i].p[6]);
-                    tmpFb = Double.Parse(data.MaterialList[i].p[7]);
-                    tmpFs = Double.Parse(data.MaterialList[i].p[8]);
+                    tmpFc = Double.Parse(data.MaterialList[i].p[5], CultureInfo.InvariantCulture);
+                    tmpFt = Double.Parse(data.MaterialList[i].p[6], CultureInfo.InvariantCulture);
+                    tmpFb = Double.Parse(data.MaterialList[i].p[7], CultureInfo.InvariantCulture);
+                    tmpFs = Double.Parse(data.MaterialList[i].p[8], CultureInfo.InvariantCulture);
                 }
 
                 data.materials.Add(new DATA.Material(data.MaterialList[i].no, data.MaterialList[i].name, tmpYoungRatio, tmpPoisson, tmpRho, tmpType, tmpFc, tmpFt, tmpFs, tmpFb));
