@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace StbImporter.Member
 {
@@ -35,13 +36,13 @@ namespace StbImporter.Member
             this.GUID = xStbBrace.Attribute("guid") is { } a ? a.Value : string.Empty;
             // A missing rotate or offset defaults to 0, so the brace runs straight between the
             // node positions.
-            this.Rotate = xStbBrace.Attribute("rotate") is { } b ? double.Parse(b.Value) : 0;
-            this.OffsetStartX = xStbBrace.Attribute("offset_start_X") is { } c ? double.Parse(c.Value) : 0;
-            this.OffsetStartY = xStbBrace.Attribute("offset_start_Y") is { } d ? double.Parse(d.Value) : 0;
-            this.OffsetStartZ = xStbBrace.Attribute("offset_start_Z") is { } e ? double.Parse(e.Value) : 0;
-            this.OffsetEndX = xStbBrace.Attribute("offset_end_X") is { } f ? double.Parse(f.Value) : 0;
-            this.OffsetEndY = xStbBrace.Attribute("offset_end_Y") is { } g ? double.Parse(g.Value) : 0;
-            this.OffsetEndZ = xStbBrace.Attribute("offset_end_Z") is { } h ? double.Parse(h.Value) : 0;
+            this.Rotate = xStbBrace.Attribute("rotate") is { } b ? double.Parse(b.Value, CultureInfo.InvariantCulture) : 0;
+            this.OffsetStartX = xStbBrace.Attribute("offset_start_X") is { } c ? double.Parse(c.Value, CultureInfo.InvariantCulture) : 0;
+            this.OffsetStartY = xStbBrace.Attribute("offset_start_Y") is { } d ? double.Parse(d.Value, CultureInfo.InvariantCulture) : 0;
+            this.OffsetStartZ = xStbBrace.Attribute("offset_start_Z") is { } e ? double.Parse(e.Value, CultureInfo.InvariantCulture) : 0;
+            this.OffsetEndX = xStbBrace.Attribute("offset_end_X") is { } f ? double.Parse(f.Value, CultureInfo.InvariantCulture) : 0;
+            this.OffsetEndY = xStbBrace.Attribute("offset_end_Y") is { } g ? double.Parse(g.Value, CultureInfo.InvariantCulture) : 0;
+            this.OffsetEndZ = xStbBrace.Attribute("offset_end_Z") is { } h ? double.Parse(h.Value, CultureInfo.InvariantCulture) : 0;
         }
     }
 }

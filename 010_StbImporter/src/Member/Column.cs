@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace StbImporter.Member
@@ -76,27 +77,27 @@ namespace StbImporter.Member
             GUID = xStbColumn.Attribute("guid")?.Value ?? string.Empty; //GUID
             // double.Parse uses the current culture, so a decimal point in the file may misparse
             // on machines whose culture uses a comma.
-            Rotate = xStbColumn.Attribute("rotate") != null ? double.Parse(xStbColumn.Attribute("rotate").Value) : 0; //配置角度（度）
+            Rotate = xStbColumn.Attribute("rotate") != null ? double.Parse(xStbColumn.Attribute("rotate").Value, CultureInfo.InvariantCulture) : 0; //配置角度（度）
 
             // Every optional offset defaults to 0 when absent, which is indistinguishable from an
             // explicit zero in the file.
             OffsetStartX = xStbColumn.Attribute("offset_bottom_X") != null
-                ? double.Parse(xStbColumn.Attribute("offset_bottom_X").Value)
+                ? double.Parse(xStbColumn.Attribute("offset_bottom_X").Value, CultureInfo.InvariantCulture)
                 : 0; //下端X方向偏心
             OffsetStartY = xStbColumn.Attribute("offset_bottom_Y") != null
-                ? double.Parse(xStbColumn.Attribute("offset_bottom_Y").Value)
+                ? double.Parse(xStbColumn.Attribute("offset_bottom_Y").Value, CultureInfo.InvariantCulture)
                 : 0; //下端Y方向偏心
             OffsetStartZ = xStbColumn.Attribute("offset_bottom_Z") != null
-                ? double.Parse(xStbColumn.Attribute("offset_bottom_Z").Value)
+                ? double.Parse(xStbColumn.Attribute("offset_bottom_Z").Value, CultureInfo.InvariantCulture)
                 : 0; //下端Z方向偏心
             OffsetEndX = xStbColumn.Attribute("offset_top_X") != null
-                ? double.Parse(xStbColumn.Attribute("offset_top_X").Value)
+                ? double.Parse(xStbColumn.Attribute("offset_top_X").Value, CultureInfo.InvariantCulture)
                 : 0; //上端X方向偏心
             OffsetEndY = xStbColumn.Attribute("offset_top_Y") != null
-                ? double.Parse(xStbColumn.Attribute("offset_top_Y").Value)
+                ? double.Parse(xStbColumn.Attribute("offset_top_Y").Value, CultureInfo.InvariantCulture)
                 : 0; //上端Y方向偏心
             OffsetEndZ = xStbColumn.Attribute("offset_top_Z") != null
-                ? double.Parse(xStbColumn.Attribute("offset_top_Z").Value)
+                ? double.Parse(xStbColumn.Attribute("offset_top_Z").Value, CultureInfo.InvariantCulture)
                 : 0; //上端Z方向偏心
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using StbImporter.Model;
 
@@ -59,36 +60,36 @@ namespace StbImporter.Member
 
             // An absent guid becomes an empty string, never null.
             GUID = xElement.Attribute("guid")?.Value ?? string.Empty;
-            Rotate = xElement.Attribute("rotate") != null ? double.Parse(xElement.Attribute("rotate").Value) : 0;
-            OffsetX = xElement.Attribute("offset_X") != null ? double.Parse(xElement.Attribute("offset_X").Value) : 0;
-            OffsetY = xElement.Attribute("offset_Y") != null ? double.Parse(xElement.Attribute("offset_Y").Value) : 0;
+            Rotate = xElement.Attribute("rotate") != null ? double.Parse(xElement.Attribute("rotate").Value, CultureInfo.InvariantCulture) : 0;
+            OffsetX = xElement.Attribute("offset_X") != null ? double.Parse(xElement.Attribute("offset_X").Value, CultureInfo.InvariantCulture) : 0;
+            OffsetY = xElement.Attribute("offset_Y") != null ? double.Parse(xElement.Attribute("offset_Y").Value, CultureInfo.InvariantCulture) : 0;
 
             // level_bottom defaults to 0 when missing, same as an explicit zero.
             LevelBottom = xElement.Attribute("level_bottom") != null
-                ? double.Parse(xElement.Attribute("level_bottom").Value)
+                ? double.Parse(xElement.Attribute("level_bottom").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             // The six thickness additions are independent; any subset may be present and the rest
             // stay 0.
             ThicknessAddStartX = xElement.Attribute("thickness_add_start_X") != null
-                ? double.Parse(xElement.Attribute("thickness_add_start_X").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_start_X").Value, CultureInfo.InvariantCulture)
                 : 0;
             ThicknessAddStartY = xElement.Attribute("thickness_add_start_Y") != null
-                ? double.Parse(xElement.Attribute("thickness_add_start_Y").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_start_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddEndX = xElement.Attribute("thickness_add_end_X") != null
-                ? double.Parse(xElement.Attribute("thickness_add_end_X").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_end_X").Value, CultureInfo.InvariantCulture)
                 : 0;
             ThicknessAddEndY = xElement.Attribute("thickness_add_end_Y") != null
-                ? double.Parse(xElement.Attribute("thickness_add_end_Y").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_end_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddTop = xElement.Attribute("thickness_add_top") != null
-                ? double.Parse(xElement.Attribute("thickness_add_top").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_top").Value, CultureInfo.InvariantCulture)
                 : 0;
             ThicknessAddBottom = xElement.Attribute("thickness_add_bottom") != null
-                ? double.Parse(xElement.Attribute("thickness_add_bottom").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_bottom").Value, CultureInfo.InvariantCulture)
                 : 0;
         }
     }

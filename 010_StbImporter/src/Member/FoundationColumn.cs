@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using StbImporter.Model;
 
@@ -74,65 +75,65 @@ namespace StbImporter.Member
 
             // Absent guid becomes an empty string, matching the other members.
             GUID = xElement.Attribute("guid") != null ? xElement.Attribute("guid").Value : "";
-            Rotate = xElement.Attribute("rotate") != null ? double.Parse(xElement.Attribute("rotate").Value) : 0;
+            Rotate = xElement.Attribute("rotate") != null ? double.Parse(xElement.Attribute("rotate").Value, CultureInfo.InvariantCulture) : 0;
             // Only a Z offset is read for the whole member; plan offsets exist separately for each
             // part.
-            OffsetZ = xElement.Attribute("offset_Z") != null ? double.Parse(xElement.Attribute("offset_Z").Value) : 0;
+            OffsetZ = xElement.Attribute("offset_Z") != null ? double.Parse(xElement.Attribute("offset_Z").Value, CultureInfo.InvariantCulture) : 0;
 
             // The FD group (length, offsets, thickness additions) defaults to 0 when each
             // attribute is missing.
             LengthFD = xElement.Attribute("length_FD") != null
-                ? double.Parse(xElement.Attribute("length_FD").Value)
+                ? double.Parse(xElement.Attribute("length_FD").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetFDX = xElement.Attribute("offset_FD_X") != null
-                ? double.Parse(xElement.Attribute("offset_FD_X").Value)
+                ? double.Parse(xElement.Attribute("offset_FD_X").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetFDY = xElement.Attribute("offset_FD_Y") != null
-                ? double.Parse(xElement.Attribute("offset_FD_Y").Value)
+                ? double.Parse(xElement.Attribute("offset_FD_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddFDStartX = xElement.Attribute("thickness_add_FD_start_X") != null
-                ? double.Parse(xElement.Attribute("thickness_add_FD_start_X").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_FD_start_X").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddFDEndX = xElement.Attribute("thickness_add_FD_end_X") != null
-                ? double.Parse(xElement.Attribute("thickness_add_FD_end_X").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_FD_end_X").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddFDStartY = xElement.Attribute("thickness_add_FD_start_Y") != null
-                ? double.Parse(xElement.Attribute("thickness_add_FD_start_Y").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_FD_start_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddFDEndY = xElement.Attribute("thickness_add_FD_end_Y") != null
-                ? double.Parse(xElement.Attribute("thickness_add_FD_end_Y").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_FD_end_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             // The WR group mirrors the FD group attribute by attribute with a WR infix, each
             // defaulting to 0.
             LengthWR = xElement.Attribute("length_WR") != null
-                ? double.Parse(xElement.Attribute("length_WR").Value)
+                ? double.Parse(xElement.Attribute("length_WR").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetWRX = xElement.Attribute("offset_WR_X") != null
-                ? double.Parse(xElement.Attribute("offset_WR_X").Value)
+                ? double.Parse(xElement.Attribute("offset_WR_X").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetWRY = xElement.Attribute("offset_WR_Y") != null
-                ? double.Parse(xElement.Attribute("offset_WR_Y").Value)
+                ? double.Parse(xElement.Attribute("offset_WR_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddWRStartX = xElement.Attribute("thickness_add_WR_start_X") != null
-                ? double.Parse(xElement.Attribute("thickness_add_WR_start_X").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_WR_start_X").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddWREndX = xElement.Attribute("thickness_add_WR_end_X") != null
-                ? double.Parse(xElement.Attribute("thickness_add_WR_end_X").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_WR_end_X").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddWRStartY = xElement.Attribute("thickness_add_WR_start_Y") != null
-                ? double.Parse(xElement.Attribute("thickness_add_WR_start_Y").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_WR_start_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddWREndY = xElement.Attribute("thickness_add_WR_end_Y") != null
-                ? double.Parse(xElement.Attribute("thickness_add_WR_end_Y").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_WR_end_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace StbImporter.Member
@@ -67,25 +68,25 @@ namespace StbImporter.Member
                 ? bool.Parse(xStbGirder.Attribute("isFoundation").Value)
                 : false;
             // rotate defaults to 0 degrees when absent.
-            Rotate = xStbGirder.Attribute("rotate") != null ? double.Parse(xStbGirder.Attribute("rotate").Value) : 0;
+            Rotate = xStbGirder.Attribute("rotate") != null ? double.Parse(xStbGirder.Attribute("rotate").Value, CultureInfo.InvariantCulture) : 0;
             // Each offset defaults to 0 independently when absent.
             OffsetStartX = xStbGirder.Attribute("offset_start_X") != null
-                ? double.Parse(xStbGirder.Attribute("offset_start_X").Value)
+                ? double.Parse(xStbGirder.Attribute("offset_start_X").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetStartY = xStbGirder.Attribute("offset_start_Y") != null
-                ? double.Parse(xStbGirder.Attribute("offset_start_Y").Value)
+                ? double.Parse(xStbGirder.Attribute("offset_start_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetStartZ = xStbGirder.Attribute("offset_start_Z") != null
-                ? double.Parse(xStbGirder.Attribute("offset_start_Z").Value)
+                ? double.Parse(xStbGirder.Attribute("offset_start_Z").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetEndX = xStbGirder.Attribute("offset_end_X") != null
-                ? double.Parse(xStbGirder.Attribute("offset_end_X").Value)
+                ? double.Parse(xStbGirder.Attribute("offset_end_X").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetEndY = xStbGirder.Attribute("offset_end_Y") != null
-                ? double.Parse(xStbGirder.Attribute("offset_end_Y").Value)
+                ? double.Parse(xStbGirder.Attribute("offset_end_Y").Value, CultureInfo.InvariantCulture)
                 : 0;
             OffsetEndZ = xStbGirder.Attribute("offset_end_Z") != null
-                ? double.Parse(xStbGirder.Attribute("offset_end_Z").Value)
+                ? double.Parse(xStbGirder.Attribute("offset_end_Z").Value, CultureInfo.InvariantCulture)
                 : 0;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using StbImporter.Model;
 
@@ -35,12 +36,12 @@ namespace StbImporter.Member
         public Open(XElement xElement)
         {
             ID = int.Parse(xElement.Attribute("id").Value); //必須属性
-            PositionX = double.Parse(xElement.Attribute("position_X").Value); //必須属性
-            PositionY = double.Parse(xElement.Attribute("position_Y").Value); //必須属性
-            LengthX = double.Parse(xElement.Attribute("length_X").Value);
-            LengthY = double.Parse(xElement.Attribute("length_Y").Value);
+            PositionX = double.Parse(xElement.Attribute("position_X").Value, CultureInfo.InvariantCulture); //必須属性
+            PositionY = double.Parse(xElement.Attribute("position_Y").Value, CultureInfo.InvariantCulture); //必須属性
+            LengthX = double.Parse(xElement.Attribute("length_X").Value, CultureInfo.InvariantCulture);
+            LengthY = double.Parse(xElement.Attribute("length_Y").Value, CultureInfo.InvariantCulture);
             // A missing rotate throws, so each opening must state its angle explicitly.
-            Rotate = double.Parse(xElement.Attribute("rotate").Value);
+            Rotate = double.Parse(xElement.Attribute("rotate").Value, CultureInfo.InvariantCulture);
 
             Name = xElement.Attribute("name") != null ? xElement.Attribute("name").Value : string.Empty;
             GUID = xElement.Attribute("guid") != null ? xElement.Attribute("guid").Value : string.Empty; //guid

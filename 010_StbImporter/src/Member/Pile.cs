@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace StbImporter.Member
@@ -47,21 +48,21 @@ namespace StbImporter.Member
             KindStructure = GetKindStructure(xElement.Attribute("kind_structure").Value);
 
             GUID = xElement.Attribute("guid") != null ? xElement.Attribute("guid").Value : "";
-            OffsetX = xElement.Attribute("offset_X") != null ? double.Parse(xElement.Attribute("offset_X").Value) : 0;
-            OffsetY = xElement.Attribute("offset_Y") != null ? double.Parse(xElement.Attribute("offset_Y").Value) : 0;
+            OffsetX = xElement.Attribute("offset_X") != null ? double.Parse(xElement.Attribute("offset_X").Value, CultureInfo.InvariantCulture) : 0;
+            OffsetY = xElement.Attribute("offset_Y") != null ? double.Parse(xElement.Attribute("offset_Y").Value, CultureInfo.InvariantCulture) : 0;
             // Missing levels and lengths become 0, which callers cannot tell from a stated zero.
             LevelTop = xElement.Attribute("level_top") != null
-                ? double.Parse(xElement.Attribute("level_top").Value)
+                ? double.Parse(xElement.Attribute("level_top").Value, CultureInfo.InvariantCulture)
                 : 0;
             LengthAll = xElement.Attribute("length_all") != null
-                ? double.Parse(xElement.Attribute("length_all").Value)
+                ? double.Parse(xElement.Attribute("length_all").Value, CultureInfo.InvariantCulture)
                 : 0;
             LengthHead = xElement.Attribute("length_head") != null
-                ? double.Parse(xElement.Attribute("length_head").Value)
+                ? double.Parse(xElement.Attribute("length_head").Value, CultureInfo.InvariantCulture)
                 : 0;
             // LengthFoot is read from the attribute named length_foot.
             LengthFoot = xElement.Attribute("length_foot") != null
-                ? double.Parse(xElement.Attribute("length_foot").Value)
+                ? double.Parse(xElement.Attribute("length_foot").Value, CultureInfo.InvariantCulture)
                 : 0;
         }
     }

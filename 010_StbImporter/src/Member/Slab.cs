@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -70,11 +71,11 @@ namespace StbImporter.Member
             GUID = xElement.Attribute("guid")?.Value ?? string.Empty;
 
             ThicknessAddTop = xElement.Attribute("thickness_add_top") != null
-                ? double.Parse(xElement.Attribute("thickness_add_top").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_top").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             ThicknessAddBottom = xElement.Attribute("thickness_add_bottom") != null
-                ? double.Parse(xElement.Attribute("thickness_add_bottom").Value)
+                ? double.Parse(xElement.Attribute("thickness_add_bottom").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             // The property's declared default is OneWay, but this constructor always overwrites it
@@ -84,11 +85,11 @@ namespace StbImporter.Member
                 : SlabLoadDirection.TwoWay;
 
             AngleLoad = xElement.Attribute("angle_load") != null
-                ? double.Parse(xElement.Attribute("angle_load").Value)
+                ? double.Parse(xElement.Attribute("angle_load").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             AngleMainBarDirection = xElement.Attribute("angle_main_bar_direction") != null
-                ? double.Parse(xElement.Attribute("angle_main_bar_direction").Value)
+                ? double.Parse(xElement.Attribute("angle_main_bar_direction").Value, CultureInfo.InvariantCulture)
                 : 0;
 
             TypeHaunch = xElement.Attribute("type_haunch") != null
@@ -114,9 +115,9 @@ namespace StbImporter.Member
                     var xEle = xOffset[j];
                     // All four offset attributes are required on each StbSlabOffset.
                     var id = int.Parse(xEle.Attribute("id_node").Value);
-                    var x = double.Parse(xEle.Attribute("offset_X").Value);
-                    var y = double.Parse(xEle.Attribute("offset_Y").Value);
-                    var z = double.Parse(xEle.Attribute("offset_Z").Value);
+                    var x = double.Parse(xEle.Attribute("offset_X").Value, CultureInfo.InvariantCulture);
+                    var y = double.Parse(xEle.Attribute("offset_Y").Value, CultureInfo.InvariantCulture);
+                    var z = double.Parse(xEle.Attribute("offset_Z").Value, CultureInfo.InvariantCulture);
                     // Offsets keep file order and are not matched against NodeIdOrder, so an
                     // offset node missing from the order is kept.
                     var xOffst = new Offset(id, x, y, z);

@@ -346,70 +346,70 @@ namespace StbImporter.Section
                     // The built-up H has no radius attribute, so its Params slots past index 3
                     // stay zero.
                     string name = item.Attribute("name")!.Value;
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double b = Double.Parse(item.Attribute("B")!.Value);
-                    double t1 = Double.Parse(item.Attribute("t1")!.Value);
-                    double t2 = Double.Parse(item.Attribute("t2")!.Value);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
+                    double t1 = Double.Parse(item.Attribute("t1")!.Value, CultureInfo.InvariantCulture);
+                    double t2 = Double.Parse(item.Attribute("t2")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new BuildH(name, a, b, t1, t2));
                 }
                 else if (type == "StbSecRoll-BOX")
                 {
                     string name = item.Attribute("name")!.Value;
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double b = Double.Parse(item.Attribute("B")!.Value);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
                     // The rolled box has a single thickness t, unlike the built box, which has t1
                     // and t2.
-                    double t = Double.Parse(item.Attribute("t")!.Value);
-                    double r = Double.Parse(item.Attribute("r")!.Value);
+                    double t = Double.Parse(item.Attribute("t")!.Value, CultureInfo.InvariantCulture);
+                    double r = Double.Parse(item.Attribute("r")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new RollBox(name, a, b, t, r));
                 }
                 else if (type == "StbSecBuild-BOX")
                 {
                     string name = item.Attribute("name")!.Value;
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double b = Double.Parse(item.Attribute("B")!.Value);
-                    double t1 = Double.Parse(item.Attribute("t1")!.Value);
-                    double t2 = Double.Parse(item.Attribute("t2")!.Value);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
+                    double t1 = Double.Parse(item.Attribute("t1")!.Value, CultureInfo.InvariantCulture);
+                    double t2 = Double.Parse(item.Attribute("t2")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new BuildBox(name, a, b, t1, t2));
                 }
                 else if (type == "StbSecPipe")
                 {
                     string name = item.Attribute("name")!.Value;
-                    double d = Double.Parse(item.Attribute("D")!.Value);
-                    double t = Double.Parse(item.Attribute("t")!.Value);
+                    double d = Double.Parse(item.Attribute("D")!.Value, CultureInfo.InvariantCulture);
+                    double t = Double.Parse(item.Attribute("t")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new Pipe(name, d, t));
                 }
                 else if (type == "StbSecRoll-T")
                 {
                     string name = item.Attribute("name")!.Value;
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double b = Double.Parse(item.Attribute("B")!.Value);
-                    double t1 = Double.Parse(item.Attribute("t1")!.Value);
-                    double t2 = Double.Parse(item.Attribute("t2")!.Value);
-                    double r = Double.Parse(item.Attribute("r")!.Value);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
+                    double t1 = Double.Parse(item.Attribute("t1")!.Value, CultureInfo.InvariantCulture);
+                    double t2 = Double.Parse(item.Attribute("t2")!.Value, CultureInfo.InvariantCulture);
+                    double r = Double.Parse(item.Attribute("r")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new RollT(name, a, b, t1, t2, r));
 
                 }
                 else if (type == "StbSecRoll-C")
                 {
                     string name = item.Attribute("name")!.Value;
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double b = Double.Parse(item.Attribute("B")!.Value);
-                    double t1 = Double.Parse(item.Attribute("t1")!.Value);
-                    double t2 = Double.Parse(item.Attribute("t2")!.Value);
-                    double r1 = Double.Parse(item.Attribute("r1")!.Value);
-                    double r2 = Double.Parse(item.Attribute("r2")!.Value);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
+                    double t1 = Double.Parse(item.Attribute("t1")!.Value, CultureInfo.InvariantCulture);
+                    double t2 = Double.Parse(item.Attribute("t2")!.Value, CultureInfo.InvariantCulture);
+                    double r1 = Double.Parse(item.Attribute("r1")!.Value, CultureInfo.InvariantCulture);
+                    double r2 = Double.Parse(item.Attribute("r2")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new RollC(name, a, b, t1, t2, r1, r2));
                 }
                 else if (type == "StbSecRoll-L")
                 {
                     string name = item.Attribute("name")!.Value;
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double b = Double.Parse(item.Attribute("B")!.Value);
-                    double t1 = Double.Parse(item.Attribute("t1")!.Value);
-                    double t2 = Double.Parse(item.Attribute("t2")!.Value);
-                    double r1 = Double.Parse(item.Attribute("r1")!.Value);
-                    double r2 = Double.Parse(item.Attribute("r2")!.Value);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
+                    double t1 = Double.Parse(item.Attribute("t1")!.Value, CultureInfo.InvariantCulture);
+                    double t2 = Double.Parse(item.Attribute("t2")!.Value, CultureInfo.InvariantCulture);
+                    double r1 = Double.Parse(item.Attribute("r1")!.Value, CultureInfo.InvariantCulture);
+                    double r2 = Double.Parse(item.Attribute("r2")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new RollL(name, a, b, t1, t2, r1, r2));
 
                 }
@@ -418,17 +418,17 @@ namespace StbImporter.Section
                     string name = item.Attribute("name")!.Value;
                     // The lip channel uses H, A and C rather than the A and B used by the other
                     // shapes.
-                    double h = Double.Parse(item.Attribute("H")!.Value);
-                    double a = Double.Parse(item.Attribute("A")!.Value);
-                    double c = Double.Parse(item.Attribute("C")!.Value);
-                    double t = Double.Parse(item.Attribute("t")!.Value);
+                    double h = Double.Parse(item.Attribute("H")!.Value, CultureInfo.InvariantCulture);
+                    double a = Double.Parse(item.Attribute("A")!.Value, CultureInfo.InvariantCulture);
+                    double c = Double.Parse(item.Attribute("C")!.Value, CultureInfo.InvariantCulture);
+                    double t = Double.Parse(item.Attribute("t")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new LipC(name, h, a, c, t));
                 }
                 else if (type == "StbSecFlatBar")
                 {
                     string name = item.Attribute("name")!.Value;
-                    double b = Double.Parse(item.Attribute("B")!.Value);
-                    double t = Double.Parse(item.Attribute("t")!.Value);
+                    double b = Double.Parse(item.Attribute("B")!.Value, CultureInfo.InvariantCulture);
+                    double t = Double.Parse(item.Attribute("t")!.Value, CultureInfo.InvariantCulture);
                     steelSections.Add(new FlatBar(name, b, t));
                 }
                 else if (type == "StbSecRoundBar")
@@ -439,13 +439,13 @@ namespace StbImporter.Section
                     if (item.Attribute("R") != null)
                     {
                         // R wins when both are present.
-                        r = Double.Parse(item.Attribute("R")!.Value);
+                        r = Double.Parse(item.Attribute("R")!.Value, CultureInfo.InvariantCulture);
                     }
                     else if (item.Attribute("D") != null)
                     {
                         // When only D is given, its value goes into the same field as R unchanged,
                         // with no halving, so the same bar with D = 20 stores 20, not 10.
-                        r = Double.Parse(item.Attribute("D")!.Value);
+                        r = Double.Parse(item.Attribute("D")!.Value, CultureInfo.InvariantCulture);
                     }
                     steelSections.Add(new RoundBar(name, r));
                 }

@@ -1,5 +1,6 @@
 using StbImporter.Model;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 namespace StbImporter.Story
@@ -52,7 +53,7 @@ namespace StbImporter.Story
             // 名前を取得
             Name = xElement.Attribute("name").Value;
             // 高さを取得
-            Height = double.Parse(xElement.Attribute("height").Value);
+            Height = double.Parse(xElement.Attribute("height").Value, CultureInfo.InvariantCulture);
             // 種類を判定して設定
             KindStory = GetKindStory(xElement.Attribute("kind").Value);
 

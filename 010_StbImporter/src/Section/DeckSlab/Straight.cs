@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace StbImporter.Section.DeckSlab
 {
@@ -27,7 +28,7 @@ namespace StbImporter.Section.DeckSlab
             // Only the exact, case-sensitive value "FLAT" maps to Flat. Any other value becomes
             // Composite. A missing product_type throws.
             this.ProductType = xElement.Attribute("product_type").Value == "FLAT" ? ProductType.Flat : ProductType.Composite;
-            this.Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureSlabDeck").Element(XmlUtil.STBNameSpace + "StbSecSlabDeckStraight").Attribute("depth").Value);
+            this.Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureSlabDeck").Element(XmlUtil.STBNameSpace + "StbSecSlabDeckStraight").Attribute("depth").Value, CultureInfo.InvariantCulture);
             this.GUID = xElement.Attribute("guid") is { } a ? a.Value : string.Empty;
             this.Floor = xElement.Attribute("floor") is { } f ? f.Value : string.Empty;
             // A missing concrete strength becomes "Fc", the same fallback the RC beam uses.

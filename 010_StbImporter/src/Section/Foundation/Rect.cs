@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace StbImporter.Section.Foundation
 {
@@ -42,9 +43,9 @@ namespace StbImporter.Section.Foundation
         {
             this.ID = int.Parse(xElement.Attribute("id").Value);
             this.Name = xElement.Attribute("name").Value;
-            this.WidthX = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureFoundation_RC").Element(XmlUtil.STBNameSpace + "StbSecFoundation_RC_Rect").Attribute("width_X").Value);
-            this.WidthY = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureFoundation_RC").Element(XmlUtil.STBNameSpace + "StbSecFoundation_RC_Rect").Attribute("width_Y").Value);
-            this.Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureFoundation_RC").Element(XmlUtil.STBNameSpace + "StbSecFoundation_RC_Rect").Attribute("depth").Value);
+            this.WidthX = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureFoundation_RC").Element(XmlUtil.STBNameSpace + "StbSecFoundation_RC_Rect").Attribute("width_X").Value, CultureInfo.InvariantCulture);
+            this.WidthY = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureFoundation_RC").Element(XmlUtil.STBNameSpace + "StbSecFoundation_RC_Rect").Attribute("width_Y").Value, CultureInfo.InvariantCulture);
+            this.Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureFoundation_RC").Element(XmlUtil.STBNameSpace + "StbSecFoundation_RC_Rect").Attribute("depth").Value, CultureInfo.InvariantCulture);
             // guid and strength_concrete are optional and become an empty string when absent.
             this.GUID = xElement.Attribute("guid") is { } a ? a.Value : string.Empty;
             this.StrengthConcrete = xElement.Attribute("strength_concrete") is { } b ? b.Value : string.Empty;

@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace StbImporter.Section.PileProduct
 {
@@ -42,16 +43,16 @@ namespace StbImporter.Section.PileProduct
         public CPRC(XElement xElement)
         {
             this.IDOrder = int.Parse(xElement.Attribute("id_order").Value);
-            this.LengthPile = double.Parse(xElement.Attribute("length_pile").Value);
+            this.LengthPile = double.Parse(xElement.Attribute("length_pile").Value, CultureInfo.InvariantCulture);
             this.Kind = xElement.Attribute("kind").Value;
-            this.D = double.Parse(xElement.Attribute("D").Value);
-            this.Thickness = double.Parse(xElement.Attribute("tc").Value);
+            this.D = double.Parse(xElement.Attribute("D").Value, CultureInfo.InvariantCulture);
+            this.Thickness = double.Parse(xElement.Attribute("tc").Value, CultureInfo.InvariantCulture);
 
             this.ProductCompany = xElement.Attribute("product_company") is { } a ? a.Value : string.Empty;
             this.ProductCode = xElement.Attribute("product_code") is { } b ? b.Value : string.Empty;
             this.StrengthConcrete = xElement.Attribute("strength_concrete") is { } c ? c.Value : string.Empty;
             // A missing D_PC or N_PC becomes 0, not an error.
-            this.DPC = xElement.Attribute("D_PC") is { } d ? double.Parse(d.Value) : 0;
+            this.DPC = xElement.Attribute("D_PC") is { } d ? double.Parse(d.Value, CultureInfo.InvariantCulture) : 0;
             this.NPC = xElement.Attribute("N_PC") is { } e ? int.Parse(e.Value) : 0;
         }
     }

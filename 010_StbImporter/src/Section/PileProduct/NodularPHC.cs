@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace StbImporter.Section.PileProduct
 {
@@ -44,16 +45,16 @@ namespace StbImporter.Section.PileProduct
         public NodularPHC(XElement xElement)
         {
             this.IDOrder = int.Parse(xElement.Attribute("id_order").Value);
-            this.LengthPile = double.Parse(xElement.Attribute("length_pile").Value);
+            this.LengthPile = double.Parse(xElement.Attribute("length_pile").Value, CultureInfo.InvariantCulture);
             this.Kind = xElement.Attribute("kind").Value;
-            this.D1 = double.Parse(xElement.Attribute("D1").Value);
-            this.D2 = double.Parse(xElement.Attribute("D2").Value);
-            this.Thickness = double.Parse(xElement.Attribute("t").Value);
+            this.D1 = double.Parse(xElement.Attribute("D1").Value, CultureInfo.InvariantCulture);
+            this.D2 = double.Parse(xElement.Attribute("D2").Value, CultureInfo.InvariantCulture);
+            this.Thickness = double.Parse(xElement.Attribute("t").Value, CultureInfo.InvariantCulture);
 
             this.ProductCompany = xElement.Attribute("product_company") is { } a ? a.Value : string.Empty;
             this.ProductCode = xElement.Attribute("product_code") is { } b ? b.Value : string.Empty;
             this.StrengthConcrete = xElement.Attribute("strength_concrete") is { } c ? c.Value : string.Empty;
-            this.DPC = xElement.Attribute("D_PC") is { } d ? double.Parse(d.Value) : 0;
+            this.DPC = xElement.Attribute("D_PC") is { } d ? double.Parse(d.Value, CultureInfo.InvariantCulture) : 0;
             // A missing N_PC gives 0, and a missing strength_PC gives an empty string.
             this.NPC = xElement.Attribute("N_PC") is { } e ? int.Parse(e.Value) : 0;
             this.StrengthPC = xElement.Attribute("strength_PC") is { } f ? f.Value : string.Empty;

@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using System.Globalization;
 
 namespace StbImporter.Section.PileProduct
 {
@@ -39,10 +40,10 @@ namespace StbImporter.Section.PileProduct
         public SC(XElement xElement)
         {
             this.IDOrder = int.Parse(xElement.Attribute("id_order").Value);
-            this.LengthPile = double.Parse(xElement.Attribute("length_pile").Value);
-            this.D = double.Parse(xElement.Attribute("D").Value);
-            this.ThicknessC = double.Parse(xElement.Attribute("tc").Value);
-            this.ThicknessS = double.Parse(xElement.Attribute("ts").Value);
+            this.LengthPile = double.Parse(xElement.Attribute("length_pile").Value, CultureInfo.InvariantCulture);
+            this.D = double.Parse(xElement.Attribute("D").Value, CultureInfo.InvariantCulture);
+            this.ThicknessC = double.Parse(xElement.Attribute("tc").Value, CultureInfo.InvariantCulture);
+            this.ThicknessS = double.Parse(xElement.Attribute("ts").Value, CultureInfo.InvariantCulture);
             this.ProductCompany = xElement.Attribute("product_company") is { } a ? a.Value : string.Empty;
             this.ProductCode = xElement.Attribute("product_code") is { } b ? b.Value : string.Empty;
             this.Kind = xElement.Attribute("kind") is { } c ? c.Value : string.Empty;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -83,8 +84,8 @@ namespace StbImporter.Section.RCBeam
             // 0, 2, 0, 10, 10, 200].
             var params_ = Enumerable.Repeat(0d, 10).ToList();
 
-            params_[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_RC").Element(XmlUtil.STBNameSpace + "StbSecBeam_RC_Straight").Attribute("width").Value);
-            params_[1] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_RC").Element(XmlUtil.STBNameSpace + "StbSecBeam_RC_Straight").Attribute("depth").Value);
+            params_[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_RC").Element(XmlUtil.STBNameSpace + "StbSecBeam_RC_Straight").Attribute("width").Value, CultureInfo.InvariantCulture);
+            params_[1] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_RC").Element(XmlUtil.STBNameSpace + "StbSecBeam_RC_Straight").Attribute("depth").Value, CultureInfo.InvariantCulture);
             params_[2] = barArrangeRC.DepthCoverTop;
             params_[3] = barArrangeRC.BarBeamRCSame.NMainTop1st;
             params_[4] = barArrangeRC.BarBeamRCSame.NMainTop2nd;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -36,7 +37,7 @@ namespace StbImporter.Section.RCColumn
             Name = xElement.Attribute("name").Value;
             // This local shadows the property, so the assignment below needs this.Params.
             var Params = Enumerable.Repeat<double>(0, 10).ToList();
-            Params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_RC").Element(XmlUtil.STBNameSpace + "StbSecColumn_RC_Circle").Attribute("D").Value);
+            Params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_RC").Element(XmlUtil.STBNameSpace + "StbSecColumn_RC_Circle").Attribute("D").Value, CultureInfo.InvariantCulture);
             this.Params = Params;
             XAttribute xAttribute;
             xAttribute = xElement.Attribute("guid");

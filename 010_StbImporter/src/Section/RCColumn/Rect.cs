@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -56,8 +57,8 @@ namespace StbImporter.Section.RCColumn
             // Param slots: 0 width_X, 1 width_Y, 2 cover at start X, 3 and 4 main bar counts in X
             // and Y, 5 main bar diameter, 6 band diameter, 7 band pitch, and 8 to 9 unused.
             var Params = Enumerable.Repeat<double>(0, 10).ToList();
-            Params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_RC").Element(XmlUtil.STBNameSpace + "StbSecColumn_RC_Rect").Attribute("width_X").Value);
-            Params[1] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_RC").Element(XmlUtil.STBNameSpace + "StbSecColumn_RC_Rect").Attribute("width_Y").Value);
+            Params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_RC").Element(XmlUtil.STBNameSpace + "StbSecColumn_RC_Rect").Attribute("width_X").Value, CultureInfo.InvariantCulture);
+            Params[1] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_RC").Element(XmlUtil.STBNameSpace + "StbSecColumn_RC_Rect").Attribute("width_Y").Value, CultureInfo.InvariantCulture);
             // Only the start-X cover is passed on; the end-X, start-Y and end-Y covers are read
             // but dropped.
             Params[2] = barArrangement.DepthCoverStartX;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace StbImporter.Section.RCPile
@@ -45,10 +46,10 @@ namespace StbImporter.Section.RCPile
             // Pipe length and thickness default to 0.0 when absent; a present value must parse as
             // a double.
             xAttribute = xElement.Attribute("length_pipe");
-            PipeLength = ((xAttribute != null) ? double.Parse(xAttribute.Value) : 0.0);
+            PipeLength = ((xAttribute != null) ? double.Parse(xAttribute.Value, CultureInfo.InvariantCulture) : 0.0);
 
             xAttribute = xElement.Attribute("t_pipe");
-            PipeThickness = ((xAttribute != null) ? double.Parse(xAttribute.Value) : 0.0);
+            PipeThickness = ((xAttribute != null) ? double.Parse(xAttribute.Value, CultureInfo.InvariantCulture) : 0.0);
 
             xAttribute = xElement.Attribute("strength_pipe");
             PipeStrength = ((xAttribute != null) ? xAttribute.Value : string.Empty);

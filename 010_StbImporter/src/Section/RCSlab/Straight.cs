@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace StbImporter.Section.RCSlab
@@ -36,7 +37,7 @@ namespace StbImporter.Section.RCSlab
         {
             ID = int.Parse(xElement.Attribute("id").Value);
             Name = xElement.Attribute("name").Value;
-            Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureSlab_RC").Element(XmlUtil.STBNameSpace + "StbSecSlab_RC_Straight").Attribute("depth").Value);
+            Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureSlab_RC").Element(XmlUtil.STBNameSpace + "StbSecSlab_RC_Straight").Attribute("depth").Value, CultureInfo.InvariantCulture);
             XAttribute xAttribute;
             xAttribute = xElement.Attribute("guid");
             GUID = ((xAttribute != null) ? xAttribute.Value : string.Empty);

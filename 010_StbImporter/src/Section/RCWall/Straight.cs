@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace StbImporter.Section.RCWall
@@ -27,7 +28,7 @@ namespace StbImporter.Section.RCWall
         {
             ID = int.Parse(xElement.Attribute("id").Value);
             Name = xElement.Attribute("name").Value;
-            Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureWall_RC").Element(XmlUtil.STBNameSpace + "StbSecWall_RC_Straight").Attribute("t").Value);
+            Depth = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureWall_RC").Element(XmlUtil.STBNameSpace + "StbSecWall_RC_Straight").Attribute("t").Value, CultureInfo.InvariantCulture);
             XAttribute xAttribute;
             xAttribute = xElement.Attribute("guid");
             GUID = ((xAttribute != null) ? xAttribute.Value : string.Empty);

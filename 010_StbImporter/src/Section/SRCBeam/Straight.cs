@@ -1,6 +1,7 @@
 using StbImporter.Section.RCBeam;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -45,8 +46,8 @@ namespace StbImporter.Section.SRCBeam
             List<double> @params = Enumerable.Repeat(0.0, 10).ToList();
             // Slot 0 is width and slot 1 is depth; both are required, and double.Parse uses the
             // current culture.
-            @params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_SRC").Element(XmlUtil.STBNameSpace + "StbSecBeam_SRC_Straight").Attribute("width").Value);
-            @params[1] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_SRC").Element(XmlUtil.STBNameSpace + "StbSecBeam_SRC_Straight").Attribute("depth").Value);
+            @params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_SRC").Element(XmlUtil.STBNameSpace + "StbSecBeam_SRC_Straight").Attribute("width").Value, CultureInfo.InvariantCulture);
+            @params[1] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureBeam_SRC").Element(XmlUtil.STBNameSpace + "StbSecBeam_SRC_Straight").Attribute("depth").Value, CultureInfo.InvariantCulture);
             Params = @params;
             XAttribute xAttribute = xElement.Attribute("guid");
             GUID = ((xAttribute != null) ? xAttribute.Value : string.Empty);

@@ -1,6 +1,7 @@
 using StbImporter.Section.RCColumn;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -37,7 +38,7 @@ namespace StbImporter.Section.SRCColumn
             ID = int.Parse(xElement.Attribute("id").Value);
             Name = xElement.Attribute("name").Value;
             List<double> @params = Enumerable.Repeat(0.0, 10).ToList();
-            @params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_SRC").Element(XmlUtil.STBNameSpace + "StbSecColumn_SRC_Circle").Attribute("D").Value);
+            @params[0] = double.Parse(xElement.Element(XmlUtil.STBNameSpace + "StbSecFigureColumn_SRC").Element(XmlUtil.STBNameSpace + "StbSecColumn_SRC_Circle").Attribute("D").Value, CultureInfo.InvariantCulture);
             Params = @params;
             XAttribute xAttribute = xElement.Attribute("guid");
             GUID = ((xAttribute != null) ? xAttribute.Value : string.Empty);
