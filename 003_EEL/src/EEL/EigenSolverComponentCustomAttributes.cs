@@ -139,6 +139,7 @@ namespace EEL
         {          
           // Layout must rerun so the body grows or shrinks before the canvas repaints.
           ResultConditionsExpanded = !ResultConditionsExpanded;
+          if (!ResultConditionsExpanded) ResultRadioArea = new Rectangle[19];
           this.Layout();
           sender.Invalidate();
           return GH_ObjectResponse.Handled;
@@ -148,8 +149,8 @@ namespace EEL
         // clears it, so no component may be selected at all.
         for (int i = 0; i < 7; i++)
         {
-          // Hit areas come from the last Render, so an area still holds its old rectangle after
-          // the panel collapses; a click there can toggle an option that is no longer drawn.
+          // Hit areas come from the last Render and are emptied when the panel collapses, so an
+          // option that is no longer drawn cannot be toggled.
           rec = this.ResultRadioArea[i];
           if (rec.Contains(e.CanvasLocation))
           {
