@@ -79,9 +79,14 @@ namespace EEL.Tests
             Assert.Equal(-sag, Frame.Branch(shell, 2, tip)[2], sag * 0.03);
         }
 
-        /// <summary>The strip under EEL Pressure Load's 2 kN/m² down on its mesh: the supports carry 2 × 1 m² = 2 kN.</summary>
-        [Fact]
-        public void PressureLoad_OnThePlateStrip_SupportsCarryPressureTimesArea()
+        /// <summary>
+        /// The strip under EEL Pressure Load's 2 kN/m² down on its mesh: the supports carry 2 × 1 m² = 2 kN, times the
+        /// factors of every term of the combination that names its case.
+        /// </summary>
+        [Theory]
+        [InlineData("DL", 2.0)]
+        [InlineData("DL+DL*0.5", 3.0)]
+        public void PressureLoad_OnThePlateStrip_SupportsCarryPressureTimesArea(string loadCase, double carried)
         {
             var h = new Host();
             var pressure = h.Add<PressureLoadComponent>();
@@ -89,13 +94,13 @@ namespace EEL.Tests
             h.Give(pressure, 1, -2.0);
             h.Give(pressure, 2, 5); // GlobalZ
             h.Give(pressure, 3, "DL");
-            var shell = Shell(h, Strip(h, 1, pressure), "DL");
+            var shell = Shell(h, Strip(h, 1, pressure), loadCase);
 
             h.Solve();
 
             Assert.Empty(Host.Problems(shell));
             var reactions = Host.Values(shell, 11).Select(v => { while (v is IGH_Goo g) v = g.ScriptVariable(); return v; }).ToList();
-            Assert.Equal(2.0, (double)reactions[3] + (double)reactions[10], 9);
+            Assert.Equal(carried, (double)reactions[3] + (double)reactions[10], 9);
         }
 
         [Fact]

@@ -167,6 +167,53 @@ namespace EEL.Tests
             Assert.Equal(0.12 / (235 / Math.Sqrt(3) / 1.5), ratio[2], 9);
         }
 
+        /// <summary>
+        /// The cantilever of the test above in two members, the upper one first: the largest ratios are still the
+        /// base's, at the start end of the second member.
+        /// </summary>
+        [Fact]
+        public void SectionCalculation_TwoMemberCantilever_MaxRatiosTakeEitherEnd()
+        {
+            var h = new Host();
+            Point3d mid = new Point3d(0, 0, 1), top = new Point3d(0, 0, 2);
+            var assemble = Frame.Assemble(h, new GH_Component[] { Frame.Beam(h, "C1", new Line(mid, top), new Line(Frame.A, mid)) }, new[] { Frame.Section("C1", 100, 100) },
+                Frame.SS400(h), new GH_Component[] { Frame.Support(h, new[] { Frame.A }) }, Frame.PointLoad(h, top, "EX", 1, 0, 0));
+            var solver = Frame.Solver(h, assemble, "EX");
+            var check = h.Add<SectionCalculationComponent>();
+            h.Wire(solver, 0, check, 0);
+            h.Wire(solver, 1, check, 1);
+
+            h.Solve();
+
+            Assert.Empty(Host.Problems(check));
+            var max = Host.Values(check, 2).Cast<double>().ToArray();
+            Assert.Equal(12 / (235 / 1.5), max[3], 9); // MyA
+            Assert.Equal(max[3], max[5], 9); // NA + MyA + MzA
+            Assert.True(max[6] >= max[5]); // N + M + Q
+        }
+
+        /// <summary>
+        /// The fixed-end forces of a uniform load w = 1 on L = 8 with EI = 1 (CMQ: end moments, span moment, shears):
+        /// pinned at i and fixed at j, -wL²/8 at j and the simple span's wL²/8; pinned at i with a spring at j of
+        /// 4EI/L, the fixed value over 1 + 3EI/(kL) = 1.75; springs at both ends, the stiffer end takes more shear.
+        /// </summary>
+        [Fact]
+        public void UniformLoadCMQ_PinnedAndSpringEnds()
+        {
+            var load = new[] { 0, 0, 1.0 };
+            var pinFixed = new EEL.Analysis.CMQforUniformLoad(load, 0, 1, 1, 1, 0, 0, 0, 0, 1, 1, 8);
+            Assert.Equal((0.0, -8.0, 8.0, 3.0, 5.0), (pinFixed.Cyi, pinFixed.Cyj, pinFixed.My, pinFixed.Qzi, pinFixed.Qzj));
+
+            var pinSpring = new EEL.Analysis.CMQforUniformLoad(load, 0, 0.5, 1, 1, 0, 0.5, 0, 0, 1, 1, 8);
+            Assert.Equal(-8 / 1.75, pinSpring.Cyj, 9);
+            Assert.Equal(4 - 8 / 1.75 / 8, pinSpring.Qzi, 9);
+
+            var springs = new EEL.Analysis.CMQforUniformLoad(load, 0.5, 0.9, 1, 1, 1, 4, 0, 0, 1, 1, 8);
+            Assert.True(springs.Cyj < springs.Cyi && springs.Cyi < 0);
+            Assert.True(springs.Qzj > springs.Qzi);
+            Assert.Equal(8, springs.Qzi + springs.Qzj, 9);
+        }
+
         [Fact]
         public void SectionCalculation_SteelBesideConcrete_GivesTheSteelRatios()
         {

@@ -144,6 +144,9 @@ namespace Libraries.Tests
             // The code's closed forms round their coefficients, so 1 % is allowed.
             Near(119073385.1, Circle(500)[0], 0.01);
             Near(64958231.9, Circle(-200)[0], 0.01);
+            // Fc60 short term (fc 40, ft 345) puts the balanced neutral axis past the centre; N = 3400 kN is then
+            // concrete governed, 612.038 kN·m by the same integration.
+            Near(612038279.1, RCColumn.Circle.ColumnCircleCalculation(600, "SD345", "D22", 8, 0, "SD295", "D13", 2, 100, 40, 60, 1, 3400)[0], 0.01);
         }
 
         [Fact]

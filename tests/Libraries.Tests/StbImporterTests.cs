@@ -65,7 +65,7 @@ namespace Libraries.Tests
     <StbNodeIdOrder>1 2 6 5</StbNodeIdOrder><StbOpenIdList><StbOpenId id='1'/></StbOpenIdList>
    </StbWall>
   </StbWalls>
-  <StbPiles><StbPile id='8' name='P1' id_node='1' id_section='9' kind_structure='PC' level_top='-1500' length_all='12000'/></StbPiles>
+  <StbPiles><StbPile id='8' name='P1' id_node='1' id_section='9' kind_structure='PC' level_top='-1500' length_all='12000' length_foot='1000'/></StbPiles>
   <StbFootings><StbFooting id='9' name='F1' id_node='1' id_section='10' level_bottom='-1500'/></StbFootings>
   <StbOpens><StbOpen id='1' position_X='1000' position_Y='500' length_X='900' length_Y='2000' rotate='0'/></StbOpens>
  </StbMembers>
@@ -132,7 +132,7 @@ namespace Libraries.Tests
             Assert.Equal(new[] { 1, 2, 6, 5 }, m.Walls[0].NodeIdOrder);
             Assert.Equal(new[] { 1 }, m.Walls[0].OpenID);
             Assert.Equal((900.0, 2000.0), (m.Opens[0].LengthX, m.Opens[0].LengthY));
-            Assert.Equal((1, 9, -1500.0, 12000.0), (m.Piles[0].IDNode, m.Piles[0].IDSection, m.Piles[0].LevelTop, m.Piles[0].LengthAll));
+            Assert.Equal((1, 9, -1500.0, 12000.0, 1000.0), (m.Piles[0].IDNode, m.Piles[0].IDSection, m.Piles[0].LevelTop, m.Piles[0].LengthAll, m.Piles[0].LengthFoot));
             Assert.Equal((10, -1500.0), (m.Footings[0].IDSection, m.Footings[0].LevelBottom));
             Assert.Empty(m.FoundationColumns);
 
