@@ -155,7 +155,7 @@ namespace EEL
         private void AssembleComponentInputForm_Load(object sender, EventArgs e)
         {
             // From now on the Assemble component renders the load cases chosen here instead of
-            // every assigned one (AssembleComponent.11.cs).
+            // every assigned one (AssembleComponent.SolveInstance.cs).
             this.condition.HasOpenedForm = true;
             this.UpdateControlValues();
         }
