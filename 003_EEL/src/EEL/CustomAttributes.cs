@@ -191,7 +191,7 @@ namespace EEL
                 if (ModelButtonBounds.Contains((int)e.CanvasLocation.X, (int)e.CanvasLocation.Y))
                 {
                     this.ModelConditionsExpanded = !this.ModelConditionsExpanded;
-                    if (!this.ModelConditionsExpanded) this.ModelRadioArea = new Rectangle[12];
+                    if (!this.ModelConditionsExpanded) Array.Clear(this.ModelRadioArea, 0, this.ModelRadioArea.Length);
                     this.Layout();
                     sender.Invalidate();
                     return GH_ObjectResponse.Handled;
@@ -524,7 +524,7 @@ namespace EEL
                     // Expanding or collapsing only changes the layout, so no render update is
                     // requested.
                     this.ResultConditionsExpanded = !this.ResultConditionsExpanded;
-                    if (!this.ResultConditionsExpanded) this.ResultRadioArea = new Rectangle[29];
+                    if (!this.ResultConditionsExpanded) Array.Clear(this.ResultRadioArea, 0, this.ResultRadioArea.Length);
                     this.Layout();
                     sender.Invalidate();
                     return GH_ObjectResponse.Handled;

@@ -235,7 +235,7 @@ namespace EEL
         if (((RectangleF)ResultButtonBounds).Contains(e.CanvasLocation))
         {
           ResultConditionsExpanded = !ResultConditionsExpanded;
-          if (!ResultConditionsExpanded) ResultRadioArea = new Rectangle[29];
+          if (!ResultConditionsExpanded) Array.Clear(ResultRadioArea, 0, ResultRadioArea.Length);
           Layout();
           sender.Invalidate();
           return GH_ObjectResponse.Handled;

@@ -139,7 +139,7 @@ namespace EEL
         {          
           // Layout must rerun so the body grows or shrinks before the canvas repaints.
           ResultConditionsExpanded = !ResultConditionsExpanded;
-          if (!ResultConditionsExpanded) ResultRadioArea = new Rectangle[19];
+          if (!ResultConditionsExpanded) Array.Clear(ResultRadioArea, 0, ResultRadioArea.Length);
           this.Layout();
           sender.Invalidate();
           return GH_ObjectResponse.Handled;
