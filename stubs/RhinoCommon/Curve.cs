@@ -191,9 +191,8 @@ namespace Rhino.Geometry
             for (int i = 0, j = pts.Count - 1; i < pts.Count; j = i++)
             {
                 var a = pts[j]; var b = pts[i];
-                var ab = new Vector3d(b.X - a.X, b.Y - a.Y, 0);
-                double s = ab * ab == 0 ? 0 : Math.Max(0, Math.Min(1, ((p.X - a.X) * ab.X + (p.Y - a.Y) * ab.Y) / (ab * ab)));
-                if (Math.Sqrt(Math.Pow(a.X + s * ab.X - p.X, 2) + Math.Pow(a.Y + s * ab.Y - p.Y, 2)) <= tolerance) return PointContainment.Coincident;
+                var edge = new Line(a, b);
+                if (edge.PointAt(Math.Max(0, Math.Min(1, edge.ClosestParameter(p)))).DistanceTo(p) <= tolerance) return PointContainment.Coincident;
                 if ((a.Y > p.Y) != (b.Y > p.Y) && p.X < a.X + (p.Y - a.Y) / (b.Y - a.Y) * (b.X - a.X)) inside = !inside;
             }
             return inside ? PointContainment.Inside : PointContainment.Outside;
