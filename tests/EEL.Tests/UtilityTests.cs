@@ -213,6 +213,13 @@ namespace EEL.Tests
             var pipeline = new DisplayPipeline();
             display.DrawViewportWires(new GH_PreviewArgs(pipeline, new RhinoViewport()));
             Assert.Single(pipeline.Calls, c => c.Method == nameof(DisplayPipeline.DrawBrepShaded));
+
+            // A second line, with the one Position entry that the value list gives: each line gets its member.
+            var lines = display.Params.Input[0].Sources[0];
+            ((IGH_PersistentParam)lines).SetPersistentData(L(P(0, 0, 0), P(6, 0, 0)), L(P(0, 5, 0), P(6, 5, 0)));
+            lines.ExpireSolution(true);
+            Assert.Empty(Host.Problems(display));
+            Assert.Equal(2, Host.Values(display, 0).Count);
         }
 
         /// <summary>

@@ -289,9 +289,9 @@ namespace EEL
             DA.GetData(24, ref flangeStaggeredBolt);
             DA.GetDataList(25, IJoint);
             DA.GetDataList(26, joint);
-            // Position must hold at least one entry per input line, because pos[i] is read for
-            // every line. Any text other than TOP or BOTTOM places the section centred on the
-            // line.
+            // A Position list shorter than the lines repeats its last entry, and an empty one
+            // centres every section. Any text other than TOP or BOTTOM places the section centred
+            // on the line.
             DA.GetDataList(27, pos);
             DA.GetData(28, ref color);
 
@@ -359,11 +359,12 @@ namespace EEL
                 Vector3d expandZ = H / 2 * LocalUnitY_; //Y方向の寸法に従った展開
                 // TOP moves the axis down by H/2, so the input line becomes the top edge of the
                 // section. BOTTOM moves it up, so the line becomes the lower edge.
-                if (pos[i] == "TOP")
+                var position = pos.Count == 0 ? "CENTER" : pos[Math.Min(i, pos.Count - 1)];
+                if (position == "TOP")
                 {
                     ver = -(H / 2) * LocalUnitY_;
                 }
-                else if (pos[i] == "BOTTOM")
+                else if (position == "BOTTOM")
                 {
                     ver = (H / 2) * LocalUnitY_;
                 }
