@@ -46,5 +46,24 @@ namespace EEL.Tests
             Assert.Contains(EelWarningMessage.NotAvailableSTB20Export, log);
             Assert.Contains(EelWarningMessage.NotAvailableSTB14Export, log);
         }
+
+        /// <summary>A column turned -150° about its axis, the same as 210°, is written to the wallstat frame file.</summary>
+        [Fact]
+        public void Export_WritesAColumnTurnedPastMinus135DegreesToWallstat()
+        {
+            var h = new Host();
+            var column = Frame.Beam(h, "C1", new Rhino.Geometry.Line(Frame.A, Frame.B));
+            h.Give(column, 5, -150.0);
+            var assemble = Frame.Assemble(h, new GH_Component[] { column }, new[] { Frame.Section("C1", 200, 100) }, Frame.SS400(h),
+                new GH_Component[] { Frame.Support(h, new[] { Frame.A }) });
+            var export = h.Add<ExportComponent>();
+            h.Wire(assemble, 0, export, 0);
+            h.Give(export, 1, true);
+            h.Give(export, 2, Path.Combine(_dir, "column"));
+
+            h.Solve();
+
+            Assert.Equal(new[] { "1,0,0,0,0,0,3,0,0,0.1,0.2,101,201" }, File.ReadAllLines(Path.Combine(_dir, "wallstat", "column_frame.csv")));
+        }
     }
 }

@@ -145,18 +145,18 @@ namespace EEL
                     if ((iNode.X - jNode.X) == 0 && (iNode.Y - jNode.Y) == 0) // 梁が通りに直角
                     {
                         // Angles near 90° or 270° (and -90°) take one order, and angles near 0° or
-                        // 180° (up to 405°) take the other. An angle outside -135°..405°, such as
-                        // -150°, matches neither branch, so the member is silently not written.
+                        // ±180° (down to -225° and up to 405°) take the other. An angle outside
+                        // -225°..405° matches neither branch, so the member is not written.
                         if ((45.0 < angle && angle < 135.0) || (225.0 < angle && angle < 315.0) || (-135.0 < angle && angle < -45.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secDepth, secWidth));
-                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0))
+                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0) || (-225.0 <= angle && angle <= -135.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secWidth, secDepth));
                     }
                     else // 梁が通りに沿う
                     {
                         if ((45.0 < angle && angle < 135.0) || (225.0 < angle && angle < 315.0) || (-135.0 < angle && angle < -45.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secWidth, secDepth));
-                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0))
+                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0) || (-225.0 <= angle && angle <= -135.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secDepth, secWidth));
                     }
                 }
@@ -171,7 +171,7 @@ namespace EEL
                     var angle = ColumnElements[i].RotateAxis;
                     if ((45.0 < angle && angle < 135.0) || (225.0 < angle && angle < 315.0) || (-135.0 < angle && angle < -45.0))
                         w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secDepth, secWidth));
-                    else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0))
+                    else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0) || (-225.0 <= angle && angle <= -135.0))
                         w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secWidth, secDepth));
                 }
                 // Same rules as the girder loop, applied to the other frame member types.
@@ -186,14 +186,14 @@ namespace EEL
                     {
                         if ((45.0 < angle && angle < 135.0) || (225.0 < angle && angle < 315.0) || (-135.0 < angle && angle < -45.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secDepth, secWidth));
-                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0))
+                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0) || (-225.0 <= angle && angle <= -135.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secWidth, secDepth));
                     }
                     else // 梁が通りに沿う
                     {
                         if ((45.0 < angle && angle < 135.0) || (225.0 < angle && angle < 315.0) || (-135.0 < angle && angle < -45.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secWidth, secDepth));
-                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0))
+                        else if ((-45.0 <= angle && angle <= 45.0) || (135.0 <= angle && angle <= 225.0) || (315.0 <= angle && angle <= 405.0) || (-225.0 <= angle && angle <= -135.0))
                             w.WriteLine(String.Format("1,{0},{1},{2},{3},{4},{5},0,0,{6},{7},101,201", iNode.X, iNode.Y, iNode.Z, jNode.X, jNode.Y, jNode.Z, secDepth, secWidth));
                     }
                 }
