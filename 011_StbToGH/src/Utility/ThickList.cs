@@ -36,9 +36,15 @@ namespace StbToGH.Utility
             if (sections == null) return items;
             for (int i = 0; i < sections.Count; i++)
             {
-                // RCWall sections match neither branch here, so wall sections never add rows even
-                // though RCWall is passed in.
-                if (sections[i].SectionCategory == SectionCategory.RCSlab)
+                if (sections[i].SectionCategory == SectionCategory.RCWall)
+                {
+                    var buf = (StbImporter.Section.RCWall.Straight)sections[i];
+                    string item_id = buf.ID.ToString();
+                    string item_depth = buf.Depth.ToString();
+                    string item_strength = buf.StrengthConcrete;
+                    items.Add(item_id + "," + item_depth + "," + item_strength);
+                }
+                else if (sections[i].SectionCategory == SectionCategory.RCSlab)
                 {
                     var buf = (StbImporter.Section.RCSlab.Straight)sections[i];
                     string item_id = buf.ID.ToString();
