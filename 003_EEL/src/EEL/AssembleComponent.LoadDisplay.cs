@@ -141,13 +141,13 @@ namespace EEL
 
         public void DrawUload()
         {
-            // Max throws on an empty sequence, so the method returns before it.
-            if (Uload.Count == 0)
-                return;
-
             UloadDisplay.Clear();
             Uload_point.Clear();
             Uload_text.Clear();
+            // Max throws on an empty sequence, so the method returns before it, once the lists
+            // are emptied.
+            if (Uload.Count == 0)
+                return;
             Surface UloadSurface;
 
             //分布荷重を描画するサーフェス

@@ -130,7 +130,6 @@ namespace EEL
             // Radio states are copied into fields here because DrawViewportWires reads the fields,
             // not the attribute.
             AssignRadioButtonStatusToMembers();
-            AssignDisplayStatusToMember();
 
             //モデル情報の取得
             GH_ObjectWrapper modelWrapper = new GH_ObjectWrapper();
@@ -159,6 +158,8 @@ namespace EEL
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "ModelインプットはEEL AssembleコンポーネントのModelアウトプットを接続してください。");
                 return;
             }
+            // The display settings are read from the model of this solve.
+            AssignDisplayStatusToMember();
 
             //メッシュ要素のフィルタリング
             List<DATA.MeshElement> meshElements = data.meshelements;
@@ -671,11 +672,6 @@ namespace EEL
         //荷重配置
         public void DrawPload()
         {
-            // With no point loads the method returns before rebuilding the arrow lists.
-            if (data.Pload.Count == 0)
-            {
-                return;
-            }
             #region リスト・プロット初期化
             XPload.Clear();
             YPload.Clear();
@@ -705,6 +701,12 @@ namespace EEL
 
             FilteredMomentArrows.Clear();
             List<PreviewMomentArrow> tempMomentArrows = new List<PreviewMomentArrow>();
+
+            // With no point loads the method returns once the arrow lists are emptied.
+            if (data.Pload.Count == 0)
+            {
+                return;
+            }
 
             for (int l = 0; l < data.Pload.Count; l++)
             {
@@ -1593,7 +1595,7 @@ namespace EEL
 
                 for (int i = 0; i < FilteredMeshElements.Count; i++)
                 {
-                    var w = data.meshes[i];
+                    var w = meshes[i];
                     var vs = w.Vertices.ToPoint3dArray();
                     // The label goes at the average of the mesh vertices.
                     var ave_pos = new Point3d(vs.Select(p => p.X).Average(), vs.Select(p => p.Y).Average(),
@@ -1934,13 +1936,6 @@ namespace EEL
                         Point3d endPoint = wE_para - endOffset * w_vec + offsetVector;
                         Line memberLine = new Line(startPoint, endPoint);
                         Vector3d memberVector = new Vector3d(endPoint - startPoint);
-
-                        // One false entry for members with no finishing. Rectangular members with
-                        // finishing add true below, so the list stays one per member.
-                        if (data.elements[i].finishing[0] == 0 && data.elements[i].finishing[1] == 0 && data.elements[i].finishing[2] == 0 && data.elements[i].finishing[3] == 0)
-                        {
-                            hasFinish.Add(false);
-                        }
 
                         if (sec_temp == "P" || sec_temp == "SR" || sec_temp == "W_SR" || sec_temp == "RC_Column_SR")
                         {
@@ -2384,6 +2379,13 @@ namespace EEL
                             Member_mesh_temp.Flip(true, true, true);
                             Member_mesh.Add(Member_mesh_temp, member_path);
                         }
+
+                        // Rectangular members with finishing added true above. Any other member
+                        // that got a branch gets false here, so the list stays one per branch.
+                        if (hasFinish.Count < Member_mesh.BranchCount)
+                        {
+                            hasFinish.Add(false);
+                        }
                     }
                 }
             }
@@ -2748,20 +2750,20 @@ namespace EEL
                         joint_text.Add("〇");
                         joint_point.Add(markJ);
                     }
-                    else if (jointI != 1 && jointI != 0)
+                    else if (jointJ != 1)
                     {
                         joint_text.Add("◎");
-                        joint_point.Add(markI);
+                        joint_point.Add(markJ);
                     }
                     if (jointI == 0)
                     {
                         joint_text.Add("〇");
                         joint_point.Add(markI);
                     }
-                    else if (jointJ != 1 && jointJ != 0)
+                    else if (jointI != 1)
                     {
                         joint_text.Add("◎");
-                        joint_point.Add(markJ);
+                        joint_point.Add(markI);
                     }
 
                     midX = (data.nodes[data.elements[i].I].X + data.nodes[data.elements[i].J].X) / 2;
@@ -2863,14 +2865,16 @@ namespace EEL
         //分布荷重の配置
         public void DrawUload()
         {
-            if (data.Uload.Count == 0)
-            {
-                return;
-            }
             //UloadDisplayや関連する数値リストを初期化
             UloadDisplay.Clear();
             Uload_point.Clear();
             Uload_text.Clear();
+            // Max below throws on an empty sequence, so the method returns once the lists are
+            // emptied.
+            if (data.Uload.Count == 0)
+            {
+                return;
+            }
             Surface s;
             int i, j, k;
 
