@@ -58,6 +58,27 @@ namespace EEL.Tests
             return assemble;
         }
 
+        /// <summary>Model View's element type labels sit on the shells that its filter keeps: the last plate, x from 1.5 to 2.</summary>
+        [Fact]
+        public void ModelView_LabelsTheKeptShellsWithTheirElementType()
+        {
+            var h = new Host();
+            var view = h.Add<ModelViewComponent>();
+            h.Wire(Strip(h, 1), 0, view, 0);
+            var filter = h.Add<FilterComponent>();
+            h.Give(filter, 0, "RangeX[m]");
+            h.Give(filter, 1, new Interval(1.5, 2));
+            h.Wire(filter, 0, view, 1);
+            ((ModelViewCustomAttribute)view.Attributes).ModelRadioChecked[11] = true; // Element Type
+
+            h.Solve();
+
+            var pipeline = new DisplayPipeline();
+            view.DrawViewportWires(new GH_PreviewArgs(pipeline, new RhinoViewport()));
+            var labels = pipeline.Calls.Where(c => c.Method == nameof(DisplayPipeline.Draw3dText)).Select(c => (Text3d)c.Arguments[0]).Where(t => t.Text != "■").ToList();
+            Assert.Equal(new[] { 1.75 }, labels.Select(t => System.Math.Round(t.TextPlane.Origin.X, 9)));
+        }
+
         /// <summary>
         /// EEL Mesh Element's strip as a cantilever, 2 × 0.5 kN down at its free end: the tip sags close to PL³/(3EI)
         /// of the equivalent beam, 1000 × 2000³ / (3 × 205000 × 500 × 10³/12) ≈ 312 mm.

@@ -92,6 +92,21 @@ namespace EEL.Tests
             Assert.Equal(new[] { "3", "4" }, Preview(_view).Where(c => c.Method == "Draw3dText").Select(c => c.Arguments[0].ToString()).Where(t => t != "■"));
         }
 
+        /// <summary>The font size set in Assemble's options reaches Model View in the solution that brings the model.</summary>
+        [Fact]
+        public void ModelView_DrawsWithTheFontSizeOfTheModelItIsGiven()
+        {
+            var assemble = (AssembleComponent)_view.Params.Input[0].Sources[0].Attributes.Parent.DocObject;
+            ((AssembleCustomAttributes)assemble.Attributes).Condition.FontSize = 18;
+            ((ModelViewCustomAttribute)_view.Attributes).ModelRadioChecked[2] = true; // Node No
+
+            var first = Drawn().Where(c => c.Method == "Draw3dText").Select(c => ((Text3d)c.Arguments[0]).Height).ToList();
+            var second = Drawn().Where(c => c.Method == "Draw3dText").Select(c => ((Text3d)c.Arguments[0]).Height).ToList();
+
+            Assert.NotEmpty(first);
+            Assert.Equal(second, first);
+        }
+
         private static T Member<T>(object obj, string name)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
