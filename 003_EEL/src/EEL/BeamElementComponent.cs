@@ -90,8 +90,8 @@ namespace EEL
                 "\n長さ指定の時、正値:始点からの長さ　負値:終点からの長さ" +
                 "\nパラメータ指定の時、正値:始点からの長さの割合　負値:終点からの長さの割合", GH_ParamAccess.list);
             pManager.AddBooleanParameter("BucklingType", "BucklingType", "座屈長さの指定方法" +
-                "\n True:パラメータ指定" +
-                "\n False:長さ指定", GH_ParamAccess.item);
+                "\n True:長さ指定" +
+                "\n False:パラメータ指定", GH_ParamAccess.item);
             pManager.AddNumberParameter("BucklingLength", "BucklingLength", "座屈長さのパラメータ" +
                 "\n長さ指定の場合は長さ[m], パラメータ指定の場合は0以上1以下の値" +
                 "\nインデックス0:要素座標系z軸方向の座屈長さ" +

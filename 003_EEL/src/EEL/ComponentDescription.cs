@@ -110,7 +110,7 @@ namespace EEL
             /// the start. Parameter mode and -0.25 give the same point.
             /// </summary>
             public const string DivideLength = "要素分割位置パラメータ\n長さ指定の場合は長さ[m], パラメータ指定の場合は0以上1以下の値\n長さ指定の時、正値:始点からの長さ　負値:終点からの長さ\nパラメータ指定の時、正値:始点からの長さの割合　負値:終点からの長さの割合";
-            public const string BucklingType = "座屈長さの指定方法\n True:パラメータ指定\n False:長さ指定";
+            public const string BucklingType = "座屈長さの指定方法\n True:長さ指定\n False:パラメータ指定";
             /// <summary>
             /// Index 0 of the list is the buckling length about element z, and index 1 is about
             /// element y. Values in parameter mode lie between 0 and 1.
