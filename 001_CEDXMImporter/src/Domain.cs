@@ -278,12 +278,10 @@ namespace CEDXMImporter
         var label = grade == "無等級" ? material + grade : material + division + grade;
         // Dedup is by the raw species+grade code, so two spellings of one species give two rows
         // with the same values.
-        if (pencode.Contains(code))
+        // A label missing from the database gets no row, and the listing goes on.
+        if (pencode.Contains(code) || !labelList.Contains(label))
           continue;
         var num = labelList.IndexOf(label);
-        // A label missing from the database gets no row, and the listing goes on.
-        if (num < 0)
-          continue;
         var mat = database[labelList.IndexOf(label)];
         // Columns are remapped from the database row: 5, 7, 8 go to Young ratio, Poisson ratio,
         // thermal expansion fields, 1 to 4 to Fc, Ft, Fb, Fs; the unit weight and density slots
@@ -298,15 +296,13 @@ namespace CEDXMImporter
         var division = GetDivision(code, 1);
         var grade = GetGrade(code);
         var label = grade == "無等級" ? material + grade : material + division + grade;
-        if (pencode.Contains(code))
+        if (pencode.Contains(code) || !labelList.Contains(label))
           continue;
         var num = labelList.IndexOf(label);
 
         bool mtBoo = (label == "べいつが甲1級");
         bool mlBoo = (labelList.ElementAtOrDefault(43) == "べいつが甲1級");
         var mlId = labelList.ElementAtOrDefault(43);
-        if (num < 0)
-          continue;
         var mat = database[labelList.IndexOf(label)];
         csv.Add(string.Format("USER,{0},{1},{2},0,{3},0,{4},{5},{6},{7}", code, mat[5], mat[7], mat[8], mat[1], mat[2], mat[3], mat[4]));
         pencode.Add(code);
